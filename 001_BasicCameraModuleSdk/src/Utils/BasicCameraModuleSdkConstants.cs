@@ -1,0 +1,10 @@
+namespace BasicCameraModuleSdk.Utils
+{
+    public static class BasicCameraModuleSdkConstants
+    {
+        /// <summary>
+        /// Shared switch that callers may set to mark a development run.
+        /// </summary>
+        public static bool IsDevelopment { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using LorsaLix.Device;
+
+namespace MrE2Module.Holders
+{
+    /// <summary>
+    /// Pairs a device port with the controller that drives it. Both are fixed at construction.
+    /// </summary>
+    public class DeviceDto<TController> where TController : IDeviceController
+    {
+        public IDevicePort DevicePort { get; }
+        public TController Controller { get; }
+
+        public DeviceDto(IDevicePort devicePort, TController mrE2ForMr15Dash30DeviceController)
+        {
+            DevicePort = devicePort;
+            Controller = mrE2ForMr15Dash30DeviceController;
+        }
+    }
+}

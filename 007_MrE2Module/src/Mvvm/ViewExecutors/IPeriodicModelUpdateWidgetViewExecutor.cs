@@ -1,0 +1,16 @@
+using GeneralModuleUi.Mvvm;
+using GeneralModuleUi.Mvvm.Module;
+
+namespace MrE2Module.Mvvm.ViewExecutors
+{
+    /// <summary>
+    /// Start creates the background loop, Stop requests cancellation, and Restart runs the existing
+    /// worker again.
+    /// </summary>
+    public interface IPeriodicModelUpdateWidgetViewExecutor<TModel> : IWidgetViewExecutor<TModel>
+    {
+        void StartUpdatingModel();
+        void StopUpdatingModel();
+        void RestartUpdatingModel();
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using GeneralModuleCore.Services;
+using LorsaLix;
+using LorsaLix.Device;
+
+namespace MrE2Module.Services
+{
+    /// <summary>
+    /// Computes and checks the two CRCs of an EEPROM image laid out as EepromStructure reads it.
+    /// </summary>
+    public class EepromStructureManager : IEepromStructureManager
+    {
+        private readonly ICrcCcittManager _crcCcittManager = new CrcCcittManager();
+
+        public EepromStructure InitializeStructure(byte[] eepromData)
+        {
+            // Fewer than 5 bytes cannot hold the version CRC, the versions and the data CRC, so
+            // the result is null.
+            if (eepromData.Length < 5)
+            {
+                return null;
+            }
+
+            return new EepromStructure(eepromData);
+        }
+
+        public void UpdateMirrorEepromCrc(ISpecificDeviceController controller, EepromStructure eepromStructure)
+        {
+            var versionCrc = _crcCcittManager.CrcCcitt8Bit(eepromStructure.Versions);
+            controller.SetMirrorEepromBytes(0, new[] {versionCrc});
+
+            // The data CRC is stored high byte first at offsets 3-4, so the little-endian result
+            // of GetBytes is reversed.
+            var dataCrc = BitConverter.GetBytes(_crcCcittManager.CrcCcitt16Bit(eepromStructure.Data));
+            dataCrc.ReverseArray();
+
+            controller.SetMirrorEepromBytes(3, dataCrc);
+        }
+
+        public bool CheckEepromCrc(EepromStructure eepromStructure)
+        {
+            // A missing structure counts as invalid.
+            if (eepromStructure == null)
+            {
+                return false;
+            }
+
+            var versionCrc = _crcCcittManager.CrcCcitt8Bit(eepromStructure.Versions);
+            var dataCrc = _crcCcittManager.CrcCcitt16Bit(eepromStructure.Data);
+
+            return versionCrc == eepromStructure.VersionCrc && dataCrc == eepromStructure.DataCrc;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace GeneralLensesModule.Utils
+{
+    public static class GeneralLensesModuleConstants
+    {
+        public const int PlotRenderInterval = 500;
+
+        public static class Eeprom
+        {
+            /// <summary>
+            /// 256 bytes at 8 bytes per row gives 32 rows.
+            /// </summary>
+            public const int EepromSize = 256;
+            public const int BytesPerRow = 8;
+            public const int ReparseInterval = 2000;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Threading.Tasks;
+using GeneralModuleUi.Dto;
+
+namespace GeneralModuleUi.Mvvm.Module
+{
+    public abstract class AbstractWidgetRealTimeSliderViewModel<TViewExecutor, TModel, TViewModel> : AbstractWidgetViewModel<TViewExecutor, TModel, TViewModel>
+        where TViewExecutor : IWidgetViewExecutor<TModel> where TModel : AbstractWidgetModel
+        where TViewModel : AbstractWidgetViewModel<TViewExecutor, TModel, TViewModel>
+    {
+        /// <summary>
+        /// IsSet is a busy flag checked under the lock. A call made while a previous setTask runs
+        /// is dropped, not queued.
+        /// </summary>
+        protected async void SetWhenAvailable(FloatDataModel data, System.Action setTask)
+        {
+            lock (data)
+            {
+                if (!data.IsSet)
+                {
+                    return;
+                }
+
+                data.IsSet = false;
+            }
+
+            await Task.Factory.StartNew(setTask);
+
+            lock (data)
+            {
+                data.IsSet = true;
+            }
+        }
+    }
+}

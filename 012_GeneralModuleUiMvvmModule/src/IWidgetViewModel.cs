@@ -1,0 +1,34 @@
+using System;
+using GeneralModuleUi.Dto;
+using LorsaLix.Dtos;
+using Redux;
+
+namespace GeneralModuleUi.Mvvm.Module
+{
+    /// <summary>
+    /// AbstractWidgetViewModel forwards the register, propagate and menu calls to every executor in
+    /// its ViewModelsFunctionEventList.
+    /// </summary>
+    public interface IWidgetViewModel
+    {
+        IWidgetViewExecutor ViewExecutorPlatform { get; }
+
+        void RegisterWidgetId(WidgetId id);
+
+        void RegisterDispatch(Action<IAction> action);
+
+        void RegisterNotification(Action<string, ENotificationType, int> action);
+
+        void UnregisterDispatch(Action<IAction> action);
+
+        void PropagateModelChange(AbstractWidgetModel changedModel);
+
+        void ExecuteMenuItem(int actionItemId);
+
+        void PostRegistration();
+
+        void PostCloseWidget();
+
+        void PostReopenWidget();
+    }
+}

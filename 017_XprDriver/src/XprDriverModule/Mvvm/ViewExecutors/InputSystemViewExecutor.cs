@@ -1,0 +1,285 @@
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
+using LiveCharts;
+using LiveCharts.Defaults;
+using MathNet.Numerics;
+using MathNet.Numerics.Optimization;
+using LorsaLix.Dtos;
+using LorsaLix.Holders.Port.Entity;
+using LorsaLix.Mvvm.Module.Model.ActiveProperty;
+using OptoProductUtils.Abstracts;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using Unity.Attributes;
+using XprDriver.Dtos;
+using XprDriver.Holders;
+using XprDriver.Mvvm.Models;
+using XprDriver.Services;
+using XprDriverModuleSdk.Device;
+using XprDriverModuleSdk.Device.Systems;
+using XprDriverModuleSdk.Utils;
+using static XprDriver.Services.SignalGeneratorService;
+
+namespace XprDriverModule.Mvvm.ViewExecutors
+{
+    public class InputSystemViewExecutor : AbstractWidgetViewExecutor<InputSystemModel>, IInputSystemViewExecutor
+    {
+        [Dependency]
+        public IXprDriverDeviceControllerHolder ProductControllerHolder { private get; set; }
+        [Dependency]
+        public ISignalGeneratorService SignalGeneratorService { private get; set; }
+
+        private object _lock = new object();
+
+        public override void PostConstructor()
+        {
+            Model = new InputSystemModel(
+                 new[] {
+                     new ActionButtonContextMenuItem(Resources.Localization.Localization.MenuItems_ReadValuesFromDevice, 0),
+                     new ActionButtonContextMenuItem(Resources.Localization.Localization.MenuItems_PopulateByDefaultValues, 4),
+                 },
+                 new FloatWithIcon(0.45f), 50,
+            new FloatWithIcon(2f), new FloatWithIcon(90f), new FloatWithIcon(1f), new FloatWithIcon(0f),
+            true, new FloatWithIcon(2f), new FloatWithIcon(100f), new FloatWithIcon(100f),
+            true, new FloatWithIcon(2f), new FloatWithIcon(100f), new FloatWithIcon(100f),
+            new ChartValues<ObservablePoint>(), new ChartValues<ObservablePoint>());
+        }
+
+        /// <summary>
+        /// Ids match those given to the context-menu items in PostConstructor; other ids do
+        /// nothing.
+        /// </summary>
+        public override void ExecuteMenuItem(int actionItemId)
+        {
+            switch (actionItemId)
+            {
+                case 0:
+                    GetValuesFromDevice();
+                    break;
+                case 4:
+                    PopulateByDefault();
+                    break;
+            }
+        }
+
+        private void PopulateByDefault()
+        {
+            // These defaults match the fallbacks used when device readouts are out of range.
+            Model.Displacement = new FloatWithIcon(0.45f, isDefault: true);
+            Model.TransitionTime = new FloatWithIcon(2f, isDefault: true);
+            Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, isDefault: true);
+            Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, isDefault: true);
+            Model.XprSamAxis0 = new FloatWithIcon(2f, isDefault: true);
+            Model.XprSamAxis1 = new FloatWithIcon(2f, isDefault: true);
+            Model.QFactorAxis0 = new FloatWithIcon(100f, isDefault: true);
+            Model.QFactorAxis1 = new FloatWithIcon(100f, isDefault: true);
+
+            PropagateModelChange(Model);
+        }
+
+        public void GetValuesFromDevice()
+        {
+            var xprController = ProductControllerHolder.GetController(WidgetId.ElectronicId);
+
+            // Each range bounds what the device may report; anything outside it is treated as
+            // unset and the default is shown instead.
+            Model.Displacement = TryToGetValueFromDevice(xprController.ReadNominalDisplacement(),
+                0f, 1.275f, 0.45f);
+
+            Model.TransitionTime = TryToGetValueFromDevice(xprController.ReadNominalT75Transition(),
+                0.5f, 3.05f, 2f);
+
+            Model.XprSamAxis0 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.ChannelX),
+                0.5f, 3.05f, 2f);
+
+            Model.XprSamAxis1 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.ChannelY),
+                0.5f, 3.05f, 2f);
+
+            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.ChannelX),
+                0f, 262.14f, 100f);
+
+            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.ChannelY),
+                0f, 262.14f, 100f);
+
+            Model.QFactorAxis0 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.ChannelX),
+                0f, 655.35f, 100f);
+
+            Model.QFactorAxis1 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.ChannelY),
+                0f, 655.35f, 100f);
+
+            Model.IsAxis0Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.ChannelX);
+            Model.IsAxis1Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.ChannelY);
+            Model.WaveformRunning = Model.IsAxis0Running || Model.IsAxis1Running;
+
+            // The waveform is regenerated for the plot only; reading from the device never writes
+            // back.
+            GenerateWaveform(false);
+            PropagateModelChange(Model);
+        }
+
+        private void GenerateWaveform(bool setToDevice)
+        {
+            // Axis 0 is always generated with zero phase; only axis 1 uses the model phase, so the
+            // phase setting is the offset between the two axes.
+            var axis0Values = SignalGeneratorService.GenerateWaveformWithGainOffset(Model.Frequency,
+                Model.Displacement.Value, Model.TransitionTime.Value, Model.XprSamAxis0.Value,
+                Model.ResonanceFrequencyAxis0.Value, Model.QFactorAxis0.Value, 0, Model.Gain.Value, Model.Offset.Value, 14);
+
+            var axis1Values = SignalGeneratorService.GenerateWaveformWithGainOffset(Model.Frequency,
+                Model.Displacement.Value, Model.TransitionTime.Value, Model.XprSamAxis1.Value,
+                Model.ResonanceFrequencyAxis1.Value, Model.QFactorAxis1.Value, Model.Phase.Value, Model.Gain.Value, Model.Offset.Value, 14);
+
+            if (setToDevice)
+            {
+                SetVectorsToDevice(axis0Values, axis1Values);
+            }
+
+            UpdatePlot(axis0Values, axis1Values);
+        }
+
+        private void SetVectorsToDevice((List<double> Axis0Times, List<double> Axis0Values) axis0Values,
+            (List<double> Axis1Times, List<double> Axis1Values) axis1Values)
+        {
+            // Writes are serialized here so two save requests cannot both pass the in-progress
+            // check and start overlapping background writes.
+            lock (_lock)
+            {
+				// A save already running owns the device; a second request is dropped rather than
+				// queued, so its waveform is never written.
+				if (!Model.SaveNotInProgress)
+				{
+					return;
+				}
+
+				var controller = ProductControllerHolder.GetController(WidgetId.ElectronicId);
+
+				// Staging, unit type and a 10000 Hz sampling rate are set on both channels before
+				// any values go out, even when one axis is not running.
+				controller.WriteInputSystemStageArbitraryVector(EChannel.ChannelX);
+				controller.WriteInputSystemStageArbitraryVector(EChannel.ChannelY);
+				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.ChannelX, EUnitType.A);
+				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.ChannelY, EUnitType.A);
+				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.ChannelX, 10000f);
+				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.ChannelY, 10000f);
+
+				// The flag is cleared inside the lock so that a concurrent caller sees the save as
+				// in progress, and only the background task sets it back.
+				Model.SaveNotInProgress = false;
+				Model.ProgressVisibility = Visibility.Visible;
+				PropagateModelChange(Model);
+
+				// Device writes of full vectors run off the calling thread; the lock is released
+				// before they finish.
+				Task.Run(() =>
+				{
+					SaveWaveformToArbitraryVector(axis0Values, axis1Values, controller);
+				});
+			}
+        }
+
+        private void SaveWaveformToArbitraryVector(
+                    (List<double> Axis0Times, List<double> Axis0Values) axis0Values,
+                    (List<double> Axis1Times, List<double> Axis1Values) axis1Values,
+                    IXprDriverDeviceController controller)
+        {
+            // Only running axes get new values; a stopped axis keeps whatever vector the device
+            // already holds.
+            if (Model.IsAxis0Running)
+            {
+                controller.WriteArbitraryVectorValues(EChannel.ChannelX, NormalizeValues(axis0Values.Axis0Values), 0);
+            }
+
+            if (Model.IsAxis1Running)
+            {
+                controller.WriteArbitraryVectorValues(EChannel.ChannelY, NormalizeValues(axis1Values.Axis1Values), 0);
+            }
+
+            // Running state for both axes is written after the vectors, so an axis starts with its
+            // new data already loaded.
+            controller.WriteInputSignalArbitraryVectorRunning(Model.IsAxis0Running, Model.IsAxis1Running);
+            ShowNotification(Resources.Localization.Localization.ValuesWriteSuccess, ENotificationType.Success, 5000);
+
+            // The model is marked running here even when both axis flags are false.
+            Model.WaveformRunning = true;
+			Model.SaveNotInProgress = true;
+			Model.ProgressVisibility = Visibility.Hidden;
+			PropagateModelChange(Model);
+        }
+
+        private List<float> NormalizeValues(List<double> currentValues)
+        {
+            // Every sample is scaled by 0.93 before writing; for example 1.0 becomes 0.93 and -0.5
+            // becomes -0.465.
+            return currentValues.Select(currentValue => (float)currentValue * 0.93f + 0f).ToList();
+        }
+
+        public void SetToDevice(int frequency, FloatWithIcon displacement,
+            FloatWithIcon transitionTime, FloatWithIcon phase, FloatWithIcon gain, FloatWithIcon offset,
+            FloatWithIcon xprSam0, FloatWithIcon xprResonanceFrequency0, FloatWithIcon xprQFactor0,
+            FloatWithIcon xprSam1, FloatWithIcon xprResonanceFrequency1, FloatWithIcon xprQFactor1,
+            bool isAxis0Running, bool isAxis1Running)
+        {
+            Model.Frequency = frequency;
+            Model.Displacement = displacement;
+            Model.TransitionTime = transitionTime;
+            Model.Gain = gain;
+            Model.Offset = offset;
+            Model.XprSamAxis0 = xprSam0;
+            Model.XprSamAxis1 = xprSam1;
+            Model.Phase = phase;
+            Model.QFactorAxis0 = xprQFactor0;
+            Model.QFactorAxis1 = xprQFactor1;
+            Model.ResonanceFrequencyAxis0 = xprResonanceFrequency0;
+            Model.ResonanceFrequencyAxis1 = xprResonanceFrequency1;
+            Model.IsAxis0Running = isAxis0Running;
+            Model.IsAxis1Running = isAxis1Running;
+
+            // The model must be fully updated before generation, which reads every parameter from
+            // it.
+            GenerateWaveform(true);
+            PropagateModelChange(Model);
+        }
+
+        public void StopWaveform()
+        {
+            // Both axes are stopped together, regardless of which ones were running.
+            ProductControllerHolder.GetController(WidgetId.ElectronicId).WriteInputSignalArbitraryVectorRunning(false, false);
+            Model.WaveformRunning = false;
+            PropagateModelChange(Model);
+        }
+
+        /// <summary>
+        /// Device readouts outside the inclusive range are replaced by the default and flagged as
+        /// default, so the view can tell stored values from fallbacks.
+        /// </summary>
+        private FloatWithIcon TryToGetValueFromDevice(float value, float minimum, float maximum, float defaultValue)
+        {
+            if (IsInRange(value, minimum, maximum))
+            {
+                return new FloatWithIcon(value);
+            }
+
+            return new FloatWithIcon(defaultValue, isDefault: true);
+        }
+
+        private bool IsInRange(float value, float minimum, float maximum)
+        {
+            // Both bounds are inclusive; NaN fails both comparisons and falls back to the default.
+            return value >= minimum && value <= maximum;
+        }
+
+        private void UpdatePlot((List<double> Axis0Times, List<double> Axis0Values) axis0Values,
+                (List<double> Axis1Times, List<double> Axis1Values) axis1Values)
+        {
+            // Values are multiplied by 1000 for display only, so 0.00045 plots as 0.45; the device
+            // gets the unscaled values. Times and values are paired by index and must have equal
+            // length.
+            var points0 = axis0Values.Axis0Times.Select((tim, index) => new ObservablePoint(tim, axis0Values.Axis0Values[index] * 1000d));
+            var points1 = axis1Values.Axis1Times.Select((tim, index) => new ObservablePoint(tim, axis1Values.Axis1Values[index] * 1000d));
+            Model.VectorPoints0 = new ChartValues<ObservablePoint>(points0);
+            Model.VectorPoints1 = new ChartValues<ObservablePoint>(points1);
+        }
+    }
+}
