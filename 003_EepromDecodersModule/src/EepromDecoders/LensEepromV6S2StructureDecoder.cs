@@ -108,61 +108,61 @@ namespace EepromDecodersModule.EepromDecoders
                     "Drift Parameter Temperature",
                     185,
                     10,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 10.0 - 10.0)),
                 new EepromValue(
                     "Drift Gain Tempco",
                     195,
                     10,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 1250000.0 - 0.0004)),
                 new EepromValue(
                     "Drift Gain 1",
                     205,
                     10,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 100000.0)),
                 new EepromValue(
                     "Drift Gain 2",
                     215,
                     10,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 100000.0)),
                 new EepromValue(
                     "Drift Gain 3",
                     225,
                     10,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 100000.0)),
                 new EepromValue(
                     "Drift time constant 1 up",
                     235,
                     9,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value/20.0)),
                 new EepromValue(
                     "Drift time constant 1 down",
                     244,
                     9,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (float)((ushort)value / 20.0)),
                 new EepromValue(
                     "Drift time constant 2",
                     253,
                     9,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (ushort) value),
                 new EepromValue(
                     "Drift time constant 3",
                     262,
                     9,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (ushort)value*20),
                 new EepromValue(
                     "Number of series",
                     272,
                     4,
-                    EValueType.Int,
+                    EValueType.Uint16,
                     value => (ushort)value + 1)
             };
         }
@@ -191,8 +191,9 @@ namespace EepromDecodersModule.EepromDecoders
             // Single throws if "Number of series" is absent or duplicated in the header table, so
             // that name must stay unique.
             var NumberOfSeries = eepromValues.Single(eepromValue => eepromValue.Name.Equals("Number of series")).GetValue();
-            // Series reading is given the announced count plus the values 10 and 5; the count
-            // comes from the already scaled header value, so it is at least 1.
+            // Series reading is given the announced count, the at most 10 series the layout holds
+            // and the 5 points of each; the count comes from the already scaled header value, so
+            // it is at least 1.
             var temperatureSeries = DecodeTemperatureSeries(bytes, (int)NumberOfSeries, 10, 5);
 
             return new LensEepromStructure(eepromValues, temperatureSeries);

@@ -4,7 +4,7 @@ namespace EepromDecodersModule.EepromDecoders
 {
     public class MeasurementSeriesPointV2
     {
-        private const int TemperatureSeriesHeaderLength = 14;
+        public const int TemperatureSeriesHeaderLength = 14;
 
         public MeasurementSeriesPointV2(int seriesStartIndex, int pointOffset)
         {

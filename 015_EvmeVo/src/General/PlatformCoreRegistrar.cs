@@ -2,7 +2,7 @@ using System.Reflection;
 using EvmeVo.Device.Gardasoft;
 using EvmeVo.Device.Zendalin;
 using EvmeVo.Services;
-using JalvinixProductUtils.Module;
+using OptoProductUtils.Module;
 using Unity;
 using Unity.Injection;
 using Unity.Lifetime;

@@ -6,7 +6,7 @@ using EvmeVo.Holders;
 using EvmeVo.KnowledgeBase;
 using LorsaLix.Dtos;
 using LorsaLix.Enums;
-using JalvinixProductUtils.Module;
+using OptoProductUtils.Module;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

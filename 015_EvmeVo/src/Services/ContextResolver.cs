@@ -4,7 +4,7 @@ using System.Linq;
 using EvmeVo.Dtos;
 using EvmeVo.KnowledgeBase;
 using LorsaLix.Dtos;
-using JalvinixProductUtils.Module;
+using OptoProductUtils.Module;
 using Unity;
 using Unity.Resolution;
 

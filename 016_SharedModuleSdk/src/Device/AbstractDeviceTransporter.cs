@@ -40,6 +40,14 @@ namespace SharedModuleSdk.Device
             return Driver.GoToDfuModeLocked();
         }
 
+        /// <summary>
+        /// Opens the serial port the device is on, by its name (e.g. "COM3").
+        /// </summary>
+        public bool Connect(IDevicePort port)
+        {
+            return Driver.ConnectLocked(port.Name);
+        }
+
         public void Disconnect()
         {
             Driver.DisconnectLocked();

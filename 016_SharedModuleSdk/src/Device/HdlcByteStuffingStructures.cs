@@ -2,15 +2,16 @@ namespace SharedModuleSdk.Device
 {
     /// <summary>
     /// Written at frame index 2 and echoed by replies, which the driver uses to match them.
-    /// SetValue restarts at 16, so the members after it are 17–21.
+    /// Store is 5 and Load is 4, as the device numbers them; SetValue restarts at 16, so the
+    /// members after it are 17–21.
     /// </summary>
     public enum ECommandId
     {
         GetFirmwareIdentification = 1,
         GetStatus,
         StartSelfTest,
-        StoreSnapshotConfiguration,
-        LoadSnapshotConfiguration,
+        StoreSnapshotConfiguration = 5,
+        LoadSnapshotConfiguration = 4,
         SetValue = 16,
         GetValue,
         SetMultipleValues,

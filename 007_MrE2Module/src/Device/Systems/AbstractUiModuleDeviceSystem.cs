@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using LorsaLix.Device;
-using JalvinixProductUtils.Module;
+using OptoProductUtils.Module;
 using GeneralModuleUi.Device;
 using GeneralModuleUi.Mvvm.Module;
 using Unity.Attributes;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Threading;
 using LorsaLix.Device;
-using JalvinixProductUtils.Module;
+using OptoProductUtils.Module;
 using GeneralModuleUi.Mvvm;
 using GeneralModuleUi.Mvvm.Module;
 

@@ -1,0 +1,8 @@
+namespace LorsaLix.Device
+{
+    public enum EConnectionType
+    {
+        COM_PORT,
+        ETHERNET
+    }
+}

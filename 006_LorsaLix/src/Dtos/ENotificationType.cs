@@ -1,0 +1,10 @@
+namespace LorsaLix.Dtos
+{
+    public enum ENotificationType
+    {
+        Success,
+        Info,
+        Warning,
+        Error
+    }
+}
