@@ -3,14 +3,16 @@ using LorsaLix.Dtos;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using LorsaLix.Device;
 
 namespace MrE2ModuleSdk.Device
 {
     /// <summary>
     /// In-memory device link used in place of hardware. Input-signal and signal-generator values
-    /// written through it are kept in a dictionary and read back. Every other getter returns a
-    /// fixed value, and every other setter does nothing.
+    /// written through it are kept in a dictionary and read back, and the board and mirror EEPROMs
+    /// are kept as byte images. Every other getter returns a fixed value, and every other setter
+    /// does nothing.
     /// </summary>
     public class DummyMrE2ForMr15Dash30Transporter : IMrE2ForMr15Dash30Transporter
     {
@@ -19,6 +21,13 @@ namespace MrE2ModuleSdk.Device
         /// written, so readers must convert rather than cast where the stored type can differ.
         /// </summary>
         private readonly IDictionary<EmrE2ForMr15Dash30Registers, object> _registers = new ConcurrentDictionary<EmrE2ForMr15Dash30Registers, object>();
+
+        /// <summary>
+        /// The board EEPROM (128 bytes) and the mirror EEPROM (1024 bytes), the sizes the EEPROM
+        /// widgets read. Unlike the registers they keep their content across Connect.
+        /// </summary>
+        private readonly byte[] _boardEeprom = new byte[128];
+        private readonly byte[] _mirrorEeprom = CreateMirrorEeprom();
 
         /// <summary>
         /// Keys for the registers that this class stores. Only these values survive a write and a
@@ -109,34 +118,52 @@ namespace MrE2ModuleSdk.Device
             _registers.Add(EmrE2ForMr15Dash30Registers.InputSignalSignalGeneratorPhaseDelayY, 0.0);
         }
 
-        public string GetProductSerialNumber()
+        /// <summary>
+        /// A mirror EEPROM that reads as valid: product serial "PPPP1234" at byte 6, versions 0 at
+        /// bytes 1-2 with their CRC-8 at byte 0, and the CRC-16 of the data (bytes 5 to 1013) at
+        /// bytes 3-4, high byte first.
+        /// </summary>
+        private static byte[] CreateMirrorEeprom()
         {
-            return "PPPP1234";
+            var eeprom = new byte[1024];
+            System.Text.Encoding.UTF8.GetBytes("PPPP1234", 0, 8, eeprom, 6);
+            var crcCcittManager = new GeneralModuleCore.Services.CrcCcittManager();
+            eeprom[0] = crcCcittManager.CrcCcitt8Bit(new[] {eeprom[1], eeprom[2]});
+            var dataCrc = crcCcittManager.CrcCcitt16Bit(eeprom.Skip(5).Take(1009).ToArray());
+            eeprom[3] = (byte) (dataCrc >> 8);
+            eeprom[4] = (byte) dataCrc;
+            return eeprom;
         }
 
         /// <summary>
-        /// Returns null rather than an empty array, whatever index and length are given. Callers
-        /// must handle null.
+        /// The eight bytes at offset 6 of the mirror EEPROM, as the real transporter reads them.
+        /// </summary>
+        public string GetProductSerialNumber()
+        {
+            return System.Text.Encoding.UTF8.GetString(_mirrorEeprom, 6, 8);
+        }
+
+        /// <summary>
+        /// A copy of the bytes from index; a range past the end gives the bytes up to the end.
         /// </summary>
         public byte[] GetMirrorEepromBytes(int index, int length)
         {
-            return null;
+            return _mirrorEeprom.Skip(index).Take(length).ToArray();
         }
 
-        /// <summary>
-        /// Returns null for any range, the same as the mirror EEPROM read.
-        /// </summary>
         public byte[] GetBoardEepromBytes(int index, int length)
         {
-            return null;
+            return _boardEeprom.Skip(index).Take(length).ToArray();
         }
 
         public void SetMirrorEepromBytes(int index, byte[] inputBytes)
         {
+            Array.Copy(inputBytes, 0, _mirrorEeprom, index, inputBytes.Length);
         }
 
         public void SetBoardEepromBytes(int index, byte[] inputBytes)
         {
+            Array.Copy(inputBytes, 0, _boardEeprom, index, inputBytes.Length);
         }
 
         public bool IsConnected()

@@ -9,7 +9,7 @@ namespace MrE2ModuleSdk.Device {
     /// transporter member for member, so adding or renaming an operation means changing all three
     /// interfaces together.
     /// </summary>
-    public interface IMrE2ForMr15Dash30DeviceController : ISpecificDeviceController {
+    public interface IMrE2ForMr15Dash30DeviceController : ISpecificZendalinDeviceController {
         string GetProductSerialNumber();
 
         int GetBoardFirmwareId();

@@ -43,10 +43,18 @@ namespace MrE2ModuleSdk.Device
 			// run even if the connection failed.
 			Connect(port);
 
-			var productTypeSerialNumber = GetProductSerialNumber();
+			AssignProducts();
 
 			ChangeModeToSimple();
 			Disconnect();
+		}
+
+		/// <summary>
+		/// Reads the serial number of the mirror on the connected board into a new product list.
+		/// </summary>
+		public void AssignProducts()
+		{
+			var productTypeSerialNumber = GetProductSerialNumber();
 
 			// The list is replaced, not appended to, so it holds at most one entry after each
 			// probe.
@@ -77,6 +85,14 @@ namespace MrE2ModuleSdk.Device
 			if (status)
 				_transporter.ChangeModeToPro();
 			return status;
+		}
+
+		/// <summary>
+		/// The MR-E-2 is reached over a COM port only, so an IP address connection always fails.
+		/// </summary>
+		public bool Connect(IIpAddressPortPair ipAddressPortPair)
+		{
+			return false;
 		}
 
 		public void Disconnect()
@@ -176,6 +192,16 @@ namespace MrE2ModuleSdk.Device
 		public void ResetErrorFlags()
 		{
 			_transporter.ResetErrorFlags();
+		}
+
+		/// <summary>
+		/// Ends the session as the startup probe does: the board goes back to simple mode before the
+		/// port closes, so it does not stay in pro mode after the program exits.
+		/// </summary>
+		public void CleanUpDevice()
+		{
+			ChangeModeToSimple();
+			Disconnect();
 		}
 
 		public int GetEepromVersion()

@@ -65,7 +65,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns major version of updated EEPROM.</returns>
         public int GetEepromVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.EepromVersionMajor);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.DeviceEepromStructure);
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns minor version of updated EEPROM.</returns>
         public int GetEepromSubVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.EepromVersionMinor);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.DeviceEepromSubVersion);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns one character that represents the branch of the Board software.</returns>
         public int GetBoardFirmwareBranch()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.FirmwareBranch);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.FwBranch);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace MrE2ModuleSdk.Device
         public char GetBoardFirmwareType()
         {
             // The register value is cast straight to a character code.
-            return (char) GetSystemRegisterValue((int) MrE2Registers.FirmwareType);
+            return (char) GetSystemRegisterValue((int) ESystemValueRegisters.FwType);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns major version of Board software</returns>
         public int GetBoardFirmwareMajorVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.FirmwareVersionMajor);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.FwVersionMajor);
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns minor version of Board software</returns>
         public int GetBoardFirmwareMinorVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.FirmwareVersionMinor);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.FwVersionMinor);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns revision version of Board firmware.</returns>
         public int GetBoardFirmwareRevisionVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.FirmwareVersionRevision);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.FwVersionRevision);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns build version of Board software.</returns>
         public int GetBoardFirmwareBuildVersion()
         {
-            return GetSystemRegisterValue((int) MrE2Registers.FirmwareVersionBuild);
+            return GetSystemRegisterValue((int) ESystemValueRegisters.FwBuild);
         }
 
         /// <summary>
@@ -491,15 +491,15 @@ namespace MrE2ModuleSdk.Device
 
             SetRegisterValueMrE2(new KeyValuePair<EmrE2Registers, ValueType>(
                 axis == EAxis.X
-                    ? EmrE2Registers.InputStageSystemX
-                    : EmrE2Registers.InputStageSystemY, (int) systemId));
+                    ? EmrE2Registers.InputSignalStageSystemX
+                    : EmrE2Registers.InputSignalStageSystemY, (int) systemId));
         }
 
         public EmrE2InputStageSystems ReadActiveInputStageSystem(EAxis axis)
         {
             int result = GetSingleRegisterValueInt(axis == EAxis.X
-                ? EmrE2Registers.InputStageSystemX
-                : EmrE2Registers.InputStageSystemY);
+                ? EmrE2Registers.InputSignalStageSystemX
+                : EmrE2Registers.InputSignalStageSystemY);
 
             // -1 is the failed-read value of GetSingleRegisterValueInt and maps to Unknown.
             if (result == -1)
@@ -1536,7 +1536,7 @@ namespace MrE2ModuleSdk.Device
             List<byte[]> ids = GetRegisterIdsBytesArray(new int[] {(int) registerId});
 
             byte[] command =
-                ConstructMessage(ECommandId.ReadSingleRegister, ids, null, 1);
+                ConstructMessage(ECommandId.GetValue, ids, null, 1);
 
             byte[] response = Driver.SendMessageWithResponseLocked(command, CalculateResponseLength(1));
 
@@ -1559,7 +1559,7 @@ namespace MrE2ModuleSdk.Device
             List<byte[]> registerIdsBytesArray =
                 GetRegisterIdsBytesArray(Array.ConvertAll(registerIds, input => (int) input));
 
-            byte[] command = ConstructMessage(ECommandId.ReadMultipleRegisters, registerIdsBytesArray, null,
+            byte[] command = ConstructMessage(ECommandId.GetMultipleValues, registerIdsBytesArray, null,
                 numberOfRegisters);
 
             byte[] response =

@@ -8,7 +8,7 @@ namespace XprDriverModuleSdk.Device
     /// <summary>
     /// Controller object for the Xpr Driver device.
     /// </summary>
-    public interface IXprDriverDeviceController : ISpecificDeviceController
+    public interface IXprDriverDeviceController : ISpecificZendalinDeviceController
     {
         /// <summary>
         /// Get the Id of the firmware installed in the device.

@@ -40,7 +40,6 @@ namespace XprDriverModuleSdk.Device
                 return;
             }
 
-            ProductTypesList = new List<ProductProperties>();
             AssignProductPropertiesList(port);
         }
 
@@ -53,16 +52,25 @@ namespace XprDriverModuleSdk.Device
             // The constructor itself opens a connection, reads the serial and closes it again, so
             // building a controller with a port costs a full round trip to the device.
             Connect(port);
-            var serial = GetProductSerialNumber();
+            AssignProducts();
             // The device is put back into simple mode before disconnecting, since Connect had
             // switched it to pro mode.
             ChangeModeToSimple();
             Disconnect();
+        }
+
+        /// <summary>
+        /// Reads the serial number of the actuator on the board into a new product list.
+        /// </summary>
+        public void AssignProducts()
+        {
+            var serial = GetProductSerialNumber();
+            ProductTypesList = new List<ProductProperties>();
             // A failed EEPROM read yields a null serial; the product is then left out and the list
             // stays empty rather than holding a null entry.
             if (serial != null)
             {
-                ProductTypesList.Add(new ProductProperties(new ProductType("XPR-Actuator"), serial));
+                ProductTypesList.Add(new ProductProperties(new ProductType("XPR-Actuator (XPR-Driver)"), serial));
             }
         }
 
@@ -75,7 +83,7 @@ namespace XprDriverModuleSdk.Device
         /// <summary>
         /// Property to get all the product properties types and serial numbers.
         /// </summary>
-        public List<ProductProperties> ProductTypesList { get; }
+        public List<ProductProperties> ProductTypesList { get; private set; }
 
         /// <summary>
         /// By connecting to the device, the driver mode is changed to PRO.
@@ -92,6 +100,15 @@ namespace XprDriverModuleSdk.Device
                 _transporter.ChangeModeToPro();
             }
             return isConnected;
+        }
+
+        /// <summary>
+        /// The XPR-Driver is reached over a COM port only, so an IP address connection always
+        /// fails.
+        /// </summary>
+        public bool Connect(IIpAddressPortPair ipAddressPortPair)
+        {
+            return false;
         }
 
         /// <inheritdoc />
@@ -275,6 +292,15 @@ namespace XprDriverModuleSdk.Device
         public void ResetErrorFlags()
         {
         }
+
+        /// <summary>
+        /// Stops the arbitrary vector waveform on both channels.
+        /// </summary>
+        public void CleanUpDevice()
+        {
+            WriteInputSignalArbitraryVectorRunning(false, false);
+        }
+
         /// <inheritdoc />
         public bool GoToDfuMode()
         {

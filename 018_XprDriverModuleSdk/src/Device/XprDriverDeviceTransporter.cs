@@ -29,25 +29,25 @@ namespace XprDriverModuleSdk.Device
         /// <inheritdoc />
         public int GetBoardFirmwareMajorVersion()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionMajor);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.FwVersionMajor);
         }
 
         /// <inheritdoc />
         public int GetBoardFirmwareMinorVersion()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionMinor);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.FwVersionMinor);
         }
 
         /// <inheritdoc />
         public int GetBoardFirmwareRevisionVersion()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionRevision);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.FwVersionRevision);
         }
 
         /// <inheritdoc />
         public int GetBoardFirmwareBuildVersion()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionBuild);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.FwBuild);
         }
 
         /// <inheritdoc />
@@ -281,19 +281,19 @@ namespace XprDriverModuleSdk.Device
         /// <inheritdoc />
         public int GetBoardFirmwareBranch()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionBranch);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.FwBranch);
         }
 
         /// <inheritdoc />
         public char GetBoardFirmwareType()
         {
-            return (char)GetSystemRegisterValue((int)FirmwareVersions.FirmwareVersionTypeLetter);
+            return (char)GetSystemRegisterValue((int)ESystemValueRegisters.FwType);
         }
 
         /// <inheritdoc />
         public int GetEepromVersion()
         {
-            return GetSystemRegisterValue((int)FirmwareVersions.EepromVersion);
+            return GetSystemRegisterValue((int)ESystemValueRegisters.DeviceEepromStructure);
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace XprDriverModuleSdk.Device
         private KeyValuePair<XprDriverRegisters, ValueType> GetSingleXprRegisterValueBytes(XprDriverRegisters registerId)
         {
             var registerIds = GetRegisterIdsBytesArray(new[] { (int)registerId });
-            var requestedMessage = ConstructMessage(ECommandId.ReadTitaniumRegisters, registerIds, null, 1);
+            var requestedMessage = ConstructMessage(ECommandId.GetValue, registerIds, null, 1);
             var response = Driver.SendMessageWithResponseLocked(requestedMessage, CalculateResponseLength(1));
             // Without a response an empty pair with a null value is returned, which the caller
             // above turns into -1.

@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using XprDriverModuleSdk.Device;
+using XprDriverModuleSdk.Utils;
+using Xunit;
+
+namespace OptoProduct.Tests.Xpr
+{
+    /// <summary>
+    /// The frames the real XPR-Driver transporter sends for the board: register reads, firmware
+    /// registers and actuator EEPROM reads, with a driver that records frames instead of a port.
+    /// </summary>
+    public class XprDriverDeviceTransporterTests
+    {
+        private readonly RecordingDriver _driver = new RecordingDriver();
+        private readonly XprDriverDeviceTransporter _transporter = new XprDriverDeviceTransporter();
+
+        public XprDriverDeviceTransporterTests()
+        {
+            _transporter.Driver = _driver;
+        }
+
+        private static byte[] ValueReply(byte b0, byte b1, byte b2, byte b3)
+        {
+            return new byte[] {0x7E, 0x00, 0x11, 0x04, b0, b1, b2, b3, 0x00, 0x00, 0x7E};
+        }
+
+        [Fact]
+        public void BoardRegistersAreReadWithGetValueFrames()
+        {
+            _driver.Replies.Enqueue(ValueReply(0x00, 0x00, 0x00, 0x20));
+            _driver.Replies.Enqueue(ValueReply(0x00, 0x00, 0x00, 0x6A));
+            _driver.Replies.Enqueue(ValueReply(0x00, 0x00, 0x00, 0x02));
+
+            Assert.Equal(32, _transporter.ReadTemperature());
+            Assert.Equal('j', _transporter.GetBoardFirmwareType());
+            Assert.Equal(2, _transporter.GetEepromVersion());
+
+            Assert.Equal(new byte[] {0x7E, 0x00, 0x11, 0x02, 0x22, 0x00, 0x00, 0x00, 0x7E}, _driver.Sent[0]);
+            Assert.Equal(new byte[] {0x10, 0x02}, _driver.Sent[1][4..6]);
+            Assert.Equal(new byte[] {0x21, 0x00}, _driver.Sent[2][4..6]);
+        }
+
+        [Fact]
+        public void ActuatorEepromBytesAreScaledAndNoReplyGivesNaN()
+        {
+            // GetVector replies: data from byte 4; SAM is read little-endian (0x07D0 = 2000).
+            _driver.Replies.Enqueue(new byte[] {0x7E, 0x00, 0x15, 0x01, 90, 0x00, 0x00, 0x7E});
+            _driver.Replies.Enqueue(new byte[] {0x7E, 0x00, 0x15, 0x02, 0xD0, 0x07, 0x00, 0x00, 0x7E});
+            _driver.Replies.Enqueue(null);
+
+            Assert.Equal(0.45f, _transporter.ReadNominalDisplacement(), 5);
+            Assert.Equal(2.0f, _transporter.ReadXprSam(EChannel.Channel1), 5);
+            Assert.True(float.IsNaN(_transporter.ReadQFactor(EChannel.Channel0)));
+
+            // Device EEPROM vector 0x2100, index 0x116E, length 1; channel 1 SAM at 0x1178.
+            Assert.Equal(new byte[] {0x7E, 0x00, 0x15, 0x05, 0x21, 0x00, 0x11, 0x6E, 0x01}, _driver.Sent[0][..9]);
+            Assert.Equal(new byte[] {0x11, 0x78, 0x02}, _driver.Sent[1][6..9]);
+        }
+
+        /// <summary>
+        /// Records the frames handed to the driver and answers reads from a queue.
+        /// </summary>
+        private class RecordingDriver : IXprDriverDeviceDriver
+        {
+            public readonly List<byte[]> Sent = new List<byte[]>();
+            public readonly Queue<byte[]> Replies = new Queue<byte[]>();
+
+            public bool SendMessageNoResponseLocked(byte[] message)
+            {
+                Sent.Add(message);
+                return true;
+            }
+
+            public byte[] SendMessageWithResponseLocked(byte[] message, int responseLength)
+            {
+                Sent.Add(message);
+                return Replies.Dequeue();
+            }
+
+            public bool ConnectLocked(string portName) => true;
+            public void DisconnectLocked() { }
+            public bool IsConnectedLocked() => true;
+            public bool ReconnectLocked() => true;
+            public bool ChangeModeToProLocked() => true;
+            public bool ChangeModeToSimpleLocked() => true;
+            public bool GoToDfuModeLocked() => true;
+        }
+    }
+}
