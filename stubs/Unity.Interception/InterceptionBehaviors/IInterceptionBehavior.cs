@@ -1,0 +1,25 @@
+// Stand-in for Unity.Interception's IInterceptionBehavior: code run around every call through an intercepting proxy.
+using System;
+using System.Collections.Generic;
+using Unity.Interception.PolicyInjection.Pipeline;
+
+namespace Unity.Interception.InterceptionBehaviors
+{
+    public interface IInterceptionBehavior
+    {
+        /// <summary>
+        /// Runs the behaviour; getNext()(input, getNext) hands the call on to the next behaviour or the target.
+        /// </summary>
+        IMethodReturn Invoke(IMethodInvocation input, GetNextInterceptionBehaviorDelegate getNext);
+
+        /// <summary>
+        /// Interfaces the proxy must implement besides the intercepted one.
+        /// </summary>
+        IEnumerable<Type> GetRequiredInterfaces();
+
+        /// <summary>
+        /// A behaviour that returns false is left out of the pipeline.
+        /// </summary>
+        bool WillExecute { get; }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity.Interception's IMethodInvocation: one intercepted call as the behaviours see it.
+using System;
+using System.Reflection;
+
+namespace Unity.Interception.PolicyInjection.Pipeline
+{
+    public interface IMethodInvocation
+    {
+        MethodBase MethodBase { get; }
+
+        object Target { get; }
+
+        /// <summary>
+        /// The call's arguments; a behaviour that changes one before calling on changes what the target gets.
+        /// </summary>
+        object[] Arguments { get; }
+
+        IMethodReturn CreateMethodReturn(object returnValue);
+
+        IMethodReturn CreateExceptionMethodReturn(Exception exception);
+    }
+}
