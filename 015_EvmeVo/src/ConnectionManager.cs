@@ -4,7 +4,7 @@ using GeneralModuleCore.Services;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo
 {

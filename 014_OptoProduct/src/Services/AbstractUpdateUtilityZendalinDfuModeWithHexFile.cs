@@ -11,7 +11,7 @@ using EvmeVo.Dtos;
 using EvmeVo.Services;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 #endregion
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OptoProduct.Resources.Localization;
 using EvmeVo.Dtos;
-using EvmeVo.PlatformExtensions;
 using EvmeVo.Services;
 using LorsaLix.Dtos;
 using OptoProductUtils.Module;

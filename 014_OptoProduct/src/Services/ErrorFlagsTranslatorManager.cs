@@ -4,7 +4,7 @@ using System.Linq;
 using OptoProduct.Resources.Localization;
 using EvmeVo.Services;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 #endregion
 

@@ -4,8 +4,6 @@ using System;
 using EvmeVo.Services;
 using LorsaLix.Dtos;
 using Unity;
-using Unity.Attributes;
-using Unity.Interception.Interceptors.TypeInterceptors.VirtualMethodInterception;
 
 #endregion
 

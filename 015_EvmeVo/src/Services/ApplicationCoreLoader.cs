@@ -5,7 +5,6 @@ using EvmeVo.General;
 using EvmeVo.Holders;
 using EvmeVo.KnowledgeBase;
 using LorsaLix.Dtos;
-using LorsaLix.Enums;
 using OptoProductUtils.Module;
 using System;
 using System.Collections.Generic;
@@ -315,9 +314,9 @@ namespace EvmeVo.Services
 
         private IList<IModuleRegistrar> LoadModules()
         {
-            // A relative path, resolved against the process working directory, which may differ
-            // from the executable folder; a missing folder makes Directory.GetDirectories throw.
-            string modulesDirectory = @".\" + "Modules" + @"\";
+            // The folder beside the executable, whatever the working directory; a missing folder
+            // makes Directory.GetDirectories throw.
+            string modulesDirectory = Path.Combine(AppContext.BaseDirectory, "Modules");
             return LoadModules(modulesDirectory).ToList();
         }
 

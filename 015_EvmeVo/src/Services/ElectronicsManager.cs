@@ -10,7 +10,7 @@ using EvmeVo.Dtos;
 using LorsaLix;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Services
 {

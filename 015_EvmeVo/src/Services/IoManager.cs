@@ -6,7 +6,7 @@ using LorsaLix.Device;
 using LorsaLix.Dtos;
 using System;
 using System.ComponentModel.Composition;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Services
 {

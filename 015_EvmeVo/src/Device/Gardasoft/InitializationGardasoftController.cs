@@ -1,6 +1,6 @@
 using LorsaLix.Device;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.Gardasoft
 {

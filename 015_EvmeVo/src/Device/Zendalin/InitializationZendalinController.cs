@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using EvmeVo.Device.Zendalin;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.Zendalin
 {

@@ -1,7 +1,7 @@
 using EvmeVo.KnowledgeBase;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.Zendalin
 {

@@ -1,0 +1,9 @@
+namespace OptoProduct.Dto
+{
+    public enum EUpdateOperations
+    {
+        GetDfuDevices,
+        UpdateFirmware,
+        GetBackFromDfu
+    }
+}

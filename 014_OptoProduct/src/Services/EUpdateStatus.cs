@@ -1,0 +1,11 @@
+namespace OptoProduct.Services
+{
+    public enum EUpdateStatus
+    {
+        UpdateSuccess,
+        UpdateError,
+        FilePathMissingError,
+        FileNotExistError,
+        NoDfuDevice
+    }
+}

@@ -1,0 +1,9 @@
+using LorsaLix.Dtos;
+
+namespace OptoProduct.Services
+{
+    public interface IErrorFlagsTranslatorManager
+    {
+        string GetErrorMessage(ElectronicType electronicId, IDeviceErrorState error);
+    }
+}

@@ -1,0 +1,8 @@
+using GeneralModuleCore.Device.Gardasoft;
+
+namespace EvmeVo.Device.Gardasoft
+{
+    public interface IInitializationGardasoftDeviceDriver : IGardasoftGeneralDeviceDriver
+    {
+    }
+}

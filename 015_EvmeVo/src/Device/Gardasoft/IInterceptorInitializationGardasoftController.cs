@@ -1,0 +1,8 @@
+using LorsaLix.Device;
+
+namespace EvmeVo.Device.Gardasoft
+{
+    public interface IInterceptorInitializationGardasoftController : IInterceptorInitializationController
+    {
+    }
+}

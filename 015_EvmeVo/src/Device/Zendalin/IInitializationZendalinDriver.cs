@@ -1,0 +1,8 @@
+using GeneralModuleCore.Device.Zendalin;
+
+namespace EvmeVo.Device.Zendalin
+{
+    public interface IInitializationZendalinDriver : IZendalinDeviceDriver
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using LorsaLix.Device;
+
+namespace EvmeVo.Device.Zendalin
+{
+    public interface IInterceptorInitializationZendalinController : IInterceptorInitializationController
+    {
+    }
+}
