@@ -1,5 +1,6 @@
 using System;
 using GeneralModuleCore.Services;
+using GeneralModuleUi.Services;
 using LorsaLix;
 using LorsaLix.Device;
 

@@ -1,6 +1,6 @@
 using LorsaLix.Device;
 
-namespace MrE2Module.Holders
+namespace GeneralModuleCore.Dtos
 {
     /// <summary>
     /// Pairs a device port with the controller that drives it. Both are fixed at construction.

@@ -2,10 +2,10 @@ using System.Windows.Controls;
 using LorsaLix.Device;
 using OptoProductUtils.Module;
 using GeneralModuleUi.Device;
-using GeneralModuleUi.Mvvm.Module;
-using Unity.Attributes;
+using GeneralModuleUi.Mvvm.Module.ViewModel;
+using Unity;
 
-namespace MrE2Module.Device.Systems
+namespace GeneralModuleUi.Device
 {
     public abstract class AbstractUiModuleDeviceSystem<TCoreSystem, TViewModel, TView> :
         AbstractUiDeviceSystem<TCoreSystem, TViewModel, TView>

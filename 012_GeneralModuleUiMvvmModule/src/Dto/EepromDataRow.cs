@@ -1,4 +1,4 @@
-namespace MrE2Module.Dto
+namespace GeneralModuleUi.Dto
 {
     /// <summary>
     /// One row of memory. Index is the byte offset where Bytes start in the image.

@@ -1,14 +1,14 @@
 using LorsaLix.Device;
 
-namespace MrE2Module.Services
+namespace GeneralModuleUi.Services
 {
     /// <summary>
     /// Parses raw EEPROM bytes into a structure and checks or rewrites its checksum.
     /// </summary>
     public interface IEepromStructureManager
     {
-        EepromStructure InitializeStructure(byte[] eepromData);
-        void UpdateMirrorEepromCrc(ISpecificDeviceController controller, EepromStructure eepromStructure);
-        bool CheckEepromCrc(EepromStructure eepromStructure);
+        IEepromStructure InitializeStructure(byte[] eepromData);
+        void UpdateEepromCrc(ISpecificDeviceController controller, IEepromStructure eepromStructure);
+        bool CheckEepromCrc(IEepromStructure eepromStructure);
     }
 }

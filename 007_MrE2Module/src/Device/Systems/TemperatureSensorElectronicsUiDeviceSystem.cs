@@ -1,3 +1,4 @@
+using GeneralModuleUi.Device;
 using MrE2Module.Mvvm.ViewModels;
 using MrE2Module.Mvvm.Views;
 using MrE2Module.Resources.Localization;

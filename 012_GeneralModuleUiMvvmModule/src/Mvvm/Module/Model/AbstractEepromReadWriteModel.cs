@@ -1,8 +1,8 @@
 using System.Collections.ObjectModel;
-using MrE2Module.Dto;
+using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module;
 
-namespace MrE2Module.Mvvm.Models
+namespace GeneralModuleUi.Mvvm.Module.Model
 {
     /// <summary>
     /// Shared state of the EEPROM widgets: every row in memory, the rows shown on the current page,

@@ -1,7 +1,7 @@
 using System.Collections.Immutable;
 using LorsaLix.Dtos;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.Model
 {
     public class AbstractWidgetModel : AbstractShallowCloneable
     {
@@ -25,10 +25,10 @@ namespace GeneralModuleUi.Mvvm.Module
         public int Id { get; set; }
         public string ActionName { get; set; }
 
-        public ActionButtonContextMenuItem(string actionName, int id)
+        public ActionButtonContextMenuItem(string text, int actionId)
         {
-            ActionName = actionName;
-            Id = id;
+            ActionName = text;
+            Id = actionId;
         }
     }
 }

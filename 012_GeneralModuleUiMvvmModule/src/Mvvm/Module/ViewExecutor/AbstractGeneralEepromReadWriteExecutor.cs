@@ -1,47 +1,53 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using GeneralModuleUi.Mvvm.Module;
-using MrE2Module.Dto;
-using MrE2Module.Holders;
-using MrE2Module.Mvvm.Models;
-using MrE2Module.Resources.Localization;
-using MrE2Module.Services;
-using MrE2Module.Utils;
-using LorsaLix.Device;
+using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Services;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
+using Localization = GeneralModuleUi.Resources.Localization;
 
-namespace MrE2Module.Mvvm.ViewExecutors
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
-    /// Reads, edits, pages and writes EEPROM rows of 8 bytes. Subclasses do the device access and
-    /// CRC handling. Reads and writes run on background tasks and report through Model.Progress.
+    /// Reads, edits, pages and writes EEPROM rows of EepromRowLength bytes. Subclasses do the
+    /// device access and CRC handling. Reads and writes run on background tasks and report through
+    /// Model.Progress.
     /// </summary>
-    public abstract class AbstractEepromReadWriteViewExecutor<TModel> : AbstractWidgetViewExecutor<TModel>
+    public abstract class AbstractGeneralEepromReadWriteExecutor<TModel> : AbstractWidgetViewExecutor<TModel>
         where TModel : AbstractEepromReadWriteModel
     {
-        [Dependency]
-        public IMrE2ForMr15Dash30DeviceControllerHolder ProductControllersHolder { protected get; set; }
+        protected int MaxEepromIndex;
 
-        protected readonly int MaxEepromIndex;
+        protected readonly int EepromRowLength;
 
-        private IImportExportManager _importExportManager;
+        private readonly int _reparseEepromInterval;
 
-        [Dependency] public IImportExportManager ImportExport
-        {
-            set => _importExportManager = value;
-        }
+        private readonly int _bytesPerMessage;
 
         [Dependency]
         public IEepromStructureManager EepromStructureManager { protected get; set; }
 
 
-        protected AbstractEepromReadWriteViewExecutor(int maxEepromIndex)
+        /// <summary>
+        /// maxEepromIndex is the memory size in bytes, reparseEepromInterval the wait in ms between
+        /// the reparse and the read-back of a write, and bytesPerMessage the most bytes read in one
+        /// device call, in whole rows (at least one).
+        /// </summary>
+        protected AbstractGeneralEepromReadWriteExecutor(int maxEepromIndex, int eepromRowLength,
+            int reparseEepromInterval, int bytesPerMessage = 8)
+        {
+            MaxEepromIndex = maxEepromIndex;
+            EepromRowLength = eepromRowLength;
+            _reparseEepromInterval = reparseEepromInterval;
+            _bytesPerMessage = bytesPerMessage;
+        }
+
+        protected void UpdateMaxEepromIndex(int maxEepromIndex)
         {
             MaxEepromIndex = maxEepromIndex;
         }
@@ -62,11 +68,11 @@ namespace MrE2Module.Mvvm.ViewExecutors
         {
             if (selectedRow == null)
             {
-                // A row appended after the last one continues its address by 8. An empty list
-                // starts at 0.
+                // A row appended after the last one continues its address by one row length. An
+                // empty list starts at 0.
                 Model.EepromData.Add(Model.EepromData.Count != 0
-                    ? new EepromDataRow(Model.EepromData.Last().Index + 8, new byte[8])
-                    : new EepromDataRow(0, new byte[8]));
+                    ? new EepromDataRow(Model.EepromData.Last().Index + EepromRowLength, new byte[EepromRowLength])
+                    : new EepromDataRow(0, new byte[EepromRowLength]));
             }
             else
             {
@@ -75,7 +81,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
                 // the row goes to the front.
                 Model.EepromData.Insert(
                     Model.EepromData.IndexOf(Model.EepromData.FirstOrDefault(row => row.Equals(selectedRow))) + 1,
-                    new EepromDataRow(selectedRow.Index, new byte[8]));
+                    new EepromDataRow(selectedRow.Index, new byte[EepromRowLength]));
             }
 
             PropagateModelChange(Model);
@@ -100,16 +106,19 @@ namespace MrE2Module.Mvvm.ViewExecutors
 
         private int CropNumberOfRows(int numberOfRows)
         {
-            // At most MaxEepromIndex / 8 rows, for example 128 for a MaxEepromIndex of 1024.
-            numberOfRows = numberOfRows > MaxEepromIndex / 8 ? MaxEepromIndex / 8 : numberOfRows;
+            // At most MaxEepromIndex / EepromRowLength rows, for example 128 for a MaxEepromIndex
+            // of 1024 and rows of 8.
+            numberOfRows = numberOfRows > MaxEepromIndex / EepromRowLength ? MaxEepromIndex / EepromRowLength : numberOfRows;
             return numberOfRows;
         }
 
-        private static int CropStartIndex(int startIndex)
+        private int CropStartIndex(int startIndex)
         {
             startIndex = startIndex < 0 ? 0 : startIndex;
-            // The start index is kept within 0..1016.
-            startIndex = startIndex > 1016 ? 1016 : startIndex;
+            // The start index is kept within 0 and the start of the last row, for example 0..1016
+            // for a MaxEepromIndex of 1024 and rows of 8.
+            var lastRowStart = MaxEepromIndex - EepromRowLength;
+            startIndex = startIndex > lastRowStart ? lastRowStart : startIndex;
             return startIndex;
         }
 
@@ -119,9 +128,9 @@ namespace MrE2Module.Mvvm.ViewExecutors
             // The CRCs cover the whole memory. Unless the request already spans all rows from 0,
             // the full memory is read a second time for the check. Only the requested rows are
             // shown.
-            var eepromRows = startIndex == 0 && numberOfRows >= MaxEepromIndex / 8
+            var eepromRows = startIndex == 0 && numberOfRows >= MaxEepromIndex / EepromRowLength
                 ? rows
-                : GetEepromRow(MaxEepromIndex / 8, 0).ToList();
+                : GetEepromRow(MaxEepromIndex / EepromRowLength, 0).ToList();
 
             // A CRC mismatch only warns. The rows are still loaded.
             ValidateEepromCrc(eepromRows);
@@ -132,7 +141,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
             PropagateModelChange(Model);
         }
 
-        private void ValidateEepromCrc(List<EepromDataRow> eepromData)
+        protected void ValidateEepromCrc(List<EepromDataRow> eepromData)
         {
             if (!IsEepromCrcValid(eepromData))
             {
@@ -150,8 +159,9 @@ namespace MrE2Module.Mvvm.ViewExecutors
         }
 
         /// <summary>
-        /// Lazy: each row is read from the device, and progress advanced, only when it is
-        /// enumerated. Row i starts at startIndex + 8 * i, so a start of 16 gives 16, 24, 32.
+        /// Lazy: rows are read from the device, and progress advanced, only when they are
+        /// enumerated, bytesPerMessage bytes (whole rows) per device call. Row i starts at
+        /// startIndex + EepromRowLength * i, so a start of 16 gives 16, 24, 32 for rows of 8.
         /// </summary>
         protected IEnumerable<EepromDataRow> GetEepromRow(int numberOfRows, int startIndex)
         {
@@ -159,26 +169,36 @@ namespace MrE2Module.Mvvm.ViewExecutors
             PropagateModelChange(Model);
 
             var progressRate = 100.0 / numberOfRows;
-            var length = 8;
-            for (var i = 0; i < numberOfRows; i++)
+            var rowsPerMessage = Math.Max(1, _bytesPerMessage / EepromRowLength);
+            for (var i = 0; i < numberOfRows && startIndex + (i * EepromRowLength) < MaxEepromIndex; i += rowsPerMessage)
             {
-                var index = startIndex + (i * 8);
+                var index = startIndex + (i * EepromRowLength);
+                var length = Math.Min(rowsPerMessage, numberOfRows - i) * EepromRowLength;
 
-                // A row that reaches past MaxEepromIndex is the last one returned.
+                // A message that reaches past MaxEepromIndex is cut there, so its last row is
+                // shorter and is the last one returned.
                 if ((index + length) > MaxEepromIndex)
                 {
-                    length = index + length - MaxEepromIndex;
-                    i = numberOfRows;
+                    length = MaxEepromIndex - index;
                 }
 
-                Model.Progress += progressRate;
-                PropagateModelChange(Model);
+                var bytes = GetEepromBytes(index, length);
+                for (var offset = 0; offset < length; offset += EepromRowLength)
+                {
+                    Model.Progress += progressRate;
+                    PropagateModelChange(Model);
 
-                yield return new EepromDataRow(index, GetEepromBytes(index, length));
+                    yield return new EepromDataRow(index + offset, bytes.Skip(offset).Take(EepromRowLength).ToArray());
+                }
             }
         }
 
-        protected abstract void UpdateEepromCrc(EepromStructure eepromStructure);
+        /// <summary>
+        /// Rewrites the CRCs of the structure on the device. The default has no CRC to write.
+        /// </summary>
+        protected virtual void UpdateEepromCrc(IEepromStructure eepromStructure)
+        {
+        }
 
         public void WriteEeprom(bool isCrcUpdate)
         {
@@ -212,7 +232,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
 
                 // WriteValues ends at 98, and these steps add 0.5 + 1 + 0.5 to reach 100.
                 Model.Progress += 0.5;
-                Task.Delay(MrE2Constants.EepromMirror.ReparseEepromInterval).Wait();
+                Task.Delay(_reparseEepromInterval).Wait();
 
                 Model.Progress += 1;
                 UpdateRenderedDataWithCrc();
@@ -230,13 +250,24 @@ namespace MrE2Module.Mvvm.ViewExecutors
             UpdateRenderedEepromData();
         }
 
-        protected abstract void ReparseEeprom();
+        /// <summary>
+        /// Lets the device take over the written memory. The default has nothing to reparse.
+        /// </summary>
+        protected virtual void ReparseEeprom()
+        {
+        }
 
-        protected abstract void SetEepromBytes(EepromDataRow eepromDataRow);
+        /// <summary>
+        /// Writes the bytes at index to the device. The default writes nothing, for memories that
+        /// are only read.
+        /// </summary>
+        protected virtual void SetEepromBytes(int index, byte[] bytes)
+        {
+        }
 
         public abstract bool IsEepromCrcValid(List<EepromDataRow> eepromData);
 
-        private bool IsWritingConfirmed()
+        protected virtual bool IsWritingConfirmed()
         {
             return
                 MessageBox.Show(Localization.ConfirmEepromRewriteMessage, Localization.ConfirmEepromRewriteHeader,
@@ -247,10 +278,24 @@ namespace MrE2Module.Mvvm.ViewExecutors
 
         public abstract List<EepromDataRow> GetEepromDataWithUpdatedCrcAfterWrite();
 
-        public abstract void LockEepromWriting();
-        public abstract void UnlockEepromWriting();
+        /// <summary>
+        /// The defaults lock and unlock nothing, for devices without write protection.
+        /// </summary>
+        public virtual void LockEepromWriting()
+        {
+        }
 
-        public abstract void WriteNewEepromValuesWithCrc(bool isCrcUpdate);
+        public virtual void UnlockEepromWriting()
+        {
+        }
+
+        /// <summary>
+        /// The default writes the rows as they are, with no CRC update.
+        /// </summary>
+        public virtual void WriteNewEepromValuesWithCrc(bool isCrcUpdate)
+        {
+            WriteValues();
+        }
 
 
         protected void WriteValues()
@@ -265,51 +310,19 @@ namespace MrE2Module.Mvvm.ViewExecutors
             {
                 Model.Progress += progressStep;
                 PropagateModelChange(Model);
-                SetEepromBytes(vector);
+                SetEepromBytes(vector.Index, vector.Bytes);
             }
         }
 
-        public override void ExecuteMenuItem(int actionItemId)
+        protected void ShowExportFailOrSuccessNotification(bool isExported)
         {
-            // Menu ids: 1 imports and 2 exports. Other ids are ignored.
-            switch (actionItemId)
+            if (isExported)
             {
-                //import action
-                case 1:
-                    ImportEepromDataFile();
-                    break;
-
-                //export action
-                case 2:
-                    if (_importExportManager.ExportEepromDataFile(Model.EepromData.ToImmutableList()))
-                    {
-                        ShowNotification(Localization.ExportSuccess, ENotificationType.Success, 5000);
-                    }
-                    else
-                    {
-                        ShowNotification(Localization.ExportFailed, ENotificationType.Warning, 5000);
-                    }
-                    break;
-            }
-        }
-
-        private void ImportEepromDataFile()
-        {
-            // null means the import failed.
-            var import = _importExportManager.ImportEepromDataFile();
-
-            if (import != null)
-            {
-                // Imported data that fails the CRC check is still loaded, with a warning.
-                ValidateEepromCrc(import.ToList());
-                DispatchChangeEepromDataAction(import.ToList());
-                UpdateRenderedEepromData();
-
-                ShowNotification(Localization.ImportSuccess, ENotificationType.Success, 5000);
+                ShowNotification(Localization.ExportSuccess, ENotificationType.Success, 5000);
             }
             else
             {
-                ShowNotification(Localization.ImportFailed, ENotificationType.Warning, 5000);
+                ShowNotification(Localization.ExportFailed, ENotificationType.Warning, 5000);
             }
         }
 

@@ -3,9 +3,9 @@ using System.Threading;
 using LorsaLix.Device;
 using OptoProductUtils.Module;
 using GeneralModuleUi.Mvvm;
-using GeneralModuleUi.Mvvm.Module;
+using GeneralModuleUi.Mvvm.Module.Model;
 
-namespace MrE2Module.Mvvm.ViewExecutors
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
     /// Base for widgets whose model is refreshed on a background worker and pushed to the view

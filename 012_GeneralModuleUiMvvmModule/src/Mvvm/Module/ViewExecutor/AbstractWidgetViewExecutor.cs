@@ -1,11 +1,12 @@
 using System;
 using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Redux;
 using LorsaLix.Dtos;
 using Redux;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     public abstract class AbstractWidgetViewExecutor<TModel> : IWidgetViewExecutor<TModel>
         where TModel : AbstractWidgetModel

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
+using GeneralModuleUi.Mvvm.Module.Model;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
     /// Adds an awaitable read of values from the device.

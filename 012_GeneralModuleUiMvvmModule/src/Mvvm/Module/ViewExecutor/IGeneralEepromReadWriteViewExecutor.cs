@@ -1,15 +1,15 @@
 using System.Collections.Generic;
-using MrE2Module.Dto;
+using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm;
 using GeneralModuleUi.Mvvm.Module;
 
-namespace MrE2Module.Mvvm.ViewExecutors
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
     /// Operations of a board or mirror EEPROM widget: read and write rows, insert and delete rows,
     /// and page through the data.
     /// </summary>
-    public interface IEepromReadWriteViewExecutor<TModel> : IWidgetViewExecutor<TModel>
+    public interface IGeneralEepromReadWriteViewExecutor<TModel> : IWidgetViewExecutor<TModel>
     {
         void WriteEeprom(bool isCrcUpdate);
         void DeleteRows(List<EepromDataRow> deleteRows);

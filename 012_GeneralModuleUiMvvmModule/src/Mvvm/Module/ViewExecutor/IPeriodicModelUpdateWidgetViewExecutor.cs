@@ -1,7 +1,7 @@
 using GeneralModuleUi.Mvvm;
 using GeneralModuleUi.Mvvm.Module;
 
-namespace MrE2Module.Mvvm.ViewExecutors
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
     /// Start creates the background loop, Stop requests cancellation, and Restart runs the existing

@@ -1,9 +1,10 @@
 using System;
 using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
 using LorsaLix.Dtos;
 using Redux;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 {
     /// <summary>
     /// Non-generic executor contract, letting view models wire id, dispatch and notifications

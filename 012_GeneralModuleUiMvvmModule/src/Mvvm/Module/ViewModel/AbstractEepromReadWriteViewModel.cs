@@ -1,14 +1,15 @@
+using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using GeneralModuleUi.Mvvm.Module;
-using MrE2Module.Dto;
-using MrE2Module.Mvvm.ViewExecutors;
-using MrE2Module.Utils;
+using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
+using Prism.Commands;
 
-namespace MrE2Module.Mvvm.ViewModels
+namespace GeneralModuleUi.Mvvm.Module.ViewModel
 {
     /// <summary>
     /// Base view model for the EEPROM grid. Commands and paging go to the view executor, which owns
@@ -17,8 +18,8 @@ namespace MrE2Module.Mvvm.ViewModels
     public abstract class
         AbstractEepromReadWriteViewModel<TViewExecutor, TModel, TViewModel> : AbstractWidgetViewModel<TViewExecutor,
             TModel, TViewModel>
-        where TViewExecutor : IEepromReadWriteViewExecutor<TModel>
-        where TModel : AbstractWidgetModel
+        where TViewExecutor : IGeneralEepromReadWriteViewExecutor<TModel>
+        where TModel : AbstractEepromReadWriteModel
         where TViewModel : AbstractWidgetViewModel<TViewExecutor, TModel, TViewModel>
     {
         private ObservableCollection<EepromDataRow> _eepromData = new ObservableCollection<EepromDataRow>();
@@ -39,6 +40,22 @@ namespace MrE2Module.Mvvm.ViewModels
         protected int _startIndex;
 
         protected int _numberOfRows;
+
+        /// <summary>
+        /// The commands read the range fields when they run, so a StartIndex or NumberOfRows set
+        /// later by a subclass applies.
+        /// </summary>
+        protected AbstractEepromReadWriteViewModel()
+        {
+            ReadEepromCommand = new DelegateCommand(() => { ViewExecutorModule.ReadEeprom(_startIndex, _numberOfRows); });
+            WriteEepromCommand = new DelegateCommand(() => { ViewExecutorModule.WriteEeprom(_isCrcUpdate); });
+            DeleteRowsCommand = new DelegateCommand<object>(DeleteRows);
+            InsertRowCommand = new DelegateCommand<object>(InsertRow);
+            AddRowCommand = new DelegateCommand(() => { ViewExecutorModule.InsertRow((EepromDataRow)null); });
+            ToggleSettingsCommand = new DelegateCommand(() => { ViewExecutorModule.ToggleSettingsVisible(); });
+            NextPageCommand = new DelegateCommand(() => { ViewExecutorModule.EepromDataNextPage(); });
+            PreviousPageCommand = new DelegateCommand(() => { ViewExecutorModule.EepromDataPreviousPage(); });
+        }
 
         public ICommand ReadEepromCommand { get; set; }
         public ICommand WriteEepromCommand { get; set; }
@@ -200,6 +217,65 @@ namespace MrE2Module.Mvvm.ViewModels
         {
             // First read once the widget is registered, over the StartIndex/NumberOfRows range.
             ViewExecutorModule.ReadEeprom(StartIndex, NumberOfRows);
+        }
+
+        /// <summary>
+        /// Mirrors the model into the bound properties, each only when it differs.
+        /// </summary>
+        public override void OnViewExecutorChange(TModel model)
+        {
+            if (IsSettingVisible != model.IsSettingVisible)
+            {
+                IsSettingVisible = model.IsSettingVisible;
+            }
+
+            // IsSettingsHidden is the inverse of the model flag. Being equal to it means it is out
+            // of step.
+            if (IsSettingsHidden == model.IsSettingVisible)
+            {
+                IsSettingsHidden = !model.IsSettingVisible;
+            }
+
+            if (IsRwFinished != model.IsRwFinished)
+            {
+                IsRwFinished = model.IsRwFinished;
+                // The progress indicator shows only while a read or write is unfinished.
+                ProgressVisibility = IsRwFinished ? Visibility.Collapsed : Visibility.Visible;
+            }
+
+            if (EepromDataPageOffset != model.EepromDataPageOffset)
+            {
+                EepromDataPageOffset = model.EepromDataPageOffset;
+            }
+
+            if (EepromDataRowsPerPage != model.EepromDataRowsPerPage)
+            {
+                EepromDataRowsPerPage = model.EepromDataRowsPerPage;
+            }
+
+            if (EepromDataNumberOfRows != model.EepromDataNumberOfRows)
+            {
+                EepromDataNumberOfRows = model.EepromDataNumberOfRows;
+            }
+
+            // Compared by reference, so a new rendered collection replaces the bound one even if
+            // its contents are equal.
+            if (!ReferenceEquals(EepromData, model.RenderedEepromData))
+            {
+                EepromData = model.RenderedEepromData;
+            }
+
+            if (Math.Abs(Progress - model.Progress) > 0.0001)
+            {
+                Progress = model.Progress;
+            }
+
+            if (IsDoNotTurnOffMessageCollapsed != model.IsDoNotTurnOffMessageCollapsed)
+            {
+                IsDoNotTurnOffMessageCollapsed = model.IsDoNotTurnOffMessageCollapsed;
+                // The do-not-power-off warning is visible whenever the model does not collapse it.
+                DoNotPowerOffVisibility = IsDoNotTurnOffMessageCollapsed ? Visibility.Collapsed : Visibility.Visible;
+            }
         }
 
         private bool _isDoNotTurnOffMessageCollapsed;

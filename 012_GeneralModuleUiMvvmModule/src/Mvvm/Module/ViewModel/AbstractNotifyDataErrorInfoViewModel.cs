@@ -10,7 +10,7 @@ using GeneralModuleUi.Dto;
 using GeneralModuleUi.Dto.Validation;
 using Prism.Mvvm;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewModel
 {
     public abstract class AbstractNotifyDataErrorInfoViewModel<TViewModel> :
         BindableBase,

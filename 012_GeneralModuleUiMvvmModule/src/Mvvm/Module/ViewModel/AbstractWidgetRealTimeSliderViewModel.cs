@@ -1,7 +1,9 @@
 using System.Threading.Tasks;
 using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewModel
 {
     public abstract class AbstractWidgetRealTimeSliderViewModel<TViewExecutor, TModel, TViewModel> : AbstractWidgetViewModel<TViewExecutor, TModel, TViewModel>
         where TViewExecutor : IWidgetViewExecutor<TModel> where TModel : AbstractWidgetModel
@@ -11,7 +13,7 @@ namespace GeneralModuleUi.Mvvm.Module
         /// IsSet is a busy flag checked under the lock. A call made while a previous setTask runs
         /// is dropped, not queued.
         /// </summary>
-        protected async void SetWhenAvailable(FloatDataModel data, System.Action setTask)
+        protected async void SetWhenAvailable(FloatDataModel data, global::System.Action setTask)
         {
             lock (data)
             {

@@ -4,11 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 using Unity.Interception.Utilities;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewModel
 {
     public abstract class AbstractWidgetViewModel<TViewExecutor, TModel, TViewModel> : AbstractNotifyDataErrorInfoViewModel<TViewModel>, IWidgetViewModel
         where TViewExecutor : IWidgetViewExecutor<TModel>
@@ -125,7 +127,7 @@ namespace GeneralModuleUi.Mvvm.Module
 
                 for (int unused = 0; unused < 3; unused++)
                 {
-                    await System.Threading.Tasks.Task.Delay(100);
+                    await global::System.Threading.Tasks.Task.Delay(100);
 
                     if (Math.Abs(source.Value - originalValue) > 0.0001)
                     {

@@ -1,9 +1,11 @@
 using System;
 using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using LorsaLix.Dtos;
 using Redux;
 
-namespace GeneralModuleUi.Mvvm.Module
+namespace GeneralModuleUi.Mvvm.Module.ViewModel
 {
     /// <summary>
     /// AbstractWidgetViewModel forwards the register, propagate and menu calls to every executor in
@@ -24,6 +26,8 @@ namespace GeneralModuleUi.Mvvm.Module
         void PropagateModelChange(AbstractWidgetModel changedModel);
 
         void ExecuteMenuItem(int actionItemId);
+
+        void PostConstructor();
 
         void PostRegistration();
 
