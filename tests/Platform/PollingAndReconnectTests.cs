@@ -61,7 +61,7 @@ namespace OptoProduct.Tests.Platform
             var moduleResolver = (TestDeviceControllerResolver) container.Resolve<IPlatformContextResolver>()
                 .Resolve<IDeviceControllerResolver>(new ElectronicType(TestModuleRegistrar.ModuleId));
 
-            var electronic = electronicsManager.Connect(electronicsManager.GetAvailablePorts().Single());
+            var electronic = electronicsManager.Connect(electronicsManager.GetAvailablePorts().Single(device => device.ElectronicItem.Id.Name == "ICCC1234"));
             var controller = moduleResolver.Controllers[electronic.Id];
 
             Assert.Equal("COM4", controller.Port.Name);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
+using OptoProduct.Tests.Platform;
 using XprDriverModuleSdk.Device;
 using XprDriverModuleSdk.Utils;
 using Xunit;
@@ -13,7 +14,10 @@ namespace OptoProduct.Tests.Xpr
     /// <summary>
     /// The XPR-Driver controller in development mode, on the dummy board, as the platform and the
     /// XPR-Driver widgets call it.
+    /// The platform's start sets the development flag as well (the XPR-Driver module's registrar):
+    /// these tests run in its collection, not beside it.
     /// </summary>
+    [Collection(PlatformCollection.Name)]
     public class XprDriverDeviceControllerTests
     {
         private static readonly ElectronicProperties XprDriver =

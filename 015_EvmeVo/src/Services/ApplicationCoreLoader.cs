@@ -353,10 +353,10 @@ namespace EvmeVo.Services
         /// </summary>
         private void ComposeRegistrar(string moduleDirectory)
         {
-            var aggregateCatalog = new AggregateCatalog
-            {
-                Catalogs = { new DirectoryCatalog(moduleDirectory) }
-            };
+            // The DLLs of the folder, as DirectoryCatalog loads them, but each through its loadable
+            // types: a module's views cannot load where WPF is absent, and its registrar still can.
+            var aggregateCatalog = new AggregateCatalog(Directory.GetFiles(moduleDirectory, "*.dll")
+                .Select(file => new TypeCatalog(GetLoadableTypes(new AssemblyCatalog(file).Assembly))));
             var compositionContainer = new CompositionContainer(aggregateCatalog);
 
             try
@@ -366,6 +366,18 @@ namespace EvmeVo.Services
             catch (Exception ex)
             {
                 HandleInitializationException(ex);
+            }
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException exception)
+            {
+                return exception.Types.Where(type => type != null);
             }
         }
 

@@ -38,6 +38,21 @@ namespace XprDriver.Device
             return _sourceController.Connect(port);
         }
 
+        public bool Connect(IIpAddressPortPair ipAddressPortPair)
+        {
+            return _sourceController.Connect(ipAddressPortPair);
+        }
+
+        public void AssignProducts()
+        {
+            _sourceController.AssignProducts();
+        }
+
+        public void CleanUpDevice()
+        {
+            _sourceController.CleanUpDevice();
+        }
+
         public void Disconnect()
         {
             _sourceController.Disconnect();

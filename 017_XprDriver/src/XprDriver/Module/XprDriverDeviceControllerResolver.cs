@@ -4,7 +4,7 @@ using GeneralModuleCore.Dtos;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using OptoProductUtils.Module;
-using Unity.Attributes;
+using Unity;
 using Unity.Resolution;
 using XprDriver.Device;
 using XprDriver.Holders;
@@ -20,9 +20,13 @@ namespace XprDriver.Module
         [Dependency]
         public IXprDriverDeviceControllerHolder ProductControllersHolder { private get; set; }
 
-        public ISpecificDeviceController Resolve(IDevicePort port, ElectronicProperties electronicProperties,
-            EntityId id)
+        public ISpecificDeviceController Resolve(ElectronicProperties electronicProperties, EntityId id,
+            EConnectionType connectionType)
         {
+            // The platform hands the port to Connect after this; without one here, the controller
+            // does not connect on its own when built.
+            IDevicePort port = null;
+
             // Unity matches the overrides by constructor parameter name, so "electronicsType" and
             // "port" must match XprDriverInterceptorController's constructor. The per-resolve
             // lifetime gives each call a fresh controller.

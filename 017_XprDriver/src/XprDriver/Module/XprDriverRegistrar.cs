@@ -11,6 +11,7 @@ using LorsaLix.Dtos;
 using OptoProductUtils.Module;
 using Unity;
 using Unity.AutoRegistration;
+using Unity.Injection;
 using Unity.Interception.ContainerIntegration;
 using Unity.Interception.Interceptors.InstanceInterceptors.InterfaceInterception;
 using Unity.Lifetime;

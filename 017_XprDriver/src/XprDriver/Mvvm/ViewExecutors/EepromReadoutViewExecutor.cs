@@ -7,7 +7,7 @@ using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Services;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 using XprDriver.Holders;
 using XprDriver.Mvvm.Models;
 
@@ -23,7 +23,7 @@ namespace XprDriver.Mvvm.ViewExecutors
         /// <summary>
         /// These three values are passed straight to the base class, which defines what they mean.
         /// </summary>
-        public EepromReadoutViewExecutor() : base(4472, 8, 2000)
+        public EepromReadoutViewExecutor() : base(4480, 8, 2000)
         {
         }
 

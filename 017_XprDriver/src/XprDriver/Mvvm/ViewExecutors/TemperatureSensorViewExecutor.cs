@@ -1,6 +1,6 @@
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
-using Unity.Attributes;
+using Unity;
 using XprDriver.Holders;
 using XprDriver.Mvvm.Models;
 

@@ -33,7 +33,7 @@ namespace XprDriver.Mvvm.ViewModels
             PreviousPageCommand = new DelegateCommand(() => { ViewExecutorModule.EepromDataPreviousPage(); });
             
             StartIndex = 0;
-            NumberOfRows = 559;
+            NumberOfRows = 560;
         }
 
         #endregion

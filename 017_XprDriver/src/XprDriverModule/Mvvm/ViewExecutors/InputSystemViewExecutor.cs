@@ -5,18 +5,16 @@ using LiveCharts.Defaults;
 using MathNet.Numerics;
 using MathNet.Numerics.Optimization;
 using LorsaLix.Dtos;
-using LorsaLix.Holders.Port.Entity;
-using LorsaLix.Mvvm.Module.Model.ActiveProperty;
-using OptoProductUtils.Abstracts;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Unity.Attributes;
+using Unity;
 using XprDriver.Dtos;
 using XprDriver.Holders;
 using XprDriver.Mvvm.Models;
 using XprDriver.Services;
+using XprDriver.Utils;
 using XprDriverModuleSdk.Device;
 using XprDriverModuleSdk.Device.Systems;
 using XprDriverModuleSdk.Utils;
@@ -67,14 +65,14 @@ namespace XprDriverModule.Mvvm.ViewExecutors
         private void PopulateByDefault()
         {
             // These defaults match the fallbacks used when device readouts are out of range.
-            Model.Displacement = new FloatWithIcon(0.45f, isDefault: true);
-            Model.TransitionTime = new FloatWithIcon(2f, isDefault: true);
-            Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, isDefault: true);
-            Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, isDefault: true);
-            Model.XprSamAxis0 = new FloatWithIcon(2f, isDefault: true);
-            Model.XprSamAxis1 = new FloatWithIcon(2f, isDefault: true);
-            Model.QFactorAxis0 = new FloatWithIcon(100f, isDefault: true);
-            Model.QFactorAxis1 = new FloatWithIcon(100f, isDefault: true);
+            Model.Displacement = new FloatWithIcon(0.45f, isIconVisible: true);
+            Model.TransitionTime = new FloatWithIcon(2f, isIconVisible: true);
+            Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, isIconVisible: true);
+            Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, isIconVisible: true);
+            Model.XprSamAxis0 = new FloatWithIcon(2f, isIconVisible: true);
+            Model.XprSamAxis1 = new FloatWithIcon(2f, isIconVisible: true);
+            Model.QFactorAxis0 = new FloatWithIcon(100f, isIconVisible: true);
+            Model.QFactorAxis1 = new FloatWithIcon(100f, isIconVisible: true);
 
             PropagateModelChange(Model);
         }
@@ -91,26 +89,26 @@ namespace XprDriverModule.Mvvm.ViewExecutors
             Model.TransitionTime = TryToGetValueFromDevice(xprController.ReadNominalT75Transition(),
                 0.5f, 3.05f, 2f);
 
-            Model.XprSamAxis0 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.ChannelX),
-                0.5f, 3.05f, 2f);
+            Model.XprSamAxis0 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.Channel0),
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, 2f);
 
-            Model.XprSamAxis1 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.ChannelY),
-                0.5f, 3.05f, 2f);
+            Model.XprSamAxis1 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.Channel1),
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, 2f);
 
-            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.ChannelX),
+            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.Channel0),
                 0f, 262.14f, 100f);
 
-            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.ChannelY),
+            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.Channel1),
                 0f, 262.14f, 100f);
 
-            Model.QFactorAxis0 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.ChannelX),
+            Model.QFactorAxis0 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.Channel0),
                 0f, 655.35f, 100f);
 
-            Model.QFactorAxis1 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.ChannelY),
+            Model.QFactorAxis1 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.Channel1),
                 0f, 655.35f, 100f);
 
-            Model.IsAxis0Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.ChannelX);
-            Model.IsAxis1Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.ChannelY);
+            Model.IsAxis0Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.Channel0);
+            Model.IsAxis1Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.Channel1);
             Model.WaveformRunning = Model.IsAxis0Running || Model.IsAxis1Running;
 
             // The waveform is regenerated for the plot only; reading from the device never writes
@@ -157,12 +155,12 @@ namespace XprDriverModule.Mvvm.ViewExecutors
 
 				// Staging, unit type and a 10000 Hz sampling rate are set on both channels before
 				// any values go out, even when one axis is not running.
-				controller.WriteInputSystemStageArbitraryVector(EChannel.ChannelX);
-				controller.WriteInputSystemStageArbitraryVector(EChannel.ChannelY);
-				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.ChannelX, EUnitType.A);
-				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.ChannelY, EUnitType.A);
-				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.ChannelX, 10000f);
-				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.ChannelY, 10000f);
+				controller.WriteInputSystemStageArbitraryVector(EChannel.Channel0);
+				controller.WriteInputSystemStageArbitraryVector(EChannel.Channel1);
+				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.Channel0, EUnitType.Current);
+				controller.WriteInputSignalArbitraryVectorUnitType(EChannel.Channel1, EUnitType.Current);
+				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.Channel0, 10000f);
+				controller.WriteInputSignalArbitraryVectorSamplingFrequency(EChannel.Channel1, 10000f);
 
 				// The flag is cleared inside the lock so that a concurrent caller sees the save as
 				// in progress, and only the background task sets it back.
@@ -188,12 +186,12 @@ namespace XprDriverModule.Mvvm.ViewExecutors
             // already holds.
             if (Model.IsAxis0Running)
             {
-                controller.WriteArbitraryVectorValues(EChannel.ChannelX, NormalizeValues(axis0Values.Axis0Values), 0);
+                controller.WriteArbitraryVectorValues(EChannel.Channel0, NormalizeValues(axis0Values.Axis0Values), 0);
             }
 
             if (Model.IsAxis1Running)
             {
-                controller.WriteArbitraryVectorValues(EChannel.ChannelY, NormalizeValues(axis1Values.Axis1Values), 0);
+                controller.WriteArbitraryVectorValues(EChannel.Channel1, NormalizeValues(axis1Values.Axis1Values), 0);
             }
 
             // Running state for both axes is written after the vectors, so an axis starts with its
@@ -261,7 +259,7 @@ namespace XprDriverModule.Mvvm.ViewExecutors
                 return new FloatWithIcon(value);
             }
 
-            return new FloatWithIcon(defaultValue, isDefault: true);
+            return new FloatWithIcon(defaultValue, isIconVisible: true);
         }
 
         private bool IsInRange(float value, float minimum, float maximum)

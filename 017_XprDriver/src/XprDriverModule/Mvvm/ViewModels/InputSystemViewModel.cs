@@ -22,7 +22,7 @@ namespace XprDriverModule.Mvvm.ViewModels
 		public ICommand SetToDeviceCommand { get; set; }
 		public ICommand StopWaveform { get; set; }
 		private bool _isAxis0Running;
-		private XprDriver.Dtos.FloatWithIcon _xprSamAxis0;
+		private XprDriver.Dtos.FloatWithIcon _xprSamAxis0 = new XprDriver.Dtos.FloatWithIcon(0, false);
 		private bool _isAxis1Running;
 		private ChartValues<ObservablePoint> _vectorPoints0;
 		private ChartValues<ObservablePoint> _vectorPoints1;

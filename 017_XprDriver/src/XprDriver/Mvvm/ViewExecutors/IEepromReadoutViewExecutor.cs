@@ -1,0 +1,9 @@
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
+using XprDriver.Mvvm.Models;
+
+namespace XprDriver.Mvvm.ViewExecutors
+{
+    public interface IEepromReadoutViewExecutor : IGeneralEepromReadWriteViewExecutor<EepromReadoutModel>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace XprDriver.Mvvm.Views
+{
+    public partial class InputSystemView : UserControl
+    {
+        public InputSystemView()
+        {
+            InitializeComponent();
+        }
+    }
+}
