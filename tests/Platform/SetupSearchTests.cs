@@ -20,7 +20,7 @@ namespace OptoProduct.Tests.Platform
             container.RegisterInstance<IComportManager>(new ListedComportManager());
             EvmeVoConstants.LoadedModules.AddRange(new[] {"MR-E-2", "Gardasoft-Driver", "FoVSetup", "GenICamGardasoftSetup"});
             var electronicsManager = container.Resolve<IElectronicsManager>();
-            var camera = new EthernetDeviceDetailDto(new IpAddressPortPair("192.168.0.20", 3956),
+            var camera = new EthernetDeviceDetailDto(new IpAddressPortPair("127.0.0.1", 3956),
                 new ElectronicItemState("Camera", new ElectronicProperties(new ElectronicType("GenICamCamera"), "CAM0001")));
 
             var setups = electronicsManager.GetAvailableSetups(electronicsManager.GetAvailablePorts().ToList(),

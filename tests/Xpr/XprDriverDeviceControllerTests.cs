@@ -117,7 +117,7 @@ namespace OptoProduct.Tests.Xpr
             controller.Connect(new ComPort(7));
             controller.AssignProducts();
             Assert.Single(controller.ProductTypesList);
-            Assert.False(controller.Connect(new IpAddressPortPair("192.168.0.10", 30313)));
+            Assert.False(controller.Connect(new IpAddressPortPair("127.0.0.1", 30313)));
         }
 
         [Fact]
