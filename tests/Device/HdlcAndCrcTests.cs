@@ -26,7 +26,7 @@ namespace OptoProduct.Tests.Device
         {
             var frame = new byte[] {0x7E, 0x00, 0x11, 0x02, 0x10, 0x03, 0x00, 0x00, 0x7E};
 
-            Assert.Equal(frame, new GeneralModuleCore.Services.HdlcByteStuffingService().HdlcByteStuffing(frame));
+            Assert.Same(frame, new GeneralModuleCore.Services.HdlcByteStuffingService().HdlcByteStuffing(frame));
         }
 
         [Fact]

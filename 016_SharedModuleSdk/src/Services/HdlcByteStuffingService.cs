@@ -44,6 +44,9 @@ namespace SharedModuleSdk.Services
                 var delimiterChecker = new byte[message.Length - 1];
                 Array.Copy(message, 1, delimiterChecker, 0, delimiterChecker.Length);
                 indexOfDelimiter = Array.IndexOf(delimiterChecker, (byte) Resources.SharedModuleSdkConstants.MessageDelimiter);
+                // The copy starts at byte 1, so a found index is one less than in message.
+                if (indexOfDelimiter != -1)
+                    indexOfDelimiter++;
             }
 
             return indexOfDelimiter;
