@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GeneralModuleCore.Device;
-using GeneralModuleCore.Device.Zendalin;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using Xunit;
@@ -76,7 +75,7 @@ namespace OptoProduct.Tests.Device
             public int Code { get; }
         }
 
-        private class BoardTransporter : AbstractZendalinSpecificDeviceTransporter<RecordingDriver, RecordingDriver>
+        private class BoardTransporter : AbstractZendalinSpecificDeviceTransporter<RecordingZendalinDriver, RecordingZendalinDriver>
         {
             public override IEnumerable<IDeviceErrorState> SpecificDeviceErrorList =>
                 new IDeviceErrorState[] {new ErrorState(1), new ErrorState(2), new ErrorState(4)};
@@ -90,37 +89,6 @@ namespace OptoProduct.Tests.Device
                 for (var sent = 0; sent < points.Count; sent += 10)
                     SetPointsInSingleMessage(channel, points, 0, GetCurrentNumberOfPoints(points.Count, sent), sent, points.Count);
             }
-        }
-
-        /// <summary>
-        /// Records the frames a transporter hands to its driver and answers reads from a queue.
-        /// </summary>
-        private class RecordingDriver : IZendalinDeviceDriver
-        {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public readonly List<int> ResponseLengths = new List<int>();
-            public readonly Queue<byte[]> Replies = new Queue<byte[]>();
-
-            public bool SendMessageNoResponseLocked(byte[] message)
-            {
-                Sent.Add(message);
-                return true;
-            }
-
-            public byte[] SendMessageWithResponseLocked(byte[] message, int responseLength)
-            {
-                Sent.Add(message);
-                ResponseLengths.Add(responseLength);
-                return Replies.Dequeue();
-            }
-
-            public bool ConnectLocked(string portName) => true;
-            public void DisconnectLocked() { }
-            public bool IsConnectedLocked() => true;
-            public bool ReconnectLocked() => true;
-            public bool ChangeModeToProLocked() => true;
-            public bool ChangeModeToSimpleLocked() => true;
-            public bool GoToDfuModeLocked() => true;
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using GeneralModuleCore.Dtos;
 using MrE2ModuleSdk.Device;
 using MrE2ModuleSdk.Dto;
+using OptoProduct.Tests.Device;
 using Xunit;
 
 namespace OptoProduct.Tests.MrE2
@@ -77,35 +78,8 @@ namespace OptoProduct.Tests.MrE2
             return new byte[] {0x7E, 0x00, commandId, (byte) payload.Length}.Concat(payload).Concat(new byte[] {0x00, 0x00, 0x7E}).ToArray();
         }
 
-        /// <summary>
-        /// Records the frames the transporter hands to its driver and answers reads from a queue.
-        /// </summary>
-        private class RecordingDriver : IMrE2ForMr15Dash30DeviceDriver
+        private class RecordingDriver : RecordingZendalinDriver, IMrE2ForMr15Dash30DeviceDriver
         {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public readonly List<int> ResponseLengths = new List<int>();
-            public readonly Queue<byte[]> Replies = new Queue<byte[]>();
-
-            public bool SendMessageNoResponseLocked(byte[] message)
-            {
-                Sent.Add(message);
-                return true;
-            }
-
-            public byte[] SendMessageWithResponseLocked(byte[] message, int responseLength)
-            {
-                Sent.Add(message);
-                ResponseLengths.Add(responseLength);
-                return Replies.Dequeue();
-            }
-
-            public bool ConnectLocked(string portName) => true;
-            public void DisconnectLocked() { }
-            public bool IsConnectedLocked() => true;
-            public bool ReconnectLocked() => true;
-            public bool ChangeModeToProLocked() => true;
-            public bool ChangeModeToSimpleLocked() => true;
-            public bool GoToDfuModeLocked() => true;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using OptoProduct.Tests.Device;
 using XprDriverModuleSdk.Device;
 using XprDriverModuleSdk.Utils;
 using Xunit;
@@ -57,33 +58,8 @@ namespace OptoProduct.Tests.Xpr
             Assert.Equal(new byte[] {0x11, 0x78, 0x02}, _driver.Sent[1][6..9]);
         }
 
-        /// <summary>
-        /// Records the frames handed to the driver and answers reads from a queue.
-        /// </summary>
-        private class RecordingDriver : IXprDriverDeviceDriver
+        private class RecordingDriver : RecordingZendalinDriver, IXprDriverDeviceDriver
         {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public readonly Queue<byte[]> Replies = new Queue<byte[]>();
-
-            public bool SendMessageNoResponseLocked(byte[] message)
-            {
-                Sent.Add(message);
-                return true;
-            }
-
-            public byte[] SendMessageWithResponseLocked(byte[] message, int responseLength)
-            {
-                Sent.Add(message);
-                return Replies.Dequeue();
-            }
-
-            public bool ConnectLocked(string portName) => true;
-            public void DisconnectLocked() { }
-            public bool IsConnectedLocked() => true;
-            public bool ReconnectLocked() => true;
-            public bool ChangeModeToProLocked() => true;
-            public bool ChangeModeToSimpleLocked() => true;
-            public bool GoToDfuModeLocked() => true;
         }
     }
 }
