@@ -10,7 +10,7 @@ namespace OptoProduct
 {
     /// <summary>
     /// The start: the platform and its modules (development mode with --development), then the main
-    /// window. The splash screen comes with the UI framework.
+    /// window. The splash screen comes with the shell's widgets.
     /// </summary>
     public partial class App : Application
     {

@@ -3,7 +3,7 @@ using System.Windows;
 namespace OptoProduct
 {
     /// <summary>
-    /// Empty until the UI framework brings the toolboxes and dashboards.
+    /// Empty until the shell's widget issues bring the toolboxes and dashboards.
     /// </summary>
     public partial class MainWindow : Window
     {

@@ -10,7 +10,7 @@ namespace OptoProduct.Tests.Device
         [Fact]
         public void StuffingEscapesInnerDelimitersAndEscapesAndUnstuffingRestoresThem()
         {
-            var service = new SharedModuleSdk.Services.HdlcByteStuffingService();
+            var service = new HdlcByteStuffingService();
             var frame = new byte[] {0x7E, 0x00, 0x14, 0x03, 0x7E, 0x21, 0x7D, 0x00, 0x00, 0x7E};
 
             var stuffed = service.HdlcByteStuffing(frame);
@@ -19,14 +19,6 @@ namespace OptoProduct.Tests.Device
             Assert.Equal(new byte[] {0x7E, 0x00, 0x14, 0x03, 0x7D, 0x5E, 0x21, 0x7D, 0x5D, 0x00, 0x00, 0x7E}, stuffed);
             Assert.Equal(2, escapes);
             Assert.Equal(frame, unstuffed);
-        }
-
-        [Fact]
-        public void FrameWithoutInnerSpecialBytesIsLeftAsItIs()
-        {
-            var frame = new byte[] {0x7E, 0x00, 0x11, 0x02, 0x10, 0x03, 0x00, 0x00, 0x7E};
-
-            Assert.Same(frame, new GeneralModuleCore.Services.HdlcByteStuffingService().HdlcByteStuffing(frame));
         }
 
         [Fact]

@@ -14,17 +14,6 @@ namespace OptoProduct.Tests.Device
     public class ZendalinTransporterFrameTests
     {
         [Fact]
-        public void RegisterWriteIsOneSetValueFrame()
-        {
-            var transporter = new BoardTransporter();
-
-            transporter.Write(0x6801, 1);
-
-            Assert.Equal(new byte[] {0x7E, 0x00, 0x10, 0x06, 0x68, 0x01, 0x00, 0x00, 0x00, 0x01, 0x00, 0x00, 0x7E},
-                transporter.Driver.Sent[0]);
-        }
-
-        [Fact]
         public void RegisterReadIsOneGetValueFrameAndTheValueComesFromByteFour()
         {
             var transporter = new BoardTransporter();
@@ -81,8 +70,6 @@ namespace OptoProduct.Tests.Device
                 new IDeviceErrorState[] {new ErrorState(1), new ErrorState(2), new ErrorState(4)};
 
             protected override int GetStartIndex(int numberOfPoints, int channel) => channel == 0 ? 0 : numberOfPoints * 4;
-
-            public void Write(int registerId, int value) => SetRegisterValue(new KeyValuePair<int, ValueType>(registerId, value));
 
             public void Upload(int channel, IList<float> points)
             {

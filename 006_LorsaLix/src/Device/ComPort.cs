@@ -29,10 +29,5 @@ namespace LorsaLix.Device
         {
             return Id;
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

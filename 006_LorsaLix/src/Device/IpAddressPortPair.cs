@@ -14,10 +14,5 @@ namespace LorsaLix.Device
             Port = port;
             Id = id;
         }
-
-        public override string ToString()
-        {
-            return $"{IpAddress}:{Port}";
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace LorsaLix.Dtos
 
         public override bool Equals(object obj)
         {
-            return obj is EntityId other && other.GetType() == GetType() && Id == other.Id;
+            return obj is EntityId other && Id == other.Id;
         }
 
         public override int GetHashCode()

@@ -21,10 +21,5 @@ namespace LorsaLix.Dtos
         {
             return Type != null ? Type.GetHashCode() : 0;
         }
-
-        public override string ToString()
-        {
-            return Type;
-        }
     }
 }

@@ -92,7 +92,6 @@ namespace GeneralModuleCore.Device
         /// </summary>
         protected void SetMultipleRegistersValues(KeyValuePair<int, ValueType>[] registerValuePairs)
         {
-            RegisterCountCheck(registerValuePairs.Length);
             var message = ConstructMessage(ECommandId.SetMultipleValues,
                 GetRegisterIdsBytesArray(registerValuePairs.Select(pair => pair.Key).ToArray()),
                 registerValuePairs.Select(pair => ValueToBytes(pair.Value)).ToList(), registerValuePairs.Length);

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Reflection;
 using log4net;
 using Unity.Interception.InterceptionBehaviors;
@@ -27,12 +25,5 @@ namespace GeneralModuleUi.Device
 
             return methodReturn;
         }
-
-        public IEnumerable<Type> GetRequiredInterfaces()
-        {
-            return Type.EmptyTypes;
-        }
-
-        public bool WillExecute => true;
     }
 }

@@ -10,16 +10,10 @@ namespace EvmeVo.Services
 
         void AddIpPair(EntityId electronicId, IIpAddressPortPair ipPair);
 
-        IDevicePort GetPort(EntityId electronicId);
-
-        IIpAddressPortPair GetIpPair(EntityId electronicId);
-
         void RemoveInterface(EntityId electronicId);
 
         List<IDevicePort> GetAllConnectedComPorts();
 
         List<IIpAddressPortPair> GetAllConnectedIpPairs();
-
-        void RemoveAll();
     }
 }

@@ -15,10 +15,6 @@ namespace EvmeVo.Services
 
         IList<T> ResolveAll<T>();
 
-        T Resolve<T>(string id);
-
-        T Resolve<T>(ElectronicType electronicType, string id);
-
         T Resolve<T>(ElectronicType electronicType);
 
         IList<T> ResolveAll<T>(ElectronicType electronicType);

@@ -1,6 +1,4 @@
 // Stand-in for Unity.Interception's IInterceptionBehavior: code run around every call through an intercepting proxy.
-using System;
-using System.Collections.Generic;
 using Unity.Interception.PolicyInjection.Pipeline;
 
 namespace Unity.Interception.InterceptionBehaviors
@@ -11,15 +9,5 @@ namespace Unity.Interception.InterceptionBehaviors
         /// Runs the behaviour; getNext()(input, getNext) hands the call on to the next behaviour or the target.
         /// </summary>
         IMethodReturn Invoke(IMethodInvocation input, GetNextInterceptionBehaviorDelegate getNext);
-
-        /// <summary>
-        /// Interfaces the proxy must implement besides the intercepted one.
-        /// </summary>
-        IEnumerable<Type> GetRequiredInterfaces();
-
-        /// <summary>
-        /// A behaviour that returns false is left out of the pipeline.
-        /// </summary>
-        bool WillExecute { get; }
     }
 }

@@ -10,11 +10,6 @@ namespace Unity.Interception.PolicyInjection.Pipeline
 
         object Target { get; }
 
-        /// <summary>
-        /// The call's arguments; a behaviour that changes one before calling on changes what the target gets.
-        /// </summary>
-        object[] Arguments { get; }
-
         IMethodReturn CreateMethodReturn(object returnValue);
 
         IMethodReturn CreateExceptionMethodReturn(Exception exception);

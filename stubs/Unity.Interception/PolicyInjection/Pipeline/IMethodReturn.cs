@@ -5,11 +5,11 @@ namespace Unity.Interception.PolicyInjection.Pipeline
 {
     public interface IMethodReturn
     {
-        object ReturnValue { get; set; }
+        object ReturnValue { get; }
 
         /// <summary>
         /// When set, the proxy throws it to the caller instead of returning ReturnValue.
         /// </summary>
-        Exception Exception { get; set; }
+        Exception Exception { get; }
     }
 }

@@ -267,7 +267,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 
         public abstract bool IsEepromCrcValid(List<EepromDataRow> eepromData);
 
-        protected virtual bool IsWritingConfirmed()
+        private bool IsWritingConfirmed()
         {
             return
                 MessageBox.Show(Localization.ConfirmEepromRewriteMessage, Localization.ConfirmEepromRewriteHeader,

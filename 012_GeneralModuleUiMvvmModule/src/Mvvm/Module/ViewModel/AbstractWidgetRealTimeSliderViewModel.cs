@@ -13,7 +13,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         /// IsSet is a busy flag checked under the lock. A call made while a previous setTask runs
         /// is dropped, not queued.
         /// </summary>
-        protected async void SetWhenAvailable(FloatDataModel data, global::System.Action setTask)
+        protected async void SetWhenAvailable(FloatDataModel data, System.Action setTask)
         {
             lock (data)
             {

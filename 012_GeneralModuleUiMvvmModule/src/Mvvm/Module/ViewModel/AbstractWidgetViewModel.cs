@@ -127,7 +127,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
 
                 for (int unused = 0; unused < 3; unused++)
                 {
-                    await global::System.Threading.Tasks.Task.Delay(100);
+                    await System.Threading.Tasks.Task.Delay(100);
 
                     if (Math.Abs(source.Value - originalValue) > 0.0001)
                     {

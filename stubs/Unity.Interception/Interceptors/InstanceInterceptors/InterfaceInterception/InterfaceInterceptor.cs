@@ -12,25 +12,12 @@ namespace Unity.Interception.Interceptors.InstanceInterceptors.InterfaceIntercep
         private static readonly ProxyGenerator _proxyGenerator = new ProxyGenerator();
 
         /// <summary>
-        /// Behaviours whose WillExecute is false are left out. The proxy also implements the interfaces
-        /// the behaviours require; calls to those the target lacks reach no target.
+        /// The intercepted type must be an interface; Castle refuses any other type.
         /// </summary>
         public object CreateProxy(Type interceptedType, object target, IEnumerable<IInterceptionBehavior> behaviors)
         {
-            if (!interceptedType.IsInterface)
-            {
-                throw new ArgumentException($"{interceptedType} is not an interface.", nameof(interceptedType));
-            }
-
-            List<IInterceptionBehavior> activeBehaviors = behaviors.Where(behavior => behavior.WillExecute).ToList();
-            Type[] additionalInterfaces = activeBehaviors
-                .SelectMany(behavior => behavior.GetRequiredInterfaces())
-                .Where(type => !type.IsAssignableFrom(interceptedType))
-                .Distinct()
-                .ToArray();
-
-            return _proxyGenerator.CreateInterfaceProxyWithTarget(interceptedType, additionalInterfaces, target,
-                new BehaviorPipelineInterceptor(activeBehaviors));
+            return _proxyGenerator.CreateInterfaceProxyWithTarget(interceptedType, target,
+                new BehaviorPipelineInterceptor(behaviors.ToList()));
         }
     }
 }

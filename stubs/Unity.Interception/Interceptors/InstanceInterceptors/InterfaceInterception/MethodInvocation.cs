@@ -19,8 +19,6 @@ namespace Unity.Interception.Interceptors.InstanceInterceptors.InterfaceIntercep
 
         public object Target => _invocation.InvocationTarget;
 
-        public object[] Arguments => _invocation.Arguments;
-
         public IMethodReturn CreateMethodReturn(object returnValue)
         {
             return new MethodReturn { ReturnValue = returnValue };
