@@ -360,7 +360,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
             }
         }
 
-        private void UpdateRenderedEepromData()
+        protected void UpdateRenderedEepromData()
         {
             // The visible page is the slice from the offset. The row count reflects the whole
             // list, not the page.
