@@ -59,7 +59,7 @@ namespace OptoProductUtils.Module
         /// </summary>
         private void RegisterAssemblyTypes(IUnityContainer container)
         {
-            var classes = GetAssemblyTypes()
+            var classes = GetLoadableTypes(AssemblyRegistrar)
                 .Where(type => type.IsClass && type.IsVisible && !type.IsAbstract && !type.ContainsGenericParameters)
                 .ToList();
             foreach (var type in classes)
@@ -111,13 +111,14 @@ namespace OptoProductUtils.Module
         }
 
         /// <summary>
-        /// Types whose base classes cannot be loaded (WPF where it is absent) are left out.
+        /// The types of an assembly that can load: those whose base classes cannot (WPF where it is
+        /// absent) are left out. The module loader reads the module assemblies the same way.
         /// </summary>
-        private IEnumerable<Type> GetAssemblyTypes()
+        public static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
         {
             try
             {
-                return AssemblyRegistrar.GetTypes();
+                return assembly.GetTypes();
             }
             catch (ReflectionTypeLoadException exception)
             {

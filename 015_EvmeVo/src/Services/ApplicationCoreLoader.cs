@@ -356,7 +356,7 @@ namespace EvmeVo.Services
             // The DLLs of the folder, as DirectoryCatalog loads them, but each through its loadable
             // types: a module's views cannot load where WPF is absent, and its registrar still can.
             var aggregateCatalog = new AggregateCatalog(Directory.GetFiles(moduleDirectory, "*.dll")
-                .Select(file => new TypeCatalog(GetLoadableTypes(new AssemblyCatalog(file).Assembly))));
+                .Select(file => new TypeCatalog(AbstracModuleRegistrar.GetLoadableTypes(new AssemblyCatalog(file).Assembly))));
             var compositionContainer = new CompositionContainer(aggregateCatalog);
 
             try
@@ -366,18 +366,6 @@ namespace EvmeVo.Services
             catch (Exception ex)
             {
                 HandleInitializationException(ex);
-            }
-        }
-
-        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException exception)
-            {
-                return exception.Types.Where(type => type != null);
             }
         }
 
