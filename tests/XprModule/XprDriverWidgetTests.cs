@@ -38,7 +38,7 @@ namespace OptoProduct.Tests.XprModule
         }
 
         [Fact]
-        public void TheEepromReadoutReadsTheWholeImageWithAValidCrcAndPagesThroughIt()
+        public void TheEepromReadoutReadsTheWholeImageWithAValidCrcShowsItsFirstPageAndPagesThroughIt()
         {
             var start = new XprDriverModuleStart();
             var electronic = start.Connect();
@@ -48,9 +48,11 @@ namespace OptoProduct.Tests.XprModule
 
             executor.ReadEeprom(0, 560);
             Assert.True(SpinWait.SpinUntil(() => executor.Model.IsRwFinished, 10000));
+            var firstPage = executor.Model.RenderedEepromData.Select(row => row.Index).ToList();
             executor.ChangeVectorValuesRowsPerPage(100);
             executor.EepromDataNextPage();
 
+            Assert.Equal(Enumerable.Range(0, 10).Select(row => row * 8), firstPage);
             Assert.Equal(560, executor.Model.EepromDataNumberOfRows);
             Assert.Empty(notifications);
             Assert.Equal(Enumerable.Range(100, 100).Select(row => row * 8), executor.Model.RenderedEepromData.Select(row => row.Index));

@@ -38,7 +38,8 @@ namespace XprDriver.Mvvm.ViewExecutors
         public override void PostConstructor()
         {
             // Starts empty: no menu items, no rows, settings hidden, read/write marked finished,
-            // and page offset, rows per page and row count all zero.
+            // page offset and row count zero, and pages of 10 rows, the smallest page size the
+            // view offers, so that a read shows its first page at once.
             Model = new EepromReadoutModel(
                 new ActionButtonContextMenuItem[] { },
                 new ObservableCollection<EepromDataRow>(),
@@ -46,7 +47,7 @@ namespace XprDriver.Mvvm.ViewExecutors
                 false,
                 true,
                 0,
-                0,
+                10,
                 0
             );
         }
