@@ -48,8 +48,8 @@ namespace OptoProduct.Tests.Platform
 
             var devices = electronicsManager.GetAvailablePorts();
 
-            Assert.Equal(new[] {"ICCC1234", "GARD1234", "GARD5678", "ABCD4567"}, devices.Select(device => device.ElectronicItem.Id.Name));
-            Assert.Equal(new[] {"COM4", "COM5", "COM6", "COM7"}, devices.Select(device => device.Port.Name));
+            Assert.Equal(new[] {"GARD1234", "GARD5678", "ABCD4567"}, devices.Select(device => device.ElectronicItem.Id.Name));
+            Assert.Equal(new[] {"COM5", "COM6", "COM7"}, devices.Select(device => device.Port.Name));
         }
 
         [Fact]

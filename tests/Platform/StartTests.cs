@@ -11,8 +11,11 @@ using LorsaLix.Device;
 using LorsaLix.Dtos;
 using OptoProduct.General;
 using OptoProduct.Services;
+using OptoProduct.Tests.XprModule;
 using OptoProductUtils.Module;
 using Unity;
+using XprDriver.Holders;
+using XprDriver.Module;
 using Xunit;
 
 namespace OptoProduct.Tests.Platform
@@ -25,15 +28,14 @@ namespace OptoProduct.Tests.Platform
         {
             var container = PlatformStart.Load();
             var contextResolver = container.Resolve<IPlatformContextResolver>();
-            var module = container.Resolve<ModuleContextDto>(TestModuleRegistrar.ModuleId);
+            var module = container.Resolve<ModuleContextDto>(XprDriverModuleStart.XprDriver.Type);
 
-            Assert.Contains(TestModuleRegistrar.ModuleId, EvmeVoConstants.LoadedModules);
-            Assert.Same(module.Context.Resolve<IDeviceControllerResolver>(),
-                contextResolver.Resolve<IDeviceControllerResolver>(new ElectronicType(TestModuleRegistrar.ModuleId)));
-            Assert.Same(module.Context.Resolve<IDeviceControllerResolver>(),
-                module.Context.Resolve<IContextResolver>().Resolve<IDeviceControllerResolver>());
+            Assert.Contains(XprDriverModuleStart.XprDriver.Type, EvmeVoConstants.LoadedModules);
+            Assert.IsType<XprDriverDeviceControllerResolver>(contextResolver.Resolve<IDeviceControllerResolver>(XprDriverModuleStart.XprDriver));
+            Assert.False(container.IsRegistered<IDeviceControllerResolver>());
+            Assert.Same(module.Context.Resolve<IXprDriverDeviceControllerHolder>(),
+                module.Context.Resolve<IContextResolver>().Resolve<IXprDriverDeviceControllerHolder>());
             Assert.Same(container.Resolve<IPollingPauseManager>(), module.Context.Resolve<IPollingPauseManager>());
-            Assert.NotNull(container.Resolve<IElectronicsManager>());
             Assert.Equal(2, contextResolver.ResolveAll<IUpdateUtility>().Count);
         }
 

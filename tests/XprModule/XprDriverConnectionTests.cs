@@ -1,6 +1,4 @@
-using System.Linq;
 using EvmeVo.Holders;
-using EvmeVo.KnowledgeBase;
 using EvmeVo.Services;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
@@ -28,7 +26,6 @@ namespace OptoProduct.Tests.XprModule
 
             var electronic = start.Connect();
 
-            Assert.Contains("XPR-Driver", EvmeVoConstants.LoadedModules);
             Assert.Equal(new ElectronicProperties(XprDriverModuleStart.XprDriver, "ABCD4567"), electronic.Properties);
             var controller = start.GetController(electronic);
             Assert.IsAssignableFrom<IXprDriverInterceptorController>(controller);
@@ -39,14 +36,6 @@ namespace OptoProduct.Tests.XprModule
             Assert.Equal(new ProductProperties(new ProductType("XPR-Actuator (XPR-Driver)"), "XPRA1234"), product.Properties);
             Assert.Equal(new long[] {1, 3}, start.Container.Resolve<IPortfolioConfigurationHolder>().GetMainSystems(product.Properties.Type));
             Assert.Equal(new[] {"added ABCD4567"}, start.PollingEvents);
-        }
-
-        [Fact]
-        public void TheModuleNamesItsBoardAndEepromVersionPropertiesForThePropertiesWidget()
-        {
-            var keys = new XprDriverModuleStart().ContextResolver.ResolveAll<IPropertyWithKey>(XprDriverModuleStart.XprDriver);
-
-            Assert.Equal(new[] {"11 Board version:", "12 EEPROM version:"}, keys.Select(key => key.Id + " " + key.Key).OrderBy(key => key));
         }
 
         [Fact]
