@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GeneralModuleCore.Dtos;
+using LorsaLix.Dtos;
 using MrE2ModuleSdk.Device;
+using MrE2ModuleSdk.Device.Errors;
 using MrE2ModuleSdk.Dto;
 using OptoProduct.Tests.Device;
 using Xunit;
@@ -57,6 +59,20 @@ namespace OptoProduct.Tests.MrE2
             Assert.Equal(2, signalGenerator.Shape);
             Assert.True(signalGenerator.WaveformRun);
             Assert.Null(transporter.ReadInputSignalSignalGenerator(EAxis.X));
+        }
+
+        [Fact]
+        public void ErrorFlagsGiveTheStatesWhoseBitIsSetAndNoReplyGivesDeviceNotResponding()
+        {
+            var driver = new RecordingDriver();
+            var transporter = new MrE2ForMr15Dash30Transporter {Driver = driver};
+            driver.Replies.Enqueue(Reply(0x11, 0x00, 0x00, 0x01, 0x02));
+            driver.Replies.Enqueue(null);
+
+            // Bit 0x0100 (the board was disconnected) and bit 0x0002 (the proxy is overheated).
+            Assert.Equal(new[] {typeof(DeviceWasDisconnected), typeof(ProxyIsOverheated)},
+                transporter.GetDeviceErrorStates().Select(state => state.GetType()));
+            Assert.Equal(EDeviceErrorType.DeviceNotResponding, Assert.Single(transporter.GetDeviceErrorStates()).ErrorType);
         }
 
         private static byte[] Float(float value)

@@ -8,7 +8,8 @@ namespace OptoProduct.Tests.Xpr
 {
     /// <summary>
     /// The frames the real XPR-Driver transporter sends for the board: register reads, firmware
-    /// registers and actuator EEPROM reads, with a driver that records frames instead of a port.
+    /// registers, actuator EEPROM reads and vector uploads, with a driver that records frames
+    /// instead of a port.
     /// </summary>
     public class XprDriverDeviceTransporterTests
     {
@@ -37,6 +38,7 @@ namespace OptoProduct.Tests.Xpr
             Assert.Equal(2, _transporter.GetEepromVersion());
 
             Assert.Equal(new byte[] {0x7E, 0x00, 0x11, 0x02, 0x22, 0x00, 0x00, 0x00, 0x7E}, _driver.Sent[0]);
+            Assert.Equal(11, _driver.ResponseLengths[0]);
             Assert.Equal(new byte[] {0x10, 0x02}, _driver.Sent[1][4..6]);
             Assert.Equal(new byte[] {0x21, 0x00}, _driver.Sent[2][4..6]);
         }
@@ -56,6 +58,25 @@ namespace OptoProduct.Tests.Xpr
             // Device EEPROM vector 0x2100, index 0x116E, length 1; channel 1 SAM at 0x1178.
             Assert.Equal(new byte[] {0x7E, 0x00, 0x15, 0x05, 0x21, 0x00, 0x11, 0x6E, 0x01}, _driver.Sent[0][..9]);
             Assert.Equal(new byte[] {0x11, 0x78, 0x02}, _driver.Sent[1][6..9]);
+        }
+
+        [Fact]
+        public void AVectorUploadStopsBothChannelsThenSendsTenPointsAFrameBehindTheFirstChannelsBlock()
+        {
+            var points = new List<float>();
+            for (var i = 0; i < 12; i++)
+                points.Add(i);
+
+            _transporter.WriteArbitraryVectorValues(EChannel.Channel1, points, 0);
+
+            // SetMultipleValues: run flags 0x6801 and 0x6901 := 0.
+            Assert.Equal(new byte[] {0x7E, 0x00, 0x12, 0x0E, 0x00, 0x02, 0x68, 0x01, 0x69, 0x01, 0, 0, 0, 0, 0, 0, 0, 0, 0x00, 0x00, 0x7E},
+                _driver.Sent[0]);
+            // SetVector of the VPM (0x2600) at byte 12 * 4 with 10 points, then at 22 * 4 with 2
+            // (10.0f first); the start and end index registers follow.
+            Assert.Equal(new byte[] {0x7E, 0x00, 0x14, 45, 0x26, 0x00, 0x00, 48, 40}, _driver.Sent[1][..9]);
+            Assert.Equal(new byte[] {0x26, 0x00, 0x00, 88, 8, 0x41, 0x20, 0x00, 0x00}, _driver.Sent[2][4..13]);
+            Assert.Equal(5, _driver.Sent.Count);
         }
 
         private class RecordingDriver : RecordingZendalinDriver, IXprDriverDeviceDriver
