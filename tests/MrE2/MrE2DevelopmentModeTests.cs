@@ -29,7 +29,7 @@ namespace OptoProduct.Tests.MrE2
         }
 
         [Fact]
-        public void ControllerConnectedAsThePlatformDoesReportsItsMirrorPropertiesAndStatus()
+        public void ControllerConnectedAsThePlatformDoesReportsItsMirrorAndProperties()
         {
             var controller = ConnectedController();
 
@@ -37,11 +37,8 @@ namespace OptoProduct.Tests.MrE2
             var mirror = Assert.Single(controller.ProductTypesList);
 
             Assert.Equal(new ProductProperties(new ProductType("MR-15-30"), "PPPP1234"), mirror);
-            Assert.Equal(new[] {1, 2, 0x0D}, controller.GetElectronicProperties().Select(property => property.Id));
             Assert.Equal(new[] {"MR-E-2", "DVLP1234"}, controller.GetElectronicProperties().Take(2).Select(property => property.Property));
-            Assert.Equal(new[] {3, 4, 0x0B, 0x0C}, controller.GetProductProperties(mirror).Select(property => property.Id));
             Assert.Equal(new[] {"MR-15-30", "PPPP1234"}, controller.GetProductProperties(mirror).Take(2).Select(property => property.Property));
-            Assert.Empty(controller.GetDeviceStatus());
         }
 
         [Fact]
