@@ -48,14 +48,15 @@ namespace OptoProduct.Tests.Platform
 
             var devices = electronicsManager.GetAvailablePorts();
 
-            Assert.Equal(new[] {"ICCC1234", "GARD1234", "GARD5678", "ABCD4567"}, devices.Select(device => device.ElectronicItem.Id.Name));
-            Assert.Equal(new[] {"COM4", "COM5", "COM6", "COM7"}, devices.Select(device => device.Port.Name));
+            Assert.Equal(new[] {"DVLP1234", "ICCC1234", "GARD1234", "GARD5678", "ABCD4567"}, devices.Select(device => device.ElectronicItem.Id.Name));
+            Assert.Equal(new[] {"COM3", "COM4", "COM5", "COM6", "COM7"}, devices.Select(device => device.Port.Name));
         }
 
         [Fact]
         public void AnElectronicWithoutLoadedModuleIsNotOffered()
         {
             var electronicsManager = StartWithPorts(ZendalinPort);
+            EvmeVoConstants.LoadedModules.RemoveAll(id => id == "MR-E-2");
 
             Assert.Empty(electronicsManager.GetAvailablePorts());
         }

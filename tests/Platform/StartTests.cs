@@ -42,7 +42,7 @@ namespace OptoProduct.Tests.Platform
         {
             var portfolio = PlatformStart.Load().Resolve<IPortfolioConfigurationHolder>();
 
-            Assert.Equal(new long[] {1, 2, 3, 5}, portfolio.GetAvailableSystems(new ElectronicType("MR-E-2")));
+            Assert.Equal(new long[] {1, 2, 3, 5, 0x0D}, portfolio.GetAvailableSystems(new ElectronicType("MR-E-2")));
             Assert.Equal(new long[] {1, 3}, portfolio.GetMainSystems(new ProductType("XPR-25 (XPR-Driver)")));
             Assert.Equal(new long[] {6, 7, 9, 10, 12, 14}, portfolio.GetAvailableSystems(new ProductType("MR-15-30")));
             Assert.Equal(7, portfolio.GetAllElectronicTypes().Count());

@@ -1,14 +1,16 @@
 using System;
+using GeneralModuleUi.Services;
 using LorsaLix;
 
 namespace MrE2Module.Services
 {
-    public class EepromStructure
+    public class EepromStructure : IEepromStructure
     {
         /// <summary>
         /// Layout: byte 0 is the version CRC, bytes 1-2 are the versions, bytes 3-4 are the data
         /// CRC high byte first, then the data, then 10 reserved bytes. For 1024 bytes, Data covers
-        /// 5..1013 (1009 bytes) and the reserved bytes are 1014..1023.
+        /// 5..1013 (1009 bytes) and the reserved bytes are 1014..1023; a shorter image, such as an
+        /// imported part, ends with its reserved bytes too.
         /// </summary>
         public EepromStructure(byte[] eepromData)
         {
@@ -29,7 +31,7 @@ namespace MrE2Module.Services
             Array.Copy(eepromData, 5, Data, 0, Data.Length);
 
             CustomerReserved = new byte[10];
-            Array.Copy(eepromData, 1014, CustomerReserved, 0, CustomerReserved.Length);
+            Array.Copy(eepromData, eepromData.Length - CustomerReserved.Length, CustomerReserved, 0, CustomerReserved.Length);
         }
 
         // Eeprom structure

@@ -3,6 +3,7 @@ using GeneralModuleCore.Services;
 using GeneralModuleUi.Services;
 using LorsaLix;
 using LorsaLix.Device;
+using MrE2ModuleSdk.Device;
 
 namespace MrE2Module.Services
 {
@@ -13,7 +14,7 @@ namespace MrE2Module.Services
     {
         private readonly ICrcCcittManager _crcCcittManager = new CrcCcittManager();
 
-        public EepromStructure InitializeStructure(byte[] eepromData)
+        public IEepromStructure InitializeStructure(byte[] eepromData)
         {
             // Fewer than 5 bytes cannot hold the version CRC, the versions and the data CRC, so
             // the result is null.
@@ -25,8 +26,13 @@ namespace MrE2Module.Services
             return new EepromStructure(eepromData);
         }
 
-        public void UpdateMirrorEepromCrc(ISpecificDeviceController controller, EepromStructure eepromStructure)
+        /// <summary>
+        /// Writes both CRCs of the structure to the mirror EEPROM of the MR-E-2 controller.
+        /// </summary>
+        public void UpdateEepromCrc(ISpecificDeviceController deviceController, IEepromStructure structure)
         {
+            var controller = (IMrE2ForMr15Dash30DeviceController) deviceController;
+            var eepromStructure = (EepromStructure) structure;
             var versionCrc = _crcCcittManager.CrcCcitt8Bit(eepromStructure.Versions);
             controller.SetMirrorEepromBytes(0, new[] {versionCrc});
 
@@ -38,8 +44,9 @@ namespace MrE2Module.Services
             controller.SetMirrorEepromBytes(3, dataCrc);
         }
 
-        public bool CheckEepromCrc(EepromStructure eepromStructure)
+        public bool CheckEepromCrc(IEepromStructure structure)
         {
+            var eepromStructure = structure as EepromStructure;
             // A missing structure counts as invalid.
             if (eepromStructure == null)
             {

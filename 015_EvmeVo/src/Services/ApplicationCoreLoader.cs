@@ -66,7 +66,7 @@ namespace EvmeVo.Services
                         /*MR-E-2*/
                         new ElectronicType("MR-E-2"),
                         new PortfolioConfigurationSystemsDto(new List<long> {1, 2, 3, 5}.ToImmutableList(),
-                            ImmutableList<long>.Empty)
+                            new List<long> {0x0D}.ToImmutableList())
                     },
                     {
                         /*XPR-Driver*/

@@ -9,6 +9,7 @@ using GeneralModuleUi.Mvvm;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Redux;
+using GeneralModuleUi.Services;
 using MrE2Module.Device;
 using MrE2Module.Mvvm.Models;
 using MrE2Module.Redux.Actions;
@@ -46,12 +47,12 @@ namespace MrE2Module.Mvvm.ViewExecutors
         }
 
         /// <summary>
-        /// Writes the row's bytes at its Index to the board EEPROM of this widget's electronics.
+        /// Writes the bytes at index to the board EEPROM of this widget's electronics.
         /// </summary>
-        protected override void SetEepromBytes(EepromDataRow eepromDataRow)
+        protected override void SetEepromBytes(int index, byte[] bytes)
         {
             ProductControllersHolder.GetController(WidgetId.ElectronicId)
-                .SetBoardEepromBytes(eepromDataRow.Index, eepromDataRow.Bytes);
+                .SetBoardEepromBytes(index, bytes);
         }
 
         /// <summary>
@@ -110,7 +111,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
         /// <summary>
         /// There is no board checksum to update.
         /// </summary>
-        protected override void UpdateEepromCrc(EepromStructure eepromStructure)
+        protected override void UpdateEepromCrc(IEepromStructure eepromStructure)
         {
         }
 

@@ -8,6 +8,7 @@ using LorsaLix.Device;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Redux;
+using GeneralModuleUi.Services;
 using Microsoft.Win32;
 using MrE2Module.Device;
 using MrE2Module.Mvvm.Models;
@@ -46,10 +47,10 @@ namespace MrE2Module.Mvvm.ViewExecutors
                 0);
         }
 
-        protected override void SetEepromBytes(EepromDataRow eepromDataRow)
+        protected override void SetEepromBytes(int index, byte[] bytes)
         {
             ProductControllersHolder.GetController(WidgetId.ElectronicId)
-                .SetMirrorEepromBytes(eepromDataRow.Index, eepromDataRow.Bytes);
+                .SetMirrorEepromBytes(index, bytes);
         }
 
         protected override void ReparseEeprom()
@@ -137,7 +138,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
         /// that were not edited keep the device values. A row that reaches past the image end makes
         /// Array.Copy throw.
         /// </summary>
-        private EepromStructure CheckEepromStructure(ObservableCollection<EepromDataRow> modelEepromData)
+        private IEepromStructure CheckEepromStructure(ObservableCollection<EepromDataRow> modelEepromData)
         {
             var eepromData = GetEepromRow(MaxEepromIndex / (8 * sizeof(byte)), 0)
                 .Where(data => data != null)
@@ -149,10 +150,10 @@ namespace MrE2Module.Mvvm.ViewExecutors
             return EepromStructureManager.InitializeStructure(eepromData);
         }
 
-        protected override void UpdateEepromCrc(EepromStructure eepromStructure)
+        protected override void UpdateEepromCrc(IEepromStructure eepromStructure)
         {
             var controller = ProductControllersHolder.GetController(WidgetId.ElectronicId);
-            EepromStructureManager.UpdateMirrorEepromCrc(controller, eepromStructure);
+            EepromStructureManager.UpdateEepromCrc(controller, eepromStructure);
         }
 
         protected override byte[] GetEepromBytes(int currentIndex, int length)

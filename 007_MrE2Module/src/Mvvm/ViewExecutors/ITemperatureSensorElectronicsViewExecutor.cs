@@ -1,0 +1,10 @@
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
+using MrE2Module.Mvvm.Models;
+
+namespace MrE2Module.Mvvm.ViewExecutors
+{
+    public interface ITemperatureSensorElectronicsViewExecutor :
+        IPeriodicModelUpdateWidgetViewExecutor<TemperatureSensorElectronicsModel>
+    {
+    }
+}
