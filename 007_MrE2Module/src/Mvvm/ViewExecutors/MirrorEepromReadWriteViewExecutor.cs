@@ -43,7 +43,9 @@ namespace MrE2Module.Mvvm.ViewExecutors
                 false,
                 true,
                 0,
-                0,
+                // Pages of 10 rows, the smallest page size the view offers, so that a read shows
+                // its first page at once.
+                10,
                 0);
         }
 
