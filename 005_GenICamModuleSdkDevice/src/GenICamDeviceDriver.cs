@@ -10,7 +10,6 @@ using BGAPI2.Events;
 using GeneralModuleCore.Dtos;
 using log4net;
 using OpenCvSharp;
-using OpenCvSharp.CPlusPlus;
 using LorsaLix.Device;
 
 namespace GenICamModuleSdk.Device
@@ -28,6 +27,7 @@ namespace GenICamModuleSdk.Device
         private Object _lock = new object();
         private BGAPI2.Device _device;
         private string _id;
+        private string _genTlProducer;
         private Action<Mat> _onImageGrab;
         private DataStream _dataStream;
         /// <summary>
@@ -52,6 +52,7 @@ namespace GenICamModuleSdk.Device
                 // Connect returns false.
                 _device = GetDevice(ipPair.Id, ((CameraIpAddressPortPair) ipPair).GenTlProducer);
                 _id = ipPair.Id;
+                _genTlProducer = ((CameraIpAddressPortPair) ipPair).GenTlProducer;
                 // The device must be open before its data streams and remote nodes are used below.
                 _device.Open();
                 RegisterDataStreamEvent();
@@ -163,7 +164,7 @@ namespace GenICamModuleSdk.Device
 
                         if (bufferFilled.IsIncomplete == false)
                         {
-                            Mat copy = BufferToMat(bufferFilled);
+                            Mat copy = CopyOfBuffer(bufferFilled);
                             // The flag stays set here. The background task started by InvokeNewMat
                             // clears it once the subscribers return.
                             InvokeNewMat(copy);
@@ -184,40 +185,52 @@ namespace GenICamModuleSdk.Device
             }
         }
 
+        /// <summary>
+        /// BufferToMat mostly wraps the buffer's memory, which the camera fills again once the
+        /// buffer is queued; the copy stays as it is.
+        /// </summary>
+        private Mat CopyOfBuffer(BGAPI2.Buffer buffer)
+        {
+            using (Mat image = BufferToMat(buffer))
+            {
+                return image.Clone();
+            }
+        }
+
         private Mat BufferToMat(BGAPI2.Buffer mBufferFilled)
         {
             if (mBufferFilled.PixelFormat == "Mono8")
             {
                 // The last argument is the row stride in bytes, width × bytes per pixel. A
                 // 1280-pixel row is 1280 bytes in Mono8, 2560 in Mono16 and 7680 in BGR16.
-                return new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC1,
+                return Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC1,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width);
             }
             else if (mBufferFilled.PixelFormat == "BGR8" || mBufferFilled.PixelFormat == "BGR8Packed")
             {
-                return new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC3,
+                return Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC3,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 3);
             }
             else if (mBufferFilled.PixelFormat == "BayerRG8" || mBufferFilled.PixelFormat == "BayerGB8")
             {
-                Mat srcBayer = new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC1,
+                Mat srcBayer = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_8UC1,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width);
                 // Demosaicing writes into a new Mat that holds its own three-channel image.
                 Mat dstImage = new Mat();
                 if (mBufferFilled.PixelFormat == "BayerRG8")
-                    Cv2.CvtColor(srcBayer, dstImage, ColorConversion.BayerRg2Rgb);
+                    Cv2.CvtColor(srcBayer, dstImage, ColorConversionCodes.BayerRG2RGB);
                 else if (mBufferFilled.PixelFormat == "BayerGB8")
-                    Cv2.CvtColor(srcBayer, dstImage, ColorConversion.BayerGb2Rgb);
+                    Cv2.CvtColor(srcBayer, dstImage, ColorConversionCodes.BayerGB2RGB);
                 return dstImage;
             }
             else if (mBufferFilled.PixelFormat == "Mono16")
             {
-                return new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
+                return Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 2);
             }
             else if (mBufferFilled.PixelFormat == "Mono12")
             {
-                Mat raw = new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
+                Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
                     mBufferFilled.MemPtr, (int) mBufferFilled.Width * 2);
                 // Widens 12-bit samples to the full 16-bit range: 4095 × 16 = 65520.
                 raw.ConvertTo(raw, MatType.CV_16UC1, 16, 0);
@@ -226,7 +239,7 @@ namespace GenICamModuleSdk.Device
             else if (mBufferFilled.PixelFormat == "Mono10" || mBufferFilled.PixelFormat == "BayerRG10" ||
                      mBufferFilled.PixelFormat == "BayerGB10")
             {
-                Mat raw = new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
+                Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
                     mBufferFilled.MemPtr, (int) mBufferFilled.Width * 2);
                 // Widens 10-bit samples the same way: 1023 × 64 = 65472.
                 raw.ConvertTo(raw, MatType.CV_16UC1, 64, 0);
@@ -234,12 +247,12 @@ namespace GenICamModuleSdk.Device
             }
             else if (mBufferFilled.PixelFormat == "BGR16")
             {
-                return new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC3,
+                return Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC3,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 3 * 2);
             }
             else if (mBufferFilled.PixelFormat == "BGR12")
             {
-                Mat raw = new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC3,
+                Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC3,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 3 * 2);
                 // ConvertTo takes only the depth from the target type, so the result keeps three
                 // channels.
@@ -248,14 +261,14 @@ namespace GenICamModuleSdk.Device
             }
             else if (mBufferFilled.PixelFormat == "BayerRG12" || mBufferFilled.PixelFormat == "BayerGB12")
             {
-                Mat raw = new Mat((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
+                Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
                     mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 2);
                 raw.ConvertTo(raw, MatType.CV_16UC1, 16, 0);
                 Mat dstImage = new Mat();
                 if (mBufferFilled.PixelFormat == "BayerRG12")
-                    Cv2.CvtColor(raw, dstImage, ColorConversion.BayerRg2Rgb);
+                    Cv2.CvtColor(raw, dstImage, ColorConversionCodes.BayerRG2RGB);
                 else if (mBufferFilled.PixelFormat == "BayerGB12")
-                    Cv2.CvtColor(raw, dstImage, ColorConversion.BayerGb2Rgb);
+                    Cv2.CvtColor(raw, dstImage, ColorConversionCodes.BayerGB2RGB);
                 return dstImage;
             }
             else throw new ArgumentException("Unsupported");
@@ -386,9 +399,9 @@ namespace GenICamModuleSdk.Device
             try
             {
                 Disconnect();
-                // Only the stored id is passed on. The result of Connect is ignored, and
-                // IsConnected decides the return value.
-                Connect(new IpAddressPortPair(null,0,_id));
+                // Only the stored id and GenTL producer are passed on. The result of Connect is
+                // ignored, and IsConnected decides the return value.
+                Connect(new CameraIpAddressPortPair(null, 0, _id, _genTlProducer));
                 return IsConnected();
             }
             catch (Exception e)
@@ -549,7 +562,7 @@ namespace GenICamModuleSdk.Device
 
         public void SetBinning(ECameraDiagonals diagonal, int horizontalBinningValue)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
             {
                 _device.RemoteNodeList["BinningHorizontal"].Value = horizontalBinningValue;
             }
@@ -562,7 +575,7 @@ namespace GenICamModuleSdk.Device
 
         public int GetBinningMin(ECameraDiagonals diagonal)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
             {
                 return (int)_device.RemoteNodeList["BinningHorizontal"].Min;
             }
@@ -572,7 +585,7 @@ namespace GenICamModuleSdk.Device
 
         public int GetBinningMax(ECameraDiagonals diagonal)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
             {
                 return (int)_device.RemoteNodeList["BinningHorizontal"].Max;
             }
@@ -582,7 +595,7 @@ namespace GenICamModuleSdk.Device
         public void SetBinningMode(ECameraDiagonals diagonal, ECameraBinningMode binningMode)
         {
            string modeToSet = binningMode == ECameraBinningMode.Average ? "Average" : "Sum";
-           if(diagonal == ECameraDiagonals.Horizontal)
+           if(diagonal == ECameraDiagonals.Cols)
            {
                _device.RemoteNodeList["BinningHorizontalMode"].Value = modeToSet;
            }
@@ -594,7 +607,7 @@ namespace GenICamModuleSdk.Device
 
         public ECameraBinningMode GetBinningMode(ECameraDiagonals diagonal)
         {
-            string type = diagonal == ECameraDiagonals.Horizontal
+            string type = diagonal == ECameraDiagonals.Cols
                 ? _device.RemoteNodeList["BinningHorizontalMode"].Value
                 : _device.RemoteNodeList["BinningVerticalMode"].Value;
             // Any mode other than Average reads as Sum.
@@ -603,7 +616,7 @@ namespace GenICamModuleSdk.Device
 
         public int GetBinning(ECameraDiagonals diagonal)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
             {
                 return (int)_device.RemoteNodeList["BinningHorizontal"].Value;
             }
@@ -638,14 +651,14 @@ namespace GenICamModuleSdk.Device
         public long GetSubSamplingMin(ECameraDiagonals diagonal)
         {
             // The node value is cast to int before being widened to long.
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
                 return (int)_device.RemoteNodeList["DecimationHorizontal"].Min;
             return (int) _device.RemoteNodeList[ "DecimationVertical"].Min;
         }
 
         public long GetSubSamplingMax(ECameraDiagonals diagonal)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
                 return (int)_device.RemoteNodeList["DecimationHorizontal"].Max;
             return (int) _device.RemoteNodeList[ "DecimationVertical"].Max;
         }
@@ -717,7 +730,7 @@ namespace GenICamModuleSdk.Device
 
                 if (bufferFilled.IsIncomplete == false)
                 {
-                    Mat mat = BufferToMat(bufferFilled);
+                    Mat mat = CopyOfBuffer(bufferFilled);
                     Mat temp = mat.Clone();
                     // Listeners get their own clone, which is disposed after they return. The
                     // returned Mat belongs to the caller.
@@ -814,7 +827,7 @@ namespace GenICamModuleSdk.Device
 
         public void SetSubSampling(ECameraDiagonals diagonal, long subSampling)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
                 _device.RemoteNodeList["DecimationHorizontal"].Value = subSampling;
             else
                 _device.RemoteNodeList["DecimationVertical"].Value = subSampling;
@@ -822,14 +835,14 @@ namespace GenICamModuleSdk.Device
 
         public long? GetSubSampling(ECameraDiagonals diagonal)
         {
-            if (diagonal == ECameraDiagonals.Horizontal)
+            if (diagonal == ECameraDiagonals.Cols)
             {
                 if(_device.RemoteNodeList.GetNodePresent("DecimationHorizontal"))
                     return _device.RemoteNodeList["DecimationHorizontal"].Value;
                 return null;
             }
 
-            if (diagonal == ECameraDiagonals.Vertical)
+            if (diagonal == ECameraDiagonals.Rows)
             {
                 if(_device.RemoteNodeList.GetNodePresent("DecimationVertical"))
                     return _device.RemoteNodeList["DecimationVertical"].Value;

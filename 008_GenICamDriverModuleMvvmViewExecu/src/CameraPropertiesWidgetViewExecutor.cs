@@ -10,7 +10,7 @@ using GenICamDriverModule.Mvvm.Models;
 using GenICamDriverModule.Mvvm.ViewModels;
 using GenICamDriverModule.Resources;
 using GenICamModuleSdk.Device;
-using Unity.Attributes;
+using Unity;
 
 namespace GenICamDriverModule.Mvvm.ViewExecutors
 {
@@ -99,8 +99,8 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
             }
 
             // Each block is guarded by an "Allowed" flag. These flags are filled by
-            // IsExposureTimeAllowed, IsGammaPresent and the other probe methods, so a probe that
-            // has not run leaves its block skipped.
+            // IsExposureTimeAllowed, IsGammaPresent and the other probe methods (mirroring by
+            // GetValuesFromDevice), so a probe that has not run leaves its block skipped.
             if (Model.IsGammaAllowed)
             {
                 tasks.AddRange(new List<Task>()
@@ -221,6 +221,8 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 Model.VerticalSubSampling = controller.GetSubSampling(ECameraDiagonals.Rows)??0;
             }
 
+            // Mirroring has no probe of its own: it is allowed where the camera reads it.
+            Model.IsMirroringAllowed = controller.GetMirrorAroundAxis(ECameraAxis.X) != null;
             Model.IsMirrorAroundX = controller.GetMirrorAroundAxis(ECameraAxis.X) ?? false;
             Model.IsMirrorAroundY = controller.GetMirrorAroundAxis(ECameraAxis.Y) ?? false;
 

@@ -21,7 +21,7 @@ namespace EvmeVo.Services
             try
             {
                 // A missing key falls back to a default: "NoIPAddress", port 0, or an empty name
-                // and serial number.
+                // and serial number. The camera is opened by its serial number.
                 var cameraInfos = CameraFinder.Enumerate();
                 var cameras = new List<EthernetDeviceDetailDto>();
                 cameraInfos.ForEach((cameraInfo) =>
@@ -29,7 +29,8 @@ namespace EvmeVo.Services
                     cameras.Add(new EthernetDeviceDetailDto(
                         new IpAddressPortPair(
                             cameraInfo.GetValueOrDefault("IpAddress", "NoIPAddress"),
-                            int.Parse(cameraInfo.GetValueOrDefault("PortNr", "0"))),
+                            int.Parse(cameraInfo.GetValueOrDefault("PortNr", "0")),
+                            cameraInfo.GetValueOrDefault("SerialNumber", "")),
                         new ElectronicItemState(cameraInfo.GetValueOrDefault("FriendlyName", ""), 
                             new ElectronicProperties(new ElectronicType("GenICamCamera"), cameraInfo.GetValueOrDefault("SerialNumber", "")), null, false)));
                 });

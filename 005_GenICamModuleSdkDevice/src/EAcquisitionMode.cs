@@ -1,0 +1,8 @@
+namespace GenICamModuleSdk.Device
+{
+    public enum EAcquisitionMode
+    {
+        SingleFrame,
+        Continuous
+    }
+}

@@ -1,0 +1,10 @@
+namespace GenICamDriverModule.Mvvm.ViewModels
+{
+    /// <summary>
+    /// The context menu actions of the camera properties widget.
+    /// </summary>
+    public enum CameraPropertiesMenuItem
+    {
+        GetValuesFromDevice
+    }
+}
