@@ -195,7 +195,7 @@ namespace EvmeVo.Services
             var controller = (ISpecificDeviceController)GetController(electronicId);
             if (controller != null)
             {
-                IList<IPropertyWithKey> propertiesKeys = ContextResolver.ResolveAll<IPropertyWithKey>(electronicType);
+                IList<IPropertyWithKey> propertiesKeys = GetPropertyKeys(electronicType);
                 return controller.GetElectronicProperties()
                     .Select(property => new KeyValuePair<string, string> (propertiesKeys.Single(key => key.Id == property.Id).Key, property.Property)).ToList()
                     .ToImmutableList();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using EvmeVo.Holders;
+using EvmeVo.KnowledgeBase;
 using LorsaLix;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
@@ -49,15 +50,25 @@ namespace EvmeVo.Services
         }
 
         /// <summary>
+        /// The keys of an electronic type's properties: the platform's of the general properties
+        /// (type and serial number of the electronic and of its products), its module's of the others.
+        /// </summary>
+        protected IList<IPropertyWithKey> GetPropertyKeys(ElectronicType electronicType)
+        {
+            return ContextResolver.ResolveAll<IPropertyWithKey>().Concat(ContextResolver.ResolveAll<IPropertyWithKey>(electronicType)).ToList();
+        }
+
+        /// <summary>
         /// Returns the first controller any known electronics type can give for this id, or null.
         /// </summary>
         protected IDeviceController GetController(EntityId electronicId)
         {
             foreach (var electronicType in GetAllTypes())
             {
-                // Only types whose name appears among the declared electronics constants are
-                // searched; other configured types are skipped.
-                if (LorsaLixConstants.GetConstants(typeof(LorsaLixConstants.Electronics))
+                // Only types whose name appears among the declared electronics constants, and whose
+                // module is loaded, are searched: other types have no module context to ask.
+                if (EvmeVoConstants.LoadedModules.Contains(electronicType.Type)
+                    && LorsaLixConstants.GetConstants(typeof(LorsaLixConstants.Electronics))
                     .Any(prop => prop.GetValue(null).Equals(electronicType.Type)))
                 {
                     var controller = GetResolver(electronicType).Get(electronicId);

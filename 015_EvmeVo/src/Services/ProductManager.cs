@@ -63,7 +63,7 @@ namespace EvmeVo.Services
                 // With no matching product this yields null, which is then passed on to the
                 // controller as is.
                 var properties = controller.ProductTypesList.SingleOrDefault(product => productItem != null && product.SerialNumber.Equals(productItem.Properties.SerialNumber));
-                IList<IPropertyWithKey> productPropertiesKeys = ContextResolver.ResolveAll<IPropertyWithKey>(electronicType);
+                IList<IPropertyWithKey> productPropertiesKeys = GetPropertyKeys(electronicType);
                 // Each property id must match exactly one resolved key for this type, or Single
                 // throws.
                 return controller.GetProductProperties(properties).
