@@ -108,6 +108,8 @@ namespace EvmeVo.Services
                 GetResolver(electronic.Properties.Type).Unregister(electronic.Id);
                 ConnectedInterfacesManager.RemoveInterface(electronic.Id);
             }
+            // No longer held, so neither the exit clean-up nor a restart of polling reaches it.
+            _productManager.RemoveAllProductsForElectronic(electronic);
         }
 
         /// <summary>

@@ -14,5 +14,7 @@ namespace EvmeVo.Services
         ImmutableList<KeyValuePair<string, string>> GetProperties(EntityId electronicId, EntityId productId, ElectronicType electronicType);
 
         void AddProductsInHolder(ElectronicItemState electronic, List<ProductProperties> productList);
+
+        void RemoveAllProductsForElectronic(ElectronicItemState electronic);
     }
 }
