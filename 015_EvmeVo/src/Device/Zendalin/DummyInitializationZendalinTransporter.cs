@@ -1,11 +1,13 @@
 using System;
+using EvmeVo.KnowledgeBase;
 using LorsaLix.Device;
 
 namespace EvmeVo.Device.Zendalin
 {
     /// <summary>
-    /// Simulated Zendalin transporter. Every operation succeeds, and the firmware id maps to
-    /// "MR-E-2".
+    /// Simulated Zendalin transporter. A board answers on the Zendalin PID only, so an FTDI or
+    /// CP2102 port is left to the simulated Gardasoft unit; everything else succeeds, and the
+    /// firmware id maps to "MR-E-2".
     /// </summary>
     public class DummyInitializationZendalinTransporter : IInitializationZendalinTransporter
     {
@@ -28,7 +30,7 @@ namespace EvmeVo.Device.Zendalin
 
         public bool Connect(IDevicePort port)
         {
-            return true;
+            return port.Pid == EvmeVoConstants.ZendalinPid;
         }
 
         public void Disconnect()
