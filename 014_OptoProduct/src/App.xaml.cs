@@ -9,8 +9,8 @@ using Unity;
 namespace OptoProduct
 {
     /// <summary>
-    /// The start: the platform and its modules (development mode with --development), then the main
-    /// window. The splash screen comes with the shell's widgets.
+    /// The start: the platform and its modules (development mode with --development), the polling of
+    /// the electronics, then the main window. The splash screen comes with the shell's widgets.
     /// </summary>
     public partial class App : Application
     {
@@ -22,6 +22,7 @@ namespace OptoProduct
             applicationCoreLoader.Load(new PlatformRegistrar(), e.Args.Contains("--development"));
             applicationCoreLoader.Initialize();
             ApplicationCoreLoader.IoCContainer.Resolve<IConnectionManager>().Initialize();
+            ApplicationCoreLoader.IoCContainer.Resolve<IDeviceStatusPollingManager>().Initialize();
             Exit += new ExitCleanUpManager().OnApplicationExitCleanUp;
 
             MainWindow = new MainWindow();

@@ -1,15 +1,29 @@
+using System;
 using System.Windows;
+using EvmeVo.Services;
+using OptoProduct.Mvvm.ViewModel;
+using OptoProduct.Redux.State;
+using Redux;
+using Unity;
 
 namespace OptoProduct
 {
     /// <summary>
-    /// Empty until the shell's widget issues bring the toolboxes and dashboards.
+    /// The main window: the electronics and products toolboxes, with places for the systems
+    /// toolbox and the dashboards.
     /// </summary>
     public partial class MainWindow : Window
     {
         public MainWindow()
         {
             InitializeComponent();
+
+            var container = ApplicationCoreLoader.IoCContainer;
+            ElectronicsToolbox.DataContext = container.Resolve<ElectronicsViewModel>();
+            ProductsToolbox.DataContext = container.Resolve<ProductsViewModel>();
+            // The store hands over its state at once, and then each new one, from any thread.
+            container.Resolve<IStore<ReduxState>>().Subscribe(state => Dispatcher.Invoke(() =>
+                ShadowWindow.Visibility = state.IsShadowWindowOpen ? Visibility.Visible : Visibility.Collapsed));
         }
     }
 }

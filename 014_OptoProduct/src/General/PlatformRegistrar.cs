@@ -1,5 +1,8 @@
 using System.Reflection;
+using OptoProduct.Redux.Reducers;
+using OptoProduct.Redux.State;
 using OptoProductUtils.Module;
+using Redux;
 using Unity;
 
 namespace OptoProduct.General
@@ -14,10 +17,12 @@ namespace OptoProduct.General
 
         /// <summary>
         /// The convention already registers the shell's services, and the core's (its managers,
-        /// holders, and the searchers and interceptors by name); nothing is left for here yet.
+        /// holders, and the searchers and interceptors by name). Left is the shell's one store,
+        /// which every view executor is given.
         /// </summary>
         protected override void RegisterModule(UnityContainer container, bool isDevelopment)
         {
+            container.RegisterInstance<IStore<ReduxState>>(new Store<ReduxState>(ReduxStateReducer.Execute, ReduxState.Initial));
         }
 
         public override string Id => "Platform";

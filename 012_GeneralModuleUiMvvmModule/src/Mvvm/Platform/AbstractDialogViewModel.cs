@@ -7,7 +7,7 @@ namespace GeneralModuleUi.Mvvm.Platform
     /// close it with CloseDialog.
     /// </summary>
     public abstract class AbstractDialogViewModel<TViewExecutor, TModel, TRootState> :
-        AbstractViewModel<TViewExecutor, TModel, TRootState>
+        AbstractViewModel<TViewExecutor, TModel, TRootState>, IDialog
         where TViewExecutor : IViewExecutor<TModel>
     {
         public abstract string Title { get; }

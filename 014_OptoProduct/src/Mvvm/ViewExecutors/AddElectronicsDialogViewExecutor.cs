@@ -1,5 +1,4 @@
 using GeneralModuleUi.Mvvm.Platform;
-using GeneralModuleUi.Mvvm.Reducers;
 using OptoProduct.Mvvm.Models;
 using OptoProduct.Redux.Actions;
 using OptoProduct.Redux.Selectors;
@@ -9,7 +8,7 @@ using EvmeVo.Services;
 using Redux;
 using System.Linq;
 using System.Threading.Tasks;
-using Unity.Attributes;
+using Unity;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {

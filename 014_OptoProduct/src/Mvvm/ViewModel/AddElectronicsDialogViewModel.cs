@@ -7,13 +7,12 @@ using OptoProduct.Dto;
 using OptoProduct.Mvvm.Models;
 using OptoProduct.Mvvm.ViewExecutors;
 using OptoProduct.Redux.State;
-using OptoProduct.Resources.Localization;
+using Localization = OptoProduct.Resources.Localization.Localization;
 using System.Windows.Input;
 using System.Linq;
 using System.Collections.ObjectModel;
 using EvmeVo.Dtos;
 using System;
-using static GeneralModuleUi.Dtos.Enums;
 using System.Threading.Tasks;
 
 namespace OptoProduct.Mvvm.ViewModel

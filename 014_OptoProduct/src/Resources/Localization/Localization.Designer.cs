@@ -51,6 +51,24 @@ namespace OptoProduct.Resources.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Add electronics.
+        /// </summary>
+        internal static string AddElectronics_Title {
+            get {
+                return ResourceManager.GetString("AddElectronics_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not responding.
+        /// </summary>
+        internal static string DeviceError_NotResponding {
+            get {
+                return ResourceManager.GetString("DeviceError_NotResponding", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unknown error.
         /// </summary>
         internal static string DeviceError_UnknownError {

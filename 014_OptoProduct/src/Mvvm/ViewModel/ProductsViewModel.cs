@@ -1,0 +1,30 @@
+using EvmeVo.Dtos;
+using OptoProduct.Mvvm.ViewExecutors;
+using OptoProduct.Redux.State;
+
+namespace OptoProduct.Mvvm.ViewModel
+{
+    /// <summary>
+    /// Toolbox of the products of the selected electronic.
+    /// </summary>
+    public class ProductsViewModel : AbstractToolboxWithSelectedViewModel<IProductsViewExecutor, ProductsState, ProductItemState>
+    {
+        /// <summary>
+        /// As in the electronics toolbox, only a selection the user makes goes to the store.
+        /// </summary>
+        internal override void SelectedItemChanged(ProductItemState value)
+        {
+            if (value != null && !Equals(value, SelectedItemValue))
+            {
+                ViewExecutor.Select(value);
+            }
+        }
+
+        protected override void OnViewExecutorChange(ProductsState model)
+        {
+            List = model.List;
+            SelectedItemValue = model.Selected;
+            RaisePropertyChanged(nameof(Selected));
+        }
+    }
+}
