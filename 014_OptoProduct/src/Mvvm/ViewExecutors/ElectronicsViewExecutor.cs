@@ -117,11 +117,11 @@ namespace OptoProduct.Mvvm.ViewExecutors
 
         /// <summary>
         /// Brings back a lost electronic: once it answers again, its polling restarts, and the next
-        /// poll shows its state.
+        /// poll shows its state. A setup has no port of its own, and is not polled.
         /// </summary>
         public void Reconnect(ElectronicItemState electronic)
         {
-            if (electronic != null)
+            if (electronic != null && !electronic.IsSetup)
             {
                 ElectronicsManager.Reconnect(electronic);
             }
