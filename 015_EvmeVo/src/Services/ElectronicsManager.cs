@@ -108,6 +108,8 @@ namespace EvmeVo.Services
                 GetResolver(electronic.Properties.Type).Unregister(electronic.Id);
                 ConnectedInterfacesManager.RemoveInterface(electronic.Id);
             }
+            // No longer held, so neither the exit clean-up nor a restart of polling reaches it.
+            _productManager.RemoveAllProductsForElectronic(electronic);
         }
 
         /// <summary>
@@ -195,7 +197,7 @@ namespace EvmeVo.Services
             var controller = (ISpecificDeviceController)GetController(electronicId);
             if (controller != null)
             {
-                IList<IPropertyWithKey> propertiesKeys = ContextResolver.ResolveAll<IPropertyWithKey>(electronicType);
+                IList<IPropertyWithKey> propertiesKeys = GetPropertyKeys(electronicType);
                 return controller.GetElectronicProperties()
                     .Select(property => new KeyValuePair<string, string> (propertiesKeys.Single(key => key.Id == property.Id).Key, property.Property)).ToList()
                     .ToImmutableList();
