@@ -9,7 +9,8 @@ using GardasoftDriverModule.Resources;
 using GardasoftDriverModule.Services;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
-using Unity.Attributes;
+using Unity;
+using Localization = GardasoftDriverModule.Resources.Localization;
 
 namespace GardasoftDriverModule.Mvvm.ViewExecutors
 {

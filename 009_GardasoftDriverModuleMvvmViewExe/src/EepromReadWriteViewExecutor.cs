@@ -9,7 +9,7 @@ namespace GardasoftDriverModule.Mvvm.ViewExecutors
 
     using GeneralModuleUi.Mvvm.Module.Model;
 
-    using Unity.Attributes;
+    using Unity;
     using System.Collections.ObjectModel;
     using GeneralModuleUi.Dto;
 

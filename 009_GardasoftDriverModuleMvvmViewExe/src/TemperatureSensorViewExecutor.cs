@@ -4,7 +4,7 @@ namespace GardasoftDriverModule.Mvvm.ViewExecutors
     using GardasoftDriverModule.Mvvm.Models;
     using GardasoftDriverModuleSdk.Device;
     using GeneralModuleUi.Mvvm.Module.ViewExecutor;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// Polls the lens temperature every 2000 ms, as set in the constructor, and pushes each reading

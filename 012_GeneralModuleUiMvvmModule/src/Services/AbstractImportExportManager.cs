@@ -15,7 +15,7 @@ namespace GeneralModuleUi.Services
         /// <summary>
         /// The file chosen to open, or null when the dialog is cancelled.
         /// </summary>
-        protected string HandleFilePath(string fileExtension, string fileFilter)
+        protected virtual string HandleFilePath(string fileExtension, string fileFilter)
         {
             var openFileDialog = new OpenFileDialog
             {
@@ -53,11 +53,9 @@ namespace GeneralModuleUi.Services
         }
 
         /// <summary>
-        /// Writes the data as text to a file the user picks, proposed as fileName. False when the
-        /// dialog is cancelled or the file cannot be written.
+        /// The file chosen to save to, proposed as fileName, or null when the dialog is cancelled.
         /// </summary>
-        protected bool ExportIntoFile<T>(T data, Func<T, string> toText, string fileExtension, string fileFilter,
-            string fileName)
+        protected virtual string HandleSaveFilePath(string fileName, string fileExtension, string fileFilter)
         {
             var saveFileDialog = new SaveFileDialog
             {
@@ -68,14 +66,25 @@ namespace GeneralModuleUi.Services
                 CheckPathExists = true
             };
 
-            if (saveFileDialog.ShowDialog() != true)
+            return saveFileDialog.ShowDialog() == true ? saveFileDialog.FileName : null;
+        }
+
+        /// <summary>
+        /// Writes the data as text to a file the user picks, proposed as fileName. False when the
+        /// dialog is cancelled or the file cannot be written.
+        /// </summary>
+        protected bool ExportIntoFile<T>(T data, Func<T, string> toText, string fileExtension, string fileFilter,
+            string fileName)
+        {
+            var filePath = HandleSaveFilePath(fileName, fileExtension, fileFilter);
+            if (filePath == null)
             {
                 return false;
             }
 
             try
             {
-                File.WriteAllText(saveFileDialog.FileName, toText(data));
+                File.WriteAllText(filePath, toText(data));
                 return true;
             }
             catch (Exception)

@@ -18,6 +18,12 @@ namespace EvmeVo.Services
         private readonly int _clientReceiveTimeout;
         private readonly byte[] _searchMessage;
 
+        /// <summary>
+        /// Where the search messages go: the broadcast address, so that every device on the local
+        /// networks hears them. A setting, so that a run can point the search at one machine.
+        /// </summary>
+        public static IPAddress SearchAddress { get; set; } = IPAddress.Broadcast;
+
         protected AbstractEthernetDeviceSearcher(int sourcePort, int destinationPort, int clientReceiveTimeout, byte[] searchMessage)
         {
             _sourcePort = sourcePort;
@@ -42,6 +48,7 @@ namespace EvmeVo.Services
                 // Binding the source port before the broadcasts are sent keeps replies from being
                 // lost; the sending sockets bind the same port too, so they must be allowed to
                 // share it with this one.
+                udpSocket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 udpSocket.Client.Bind(new IPEndPoint(IPAddress.Any, _sourcePort));
 
                 var dummyEndPoint = new IPEndPoint(0, 0);
@@ -86,10 +93,12 @@ namespace EvmeVo.Services
             foreach (var ipAddress in GetLocalIpAddresses())
             {
                 var localEp = new IPEndPoint(IPAddress.Parse(ipAddress), _sourcePort);
-                var ep = new IPEndPoint(IPAddress.Broadcast, _destinationPort);
+                var ep = new IPEndPoint(SearchAddress, _destinationPort);
                 // One socket per local address, so the broadcast leaves through each network
                 // interface.
-                var udpSocket = new UdpClient(localEp);
+                var udpSocket = new UdpClient();
+                udpSocket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                udpSocket.Client.Bind(localEp);
                 udpSocket.Send(_searchMessage, _searchMessage.Length, ep);
                 udpSocket.Dispose();
             }

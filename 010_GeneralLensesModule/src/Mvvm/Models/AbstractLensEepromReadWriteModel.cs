@@ -3,7 +3,7 @@ using EepromDecodersModule.Dto;
 using EepromDecodersModule.EepromDecoders;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
-using Unity.Attributes;
+using Unity;
 
 namespace GeneralLensesModule.Mvvm.Models
 {

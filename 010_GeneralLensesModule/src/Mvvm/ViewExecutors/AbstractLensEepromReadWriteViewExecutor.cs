@@ -7,7 +7,7 @@ using GeneralLensesModule.Utils;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Services;
-using Unity.Attributes;
+using Unity;
 
 namespace GeneralLensesModule.Mvvm.ViewExecutors
 {

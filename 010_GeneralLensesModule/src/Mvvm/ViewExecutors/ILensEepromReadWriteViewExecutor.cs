@@ -1,6 +1,6 @@
 using GeneralLensesModule.Mvvm.Models;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
-using Unity.Attributes;
+using Unity;
 
 namespace GeneralLensesModule.Mvvm.ViewExecutors
 {

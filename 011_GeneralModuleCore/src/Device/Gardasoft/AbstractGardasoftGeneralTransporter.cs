@@ -20,6 +20,14 @@ namespace GeneralModuleCore.Device.Gardasoft
             return Driver.ConnectLocked(port.Name);
         }
 
+        /// <summary>
+        /// Connects over Ethernet to the address and port the network search found.
+        /// </summary>
+        public bool Connect(IIpAddressPortPair ipAddressPortPair)
+        {
+            return Driver.ConnectLocked(ipAddressPortPair.IpAddress, ((IpAddressPortPair)ipAddressPortPair).Port);
+        }
+
         public void Disconnect()
         {
             Driver.DisconnectLocked();

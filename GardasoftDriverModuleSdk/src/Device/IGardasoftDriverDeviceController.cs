@@ -1,0 +1,41 @@
+using LorsaLix.Device;
+
+namespace GardasoftDriverModuleSdk.Device
+{
+    /// <summary>
+    /// Controller of the Gardasoft-Driver, a lens controller reached on a serial port or over
+    /// Ethernet, and of the lens on it.
+    /// </summary>
+    public interface IGardasoftDriverDeviceController : ISpecificDeviceController
+    {
+        /// <summary>
+        /// The controller's configuration, one "NAME=value" setting a line.
+        /// </summary>
+        string[] ReadConfiguration();
+
+        /// <summary>
+        /// Stores the configuration in the controller's memory, so it is kept at power-up.
+        /// </summary>
+        void SaveConfigurationToMemory();
+
+        /// <summary>
+        /// Clears the configuration back to the controller's defaults.
+        /// </summary>
+        void ClearConfiguration();
+
+        /// <summary>
+        /// Reads length bytes of the lens EEPROM from index on.
+        /// </summary>
+        byte[] GetEepromBytes(int index, int length);
+
+        /// <summary>
+        /// Writes the bytes into the lens EEPROM from index on.
+        /// </summary>
+        void SetEepromBytes(int index, byte[] bytes);
+
+        /// <summary>
+        /// The lens temperature in degrees Celsius.
+        /// </summary>
+        float ReadTemperature();
+    }
+}
