@@ -60,6 +60,10 @@ namespace OptoProduct.Tests.Gardasoft
             var answer = Task.Run(async () =>
             {
                 var search = await responder.ReceiveAsync();
+                // As a device on the network, it answers a moment later: a reply that comes while
+                // the search's sending socket is still open goes to that socket, not to the one
+                // that listens.
+                await Task.Delay(300);
                 var reply = Encoding.UTF8.GetBytes("Gardasoft,Lens controller,GARD9012");
                 await responder.SendAsync(reply, reply.Length, search.RemoteEndPoint);
                 return Encoding.UTF8.GetString(search.Buffer);
