@@ -26,7 +26,9 @@ namespace GardasoftDriverModule.Mvvm.ViewExecutors
 
         public override void PostConstructor()
         {
-            // Menu ids 1 and 2 are the import and export actions handled by the base class.
+            // Menu ids 1 and 2 are the import and export actions handled by the base class. Pages
+            // are of 10 rows, the smallest page size the view offers, so that a read shows its
+            // first page at once.
             Model = new EepromReadWriteModel(
                 new[]
                     {
@@ -38,7 +40,7 @@ namespace GardasoftDriverModule.Mvvm.ViewExecutors
                 false,
                 true,
                 0,
-                0,
+                10,
                 0);
         }
 

@@ -50,7 +50,7 @@ namespace OptoProduct.Tests.Gardasoft
         }
 
         [Fact]
-        public void TheLensEepromIsReadWhole_Decoded_AndAWrittenRowIsReadBack()
+        public void TheLensEepromIsReadWholeShowsItsFirstPageIsDecodedAndAWrittenRowIsReadBack()
         {
             var start = new GardasoftDriverModuleStart();
             var electronic = start.Connect();
@@ -58,6 +58,7 @@ namespace OptoProduct.Tests.Gardasoft
 
             var rows = executor.GetNumberOfBytesInEeprom() / 8;
             Read(executor, rows);
+            var firstPage = executor.Model.RenderedEepromData.Select(row => row.Index).ToList();
             var decoded = executor.Model.DecodedEeprom;
             executor.Model.EepromData.Last().Bytes[0] = 0xAB;
             ((EepromReadWriteViewExecutor) executor).WriteNewEepromValuesWithCrc(false);
@@ -65,6 +66,7 @@ namespace OptoProduct.Tests.Gardasoft
 
             Assert.Equal(32, rows);
             Assert.Equal(Enumerable.Range(0, 32).Select(row => row * 8), executor.Model.EepromData.Select(row => row.Index));
+            Assert.Equal(Enumerable.Range(0, 10).Select(row => row * 8), firstPage);
             Assert.Equal("LENS1234", decoded.Header.Single(value => value.Name == "Serial number").GetValue());
             var series = Assert.Single(decoded.TemperatureSeries);
             Assert.Equal(new object[] {4.0f, 100.0f}, series.MeasurementSeriesPoints[4].Select(value => value.GetValue()));

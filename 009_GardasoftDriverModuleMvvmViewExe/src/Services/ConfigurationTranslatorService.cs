@@ -5,7 +5,7 @@ namespace GardasoftDriverModule.Services
 {
     /// <summary>
     /// Reads the controller's "NAME=value" configuration lines: CH (channel), MODE (operation mode
-    /// number), AFP and IFP (active and idle focal power), IP, TRIG (1: trigger active high),
+    /// number), AFP and IFP (active and idle focal power), IP, TRIG (1: the active trigger sense),
     /// ANALOG, WAVE, EEPROM, CABLE, OPT (option flags), RES (lens resonant frequency) and STEP.
     /// Other lines are skipped; a later line replaces an earlier one of the same name.
     /// </summary>

@@ -41,7 +41,7 @@ namespace GardasoftDriverModule.Services
         public string Ip { get; set; }
 
         /// <summary>
-        /// True when the trigger is active on a high level.
+        /// True for the active trigger sense, false for the idle one.
         /// </summary>
         public bool TriggerSenseFlag { get; set; }
     }
