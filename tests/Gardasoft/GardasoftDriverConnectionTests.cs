@@ -70,7 +70,8 @@ namespace OptoProduct.Tests.Gardasoft
             });
             try
             {
-                var device = Assert.Single(await start.ElectronicsManager.GetAvailableEthernetDevices());
+                var device = Assert.Single(await start.ElectronicsManager.GetAvailableEthernetDevices(),
+                    found => Equals(found.ElectronicItem.Properties.Type, GardasoftDriverModuleStart.GardasoftDriver));
                 var electronic = start.ElectronicsManager.Connect(device);
 
                 Assert.Equal("Gardasoft Search\0", await answer);
