@@ -45,12 +45,21 @@ namespace OptoProduct.Tests.Shell
 
         /// <summary>
         /// Chooses the XPR-Driver among the serial devices that the dialog was opened with, as the
-        /// dialog's Connect button does on its COM tab.
+        /// dialog's Connect button does on its COM tab. The input dialog is answered with NewName,
+        /// as its OK button does (null: as its Cancel button does).
         /// </summary>
         public class ChoosingDialogService : IDialogService
         {
+            public string NewName { get; set; }
+
             public T OpenDialogFromTemplate<T>(object viewModel)
             {
+                if (viewModel is DialogInputViewModel input)
+                {
+                    input.Result = NewName;
+                    return (T) (object) input.Result;
+                }
+
                 var dialog = (AddElectronicsDialogViewModel) viewModel;
                 dialog.Result = new ElectronicSelectionResult(dialog.DeviceDetails
                     .Single(device => Equals(device.ElectronicItem.Properties.Type, XprDriverModuleStart.XprDriver)), null, null);

@@ -93,6 +93,24 @@ namespace MrE2Module.Resources.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to EEPROM subversion:.
+        /// </summary>
+        public static string EepromSubversion {
+            get {
+                return ResourceManager.GetString("EepromSubversion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to EEPROM version:.
+        /// </summary>
+        public static string EepromVersion {
+            get {
+                return ResourceManager.GetString("EepromVersion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The EEPROM data does not fit the EEPROM structure..
         /// </summary>
         public static string EepromStructureViolation {

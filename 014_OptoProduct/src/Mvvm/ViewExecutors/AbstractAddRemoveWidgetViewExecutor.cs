@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
-using System.Windows;
 using GeneralModuleUi.Device;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
@@ -17,7 +16,7 @@ using OptoProduct.Services;
 using OptoProduct.Utils;
 using EvmeVo.Dtos;
 using LorsaLix.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {
@@ -206,7 +205,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
                 return Store.GetState().WorkspaceState.AllWidgetList.SingleOrDefault(widget =>
                     widget.Id.Id.Equals(widgetId.Id)
                     && widget.Id.ElectronicId.Equals(widgetId.ElectronicId)
-                    && !widget.Id.ProductId.Equals(null)
+                    && widget.Id.ProductId != null
                     && widget.Id.ProductId.Equals(widgetId.ProductId)
                 );
             }

@@ -8,7 +8,7 @@ using OptoProduct.Services;
 using EvmeVo.Services;
 using Redux;
 using System;
-using Unity.Attributes;
+using Unity;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {

@@ -8,27 +8,22 @@ using OptoProduct.Mvvm.ViewModel;
 using OptoProduct.Redux.Actions;
 using OptoProduct.Redux.Selectors;
 using OptoProduct.Redux.State;
+using OptoProduct.Resources.Localization;
 using Unity;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {
     /// <summary>
     /// The electronics toolbox: adds electronics through the add-electronics dialog, selects one
-    /// (its products then show in the products toolbox), removes it and reconnects it.
+    /// (its products then show in the products toolbox), removes, reconnects and renames it.
     /// </summary>
-    public class ElectronicsViewExecutor : AbstractViewExecutor<IElectronicsSelector, ElectronicsState, ReduxState>, IElectronicsViewExecutor
+    public class ElectronicsViewExecutor : AbstractRenameViewExecutor<IElectronicsSelector, ElectronicsState, ReduxState>, IElectronicsViewExecutor
     {
         [Dependency]
         public IElectronicsManager ElectronicsManager { private get; set; }
 
         [Dependency]
         public IProductManager ProductManager { private get; set; }
-
-        [Dependency]
-        public IDialogService DialogService { private get; set; }
-
-        [Dependency]
-        public IPlatformContextResolver ContextResolver { private get; set; }
 
         protected override object GetRelatedTreeParts(ReduxState state)
         {
@@ -125,6 +120,12 @@ namespace OptoProduct.Mvvm.ViewExecutors
             {
                 ElectronicsManager.Reconnect(electronic);
             }
+        }
+
+        public void Rename(ElectronicItemState electronic)
+        {
+            RenameSelectedItem(electronic, electronic?.Id.Name, Localization.Electronic,
+                name => new RenameElectronicAction(electronic, name));
         }
     }
 }

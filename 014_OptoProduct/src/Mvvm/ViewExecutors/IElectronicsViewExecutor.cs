@@ -13,5 +13,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
         void Remove(ElectronicItemState electronic);
 
         void Reconnect(ElectronicItemState electronic);
+
+        void Rename(ElectronicItemState electronic);
     }
 }

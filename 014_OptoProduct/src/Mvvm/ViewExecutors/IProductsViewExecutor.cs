@@ -7,5 +7,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
     public interface IProductsViewExecutor : IViewExecutor<ProductsState>
     {
         void Select(ProductItemState product);
+
+        void Rename(ProductItemState product);
     }
 }

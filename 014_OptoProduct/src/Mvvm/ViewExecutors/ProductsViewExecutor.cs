@@ -1,15 +1,16 @@
 using EvmeVo.Dtos;
-using GeneralModuleUi.Mvvm.Platform;
 using OptoProduct.Redux.Actions;
 using OptoProduct.Redux.Selectors;
 using OptoProduct.Redux.State;
+using OptoProduct.Resources.Localization;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {
     /// <summary>
-    /// The products toolbox: the products of the electronic selected in the electronics toolbox.
+    /// The products toolbox: the products of the electronic selected in the electronics toolbox;
+    /// selects and renames one.
     /// </summary>
-    public class ProductsViewExecutor : AbstractViewExecutor<IProductsSelector, ProductsState, ReduxState>, IProductsViewExecutor
+    public class ProductsViewExecutor : AbstractRenameViewExecutor<IProductsSelector, ProductsState, ReduxState>, IProductsViewExecutor
     {
         protected override object GetRelatedTreeParts(ReduxState state)
         {
@@ -19,6 +20,12 @@ namespace OptoProduct.Mvvm.ViewExecutors
         public void Select(ProductItemState product)
         {
             Dispatch(new SelectProductAction(product));
+        }
+
+        public void Rename(ProductItemState product)
+        {
+            RenameSelectedItem(product, product?.Id.Name, Localization.Product,
+                name => new RenameProductAction(product, name));
         }
     }
 }

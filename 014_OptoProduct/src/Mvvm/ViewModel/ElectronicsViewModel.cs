@@ -8,7 +8,7 @@ namespace OptoProduct.Mvvm.ViewModel
 {
     /// <summary>
     /// Toolbox of the connected electronics: adds one through the add-electronics dialog, and
-    /// removes or reconnects the selected one.
+    /// removes, reconnects or renames the selected one.
     /// </summary>
     public class ElectronicsViewModel : AbstractToolboxWithSelectedViewModel<IElectronicsViewExecutor, ElectronicsState, ElectronicToolboxItem>
     {
@@ -23,6 +23,7 @@ namespace OptoProduct.Mvvm.ViewModel
             AddElectronicsCommand = new DelegateCommand(() => ViewExecutor.AddElectronics());
             RemoveElectronicCommand = new DelegateCommand(() => ViewExecutor.Remove(Selected?.Electronic));
             ReconnectCommand = new DelegateCommand(() => ViewExecutor.Reconnect(Selected?.Electronic));
+            OpenRenameDialogCommand = new DelegateCommand(() => ViewExecutor.Rename(Selected?.Electronic));
         }
 
         /// <summary>

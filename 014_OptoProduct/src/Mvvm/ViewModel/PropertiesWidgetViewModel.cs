@@ -1,37 +1,16 @@
 using EvmeVo.Dtos;
 using System.Collections.Generic;
-using GeneralModuleUi.Mvvm.Module.View;
-using GeneralModuleUi.Mvvm.Module.View.DynamicWidget;
 using GeneralModuleUi.Mvvm.Module.ViewModel;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Services;
 using OptoProduct.Mvvm.ViewExecutors;
 using Prism.Commands;
-using OptoProduct.Core.Services;
 using OptoProduct.Mvvm.Models;
 using OptoProduct.Redux.State;
 using System.Collections.Immutable;
-using static EvmeVo.Helpers.EnumInfo;
-using EvmeVo.Components.Electronics.OPS;
-using EvmeVo.Fibers;
-using EvmeVo.Fibers.Enums;
-using EvmeVo.Fibers.FiberProcessing;
-using EvmeVo.Fibers.FiberTypes;
-using EvmeVo.Connections.Connections;
-using EvmeVo.Connections.Connectors;
-using EvmeVo.Connections.Links;
-using EvmeVo.Constants;
-using EvmeVo.Core;
-using EvmeVo.Exceptions;
 using EvmeVo.Services;
-using EvmeVo.Services.Loaders;
-using EvmeVo.Services.Savers;
-using EvmeVo.SystemCore.Dtos;
-using EvmeVo.SystemCore.Enums;
-using EvmeVo.SystemCore.Systems;
 using System.Windows;
 using Unity;
-using MaterialDesignThemes.Wpf;
 using System.Windows.Controls;
 
 namespace OptoProduct.Mvvm.ViewModel

@@ -1,11 +1,8 @@
-using GeneralModuleUi.Mvvm.Module.View;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Services;
 using OptoProduct.Dto;
 using OptoProduct.Mvvm.ViewExecutors;
-using OptoProduct.Mvvm.ViewModel.Dialogs;
 using EvmeVo.Dtos;
-using EvmeVo.SystemCore.Dtos;
 using System.Collections.Immutable;
 using System.Windows;
 using System.Windows.Input;

@@ -10,7 +10,7 @@ namespace OptoProduct.Redux.Reducers
 {
     /// <summary>
     /// Keeps the electronics and products toolboxes: the connected electronics with their polled
-    /// states, the selected electronic with its products, and the selected product.
+    /// states, the selected electronic with its products, and the selected product, and their names.
     /// </summary>
     public static class ToolboxReducer
     {
@@ -34,6 +34,15 @@ namespace OptoProduct.Redux.Reducers
                         new ProductsState(select.Products, null));
                 case SelectProductAction select:
                     return new ToolboxState(electronics, new ProductsState(state.Products.List, select.Product));
+                case RenameElectronicAction rename:
+                    // The name is the one of the id that the platform shares (its products, controllers
+                    // and ports are kept under it), so it is renamed there too; a new list makes the toolbox show the name.
+                    rename.Electronic.Id.Name = rename.Name;
+                    return new ToolboxState(new ElectronicsState(ImmutableList.Create(electronics.List.ToArray()), electronics.Selected),
+                        state.Products);
+                case RenameProductAction rename:
+                    rename.Product.Id.Name = rename.Name;
+                    return new ToolboxState(electronics, new ProductsState(ImmutableList.Create(state.Products.List.ToArray()), state.Products.Selected));
                 case ElectronicStatusChangedAction status:
                     var changed = ChangeStatus(electronics, status);
                     return changed == electronics ? state : new ToolboxState(changed, state.Products);

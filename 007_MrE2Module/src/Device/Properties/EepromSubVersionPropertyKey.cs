@@ -1,0 +1,14 @@
+using MrE2ModuleSdk.Device.Properties;
+using LorsaLix.Dtos;
+using MrE2Module.Resources.Localization;
+
+namespace MrE2Module.Device.Properties
+{
+    /// <summary>
+    /// The properties widget's key of the mirror's EEPROM subversion.
+    /// </summary>
+    public class EepromSubVersionPropertyKey : EepromSubVersionProperty, IPropertyWithKey
+    {
+        public string Key => Localization.EepromSubversion;
+    }
+}

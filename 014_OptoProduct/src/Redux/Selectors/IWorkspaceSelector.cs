@@ -1,0 +1,9 @@
+using GeneralModuleUi.Redux;
+using OptoProduct.Redux.State;
+
+namespace OptoProduct.Redux.Selectors
+{
+    public interface IWorkspaceSelector : ISelector<WorkspaceState, ReduxState>
+    {
+    }
+}
