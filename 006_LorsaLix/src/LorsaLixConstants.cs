@@ -1,6 +1,11 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace LorsaLix
 {
@@ -39,6 +44,19 @@ namespace LorsaLix
         {
             if (BitConverter.IsLittleEndian)
                 Array.Reverse(bytes);
+        }
+
+        /// <summary>
+        /// The bitmap as a WPF image source, decoded at once, so it no longer needs the bitmap.
+        /// </summary>
+        public static ImageSource ImageSourceFromBitmap(Bitmap bitmap)
+        {
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, ImageFormat.Bmp);
+                stream.Position = 0;
+                return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+            }
         }
     }
 }

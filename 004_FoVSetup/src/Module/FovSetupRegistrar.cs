@@ -6,6 +6,7 @@ using System.Reflection;
 using Unity;
 using Unity.AutoRegistration;
 using Unity.Interception;
+using Unity.Injection;
 using Unity.Interception.ContainerIntegration;
 using Unity.Interception.Interceptors.InstanceInterceptors.InterfaceInterception;
 using Unity.Lifetime;
@@ -23,6 +24,7 @@ using FoVSetup.Mvvm.Models;
 using FoVSetup.Mvvm.ViewExecutors;
 using GenICamModuleSdk.Device;
 using MrE2ModuleSdk.Device;
+using MrE2ModuleSdk.Services;
 using OptoProductUtils.Module;
 using GeneralAutofocusSetup.Services;
 

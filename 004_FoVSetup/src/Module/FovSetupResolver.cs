@@ -6,12 +6,11 @@ using GardasoftDriverModuleSdk.Device;
 using GeneralAutofocusSetup.Device;
 using GeneralModuleUi.Holders;
 using GenICamModuleSdk.Device;
-using ICC4cPwmSdk.Device;
 using MrE2ModuleSdk.Device;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using OptoProductUtils.Module;
-using Unity.Attributes;
+using Unity;
 using Unity.Resolution;
 
 namespace FoVSetup.Module

@@ -114,5 +114,20 @@ namespace GardasoftDriverModule.Device
         {
             return _sourceController.ReadTemperature();
         }
+
+        public void SetFocalPower(float focalPower)
+        {
+            _sourceController.SetFocalPower(focalPower);
+        }
+
+        public float SetFocalPowerWithResponse(float focalPower)
+        {
+            return _sourceController.SetFocalPowerWithResponse(focalPower);
+        }
+
+        public (float Minimum, float Maximum) ReadMinimumMaximumFocalPower()
+        {
+            return _sourceController.ReadMinimumMaximumFocalPower();
+        }
     }
 }

@@ -66,12 +66,14 @@ namespace EvmeVo.Services
             foreach (var electronicType in GetAllTypes())
             {
                 // Only types whose name appears among the declared electronics constants, and whose
-                // module is loaded, are searched: other types have no module context to ask.
+                // module is loaded, are searched: other types have no module context to ask. A setup
+                // module registers no controller resolver, so it has none to ask.
                 if (EvmeVoConstants.LoadedModules.Contains(electronicType.Type)
                     && LorsaLixConstants.GetConstants(typeof(LorsaLixConstants.Electronics))
                     .Any(prop => prop.GetValue(null).Equals(electronicType.Type)))
                 {
-                    var controller = GetResolver(electronicType).Get(electronicId);
+                    var controller = ContextResolver.ResolveAll<IDeviceControllerResolver>(electronicType)
+                        .Select(resolver => resolver.Get(electronicId)).FirstOrDefault(found => found != null);
                     if (controller != null)
                     {
                         return controller;

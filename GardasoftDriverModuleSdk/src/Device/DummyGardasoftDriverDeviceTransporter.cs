@@ -16,6 +16,13 @@ namespace GardasoftDriverModuleSdk.Device
         private const int EepromSize = 256;
 
         /// <summary>
+        /// The focal power range of its lens in dioptres, as the analog profile of its
+        /// configuration spans it.
+        /// </summary>
+        private const float MinimumFocalPower = -2;
+        private const float MaximumFocalPower = 3;
+
+        /// <summary>
         /// A configuration in the switched mode, with an analog profile, a waveform and a step
         /// sequence set up.
         /// </summary>
@@ -42,6 +49,8 @@ namespace GardasoftDriverModuleSdk.Device
         private string[] _configuration = Configuration;
 
         private bool _isConnected;
+
+        private float _focalPower;
 
         public DummyGardasoftDriverDeviceTransporter()
         {
@@ -171,6 +180,27 @@ namespace GardasoftDriverModuleSdk.Device
         public float ReadTemperature()
         {
             return 31.5f;
+        }
+
+        public void SetFocalPower(float focalPower)
+        {
+            SetFocalPowerWithResponse(focalPower);
+        }
+
+        /// <summary>
+        /// Like a lens, it goes no further than its range.
+        /// </summary>
+        public float SetFocalPowerWithResponse(float focalPower)
+        {
+            lock (_lock)
+            {
+                return _focalPower = Math.Clamp(focalPower, MinimumFocalPower, MaximumFocalPower);
+            }
+        }
+
+        public (float Minimum, float Maximum) ReadMinimumMaximumFocalPower()
+        {
+            return (MinimumFocalPower, MaximumFocalPower);
         }
     }
 }

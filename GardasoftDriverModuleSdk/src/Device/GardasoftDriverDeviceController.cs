@@ -148,5 +148,20 @@ namespace GardasoftDriverModuleSdk.Device
         {
             return _transporter.ReadTemperature();
         }
+
+        public void SetFocalPower(float focalPower)
+        {
+            _transporter.SetFocalPower(focalPower);
+        }
+
+        public float SetFocalPowerWithResponse(float focalPower)
+        {
+            return _transporter.SetFocalPowerWithResponse(focalPower);
+        }
+
+        public (float Minimum, float Maximum) ReadMinimumMaximumFocalPower()
+        {
+            return _transporter.ReadMinimumMaximumFocalPower();
+        }
     }
 }

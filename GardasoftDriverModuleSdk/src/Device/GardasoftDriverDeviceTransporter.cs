@@ -49,6 +49,17 @@ namespace GardasoftDriverModuleSdk.Device
         /// </summary>
         private const string TemperatureCommand = "TM";
 
+        /// <summary>
+        /// "FP&lt;dioptres&gt;": sets the lens's focal power, e.g. "FP-0.5"; the controller answers
+        /// with the focal power it has set, e.g. "-0.5".
+        /// </summary>
+        private const string FocalPowerCommand = "FP";
+
+        /// <summary>
+        /// "FR": the lens's focal power range in dioptres, lowest and highest, e.g. "-2,3".
+        /// </summary>
+        private const string FocalPowerRangeCommand = "FR";
+
         public GardasoftDriverDeviceTransporter()
         {
             Driver = new GardasoftDriverDeviceDriver();
@@ -108,6 +119,39 @@ namespace GardasoftDriverModuleSdk.Device
             }
 
             return temperature;
+        }
+
+        public void SetFocalPower(float focalPower)
+        {
+            Driver.SendCommandWithNoResponseLocked(FocalPowerCommandFor(focalPower));
+        }
+
+        public float SetFocalPowerWithResponse(float focalPower)
+        {
+            var command = FocalPowerCommandFor(focalPower);
+            var reply = SendCommand(command);
+            return float.TryParse(reply, NumberStyles.Float, CultureInfo.InvariantCulture, out var focalPowerSet)
+                ? focalPowerSet
+                : throw UnexpectedReply(command, reply);
+        }
+
+        public (float Minimum, float Maximum) ReadMinimumMaximumFocalPower()
+        {
+            var reply = SendCommand(FocalPowerRangeCommand);
+            var range = reply.Split(',');
+            if (range.Length == 2
+                && float.TryParse(range[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var minimum)
+                && float.TryParse(range[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var maximum))
+            {
+                return (minimum, maximum);
+            }
+
+            throw UnexpectedReply(FocalPowerRangeCommand, reply);
+        }
+
+        private static string FocalPowerCommandFor(float focalPower)
+        {
+            return FocalPowerCommand + focalPower.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -37,5 +37,22 @@ namespace GardasoftDriverModuleSdk.Device
         /// The lens temperature in degrees Celsius.
         /// </summary>
         float ReadTemperature();
+
+        /// <summary>
+        /// Sets the lens's focal power in dioptres, without waiting for the controller's answer to
+        /// be checked.
+        /// </summary>
+        void SetFocalPower(float focalPower);
+
+        /// <summary>
+        /// Sets the lens's focal power in dioptres and returns the focal power the controller
+        /// answers it has set.
+        /// </summary>
+        float SetFocalPowerWithResponse(float focalPower);
+
+        /// <summary>
+        /// The lowest and highest focal power of the lens, in dioptres.
+        /// </summary>
+        (float Minimum, float Maximum) ReadMinimumMaximumFocalPower();
     }
 }

@@ -36,5 +36,14 @@ namespace GardasoftDriverModuleSdk.Device
         /// The lens temperature in degrees Celsius.
         /// </summary>
         float ReadTemperature();
+
+        void SetFocalPower(float focalPower);
+
+        /// <summary>
+        /// The focal power the controller answers it has set, in dioptres.
+        /// </summary>
+        float SetFocalPowerWithResponse(float focalPower);
+
+        (float Minimum, float Maximum) ReadMinimumMaximumFocalPower();
     }
 }

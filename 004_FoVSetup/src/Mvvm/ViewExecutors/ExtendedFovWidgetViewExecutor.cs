@@ -4,15 +4,15 @@ using FoVSetup.Mvvm.Models;
 using FoVSetup.Mvvm.Views;
 using GeneralAutofocusSetup.Device;
 using GeneralAutofocusSetup.Services;
+using GeneralModuleCore.Dtos;
 using GeneralModuleCore.Services;
 using GeneralModuleUi.Holders;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GenICamModuleSdk.Device;
-using ICC4cPwmSdk.Device;
 using MrE2ModuleSdk.Dto;
+using MrE2ModuleSdk.Services;
 using OpenCvSharp;
-using OpenCvSharp.CPlusPlus;
 using OpenCvSharp.Extensions;
 using LorsaLix;
 using LorsaLix.Dtos;
@@ -24,7 +24,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Interop;
-using Unity.Attributes;
+using Unity;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using Timer = System.Timers.Timer;
@@ -265,10 +265,10 @@ namespace FoVSetup.Mvvm.ViewExecutors
             SetImagePlaceHolders(controller);
             // Both axes take their angles directly from the written input signal, which
             // SetImageParameters depends on.
-            controller.MrE2Controller.ChangeActiveControlModeStageSystem(EMrE2ControlModeSystems.ControlModeA_Stage, EAxis.X);
-            controller.MrE2Controller.ChangeActiveControlModeStageSystem(EMrE2ControlModeSystems.ControlModeA_Stage, EAxis.Y);
-            controller.MrE2Controller.ChangeActiveInputStageSystem(EAxis.X, EmrE2InputStageSystems.InputFeedthrough);
-            controller.MrE2Controller.ChangeActiveInputStageSystem(EAxis.Y, EmrE2InputStageSystems.InputFeedthrough);
+            controller.MrE2Controller.ChangeActiveControlModeStageSystem(EMrE2ControlModeSystems.ClosedLoopAngle, EAxis.X);
+            controller.MrE2Controller.ChangeActiveControlModeStageSystem(EMrE2ControlModeSystems.ClosedLoopAngle, EAxis.Y);
+            controller.MrE2Controller.ChangeActiveInputStageSystem(EAxis.X, EmrE2InputStageSystems.StaticValue);
+            controller.MrE2Controller.ChangeActiveInputStageSystem(EAxis.Y, EmrE2InputStageSystems.StaticValue);
             SetImageParameters(controller, Model.Image0);
             // Overrides any fixed exposure set for position 0 until the next position change.
             controller.GenICamController.SetAutoExposure(ECameraSettingOption.Continuous);
@@ -308,7 +308,7 @@ namespace FoVSetup.Mvvm.ViewExecutors
             ControllerHolder.GetController(WidgetId.ElectronicId).GenICamController.Stop();
         }
 
-        public (float min, float max) GetFocalPowerMinimumMaximum()
+        public (float minimum, float maximum) GetFocalPowerMinimumMaximum()
         {
             return ControllerHolder.GetController(WidgetId.ElectronicId).LensDriver.ReadMinimumMaximumFocalPower();
         }
