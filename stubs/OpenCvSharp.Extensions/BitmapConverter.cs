@@ -33,7 +33,8 @@ namespace OpenCvSharp.Extensions
                 {
                     // Rows of the bitmap are padded to 4 bytes, rows of the image may not be.
                     var row = new byte[image.Width * image.Channels()];
-                    for (var y = 0; y < image.Height; y++)
+                    var height = image.Height;
+                    for (var y = 0; y < height; y++)
                     {
                         Marshal.Copy(image.Ptr(y), row, 0, row.Length);
                         Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);

@@ -41,6 +41,8 @@ namespace OptoProduct.Tests.FoVSetup
             Assert.Same(mrE2, controller.MrE2Controller);
             Assert.Same(camera, controller.GenICamController);
             Assert.True(start.Setup.IsSetup);
+            // A setup has no controller of its own, so it has no electronic properties either.
+            Assert.Null(start.ElectronicsManager.GetProperties(start.Setup.Id, FoVSetupModuleStart.FoVSetupType));
 
             start.ElectronicsManager.Disconnect(start.Setup);
 
@@ -103,8 +105,8 @@ namespace OptoProduct.Tests.FoVSetup
         private static Mat Blurred(float defocus)
         {
             var image = new Mat(96, 128, MatType.CV_8UC1);
-            for (var y = 0; y < image.Rows; y++)
-            for (var x = 0; x < image.Cols; x++)
+            for (var y = 0; y < 96; y++)
+            for (var x = 0; x < 128; x++)
             {
                 image.Set(y, x, (byte) ((x / 8 + y / 8) % 2 == 0 ? 64 : 192));
             }
