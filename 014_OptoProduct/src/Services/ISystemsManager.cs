@@ -9,7 +9,7 @@ namespace OptoProduct.Services
 {
     /// <summary>
     /// The systems that have a widget: those of the modules' electronic types (ids up to 2000) and
-    /// the platform's (above), which serve every electronic.
+    /// the platform's (above), each for the electronic types it serves.
     /// </summary>
     public interface ISystemsManager
     {

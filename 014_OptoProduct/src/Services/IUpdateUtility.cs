@@ -19,5 +19,7 @@ namespace OptoProduct.Services
         bool PostUpdate(ISpecificDeviceController controller);
 
         bool IsSupportedRequiredUpdateManager(EntityId electronicId);
+
+        bool IsSupportedRequiredUpdateManager(string electronicType);
     }
 }

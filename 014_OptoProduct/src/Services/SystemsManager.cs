@@ -51,8 +51,8 @@ namespace OptoProduct.Services
         }
 
         /// <summary>
-        /// A product's other systems, then the platform's systems, which any electronic and product
-        /// has. None when nothing is selected.
+        /// A product's other systems, then the platform's systems that the electronic's type has. None
+        /// when nothing is selected.
         /// </summary>
         public ImmutableList<SystemState> GetOtherSystems(ElectronicItemState electronic, ProductItemState product)
         {
@@ -63,7 +63,7 @@ namespace OptoProduct.Services
 
             var otherSystems = product == null ? ImmutableList<long>.Empty : PortfolioConfigurationHolder.GetOtherSystems(product.Properties.Type);
             return GetModuleSystems(electronic.Properties.Type, otherSystems)
-                .AddRange(ContextResolver.ResolveAll<IPlatformSystemUi>().Select(system => new SystemState(new EntityId(system.Id, system.Label))));
+                .AddRange(ContextResolver.ResolveAll<IPlatformSystemUi>().Where(system => system.IsAvailable(electronic.Properties.Type)).Select(system => new SystemState(new EntityId(system.Id, system.Label))));
         }
 
         private ImmutableList<SystemState> GetModuleSystems(ElectronicType electronicType, IEnumerable<long> systemIds)

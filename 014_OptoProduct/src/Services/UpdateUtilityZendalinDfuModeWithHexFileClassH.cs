@@ -16,12 +16,12 @@ namespace OptoProduct.Services
         };
 
         /// <summary>
-        /// Looks the electronic up by id; an id with no match yields null and this throws.
+        /// Looks the electronic up by id; an electronic no longer connected is not supported.
         /// </summary>
         public override bool IsSupportedRequiredUpdateManager(EntityId electronicId)
         {
             var electronic = GetDevicePortFromId(electronicId);
-            return _supportedElectronics.Contains(electronic.Properties.Type.Type);
+            return _supportedElectronics.Contains(electronic?.Properties.Type.Type);
         }
 
         protected override string GetBootAddressArguments(DfuDevice device)

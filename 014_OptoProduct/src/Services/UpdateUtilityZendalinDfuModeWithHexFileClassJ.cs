@@ -19,7 +19,7 @@ namespace OptoProduct.Services
         public override bool IsSupportedRequiredUpdateManager(EntityId electronicId)
         {
             var electronic = GetDevicePortFromId(electronicId);
-            return _supportedElectronics.Contains(electronic.Properties.Type.Type);
+            return _supportedElectronics.Contains(electronic?.Properties.Type.Type);
         }
 
         /// <summary>

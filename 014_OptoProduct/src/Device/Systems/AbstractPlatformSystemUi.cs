@@ -19,11 +19,16 @@ namespace OptoProduct.Device.Systems
         where TViewModel : AbstractPlatformWidgetViewModel<TViewExecutor, TModel, TViewModel>
     {
         [Dependency]
-        public IPlatformContextResolver ContextResolver { private get; set; }
+        public IPlatformContextResolver ContextResolver { protected get; set; }
 
         public abstract long Id { get; }
 
         public abstract string Label { get; }
+
+        public virtual bool IsAvailable(ElectronicType electronicType)
+        {
+            return true;
+        }
 
         /// <summary>
         /// The widget's view, a control whose DataContext is the view model.

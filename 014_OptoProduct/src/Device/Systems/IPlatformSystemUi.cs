@@ -14,6 +14,11 @@ namespace OptoProduct.Device.Systems
 
         string Label { get; }
 
+        /// <summary>
+        /// Whether the systems toolbox offers it for an electronic of the type.
+        /// </summary>
+        bool IsAvailable(ElectronicType electronicType);
+
         WidgetUi GetUiWidget(WidgetId widgetId, ElectronicType electronicType, ProductType productType);
     }
 }

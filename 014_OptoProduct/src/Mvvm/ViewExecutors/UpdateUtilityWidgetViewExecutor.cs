@@ -11,7 +11,7 @@ using EvmeVo.Services;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using OptoProductUtils.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace OptoProduct.Mvvm.ViewExecutors
 {
@@ -128,7 +128,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
                 return true;
             }
 
-            if (!GetSupportedUpdateManager().CheckIfFileExists(Model.Path))
+            if (GetSupportedUpdateManager()?.CheckIfFileExists(Model.Path) != true)
             {
                 ShowNotification(Localization.FileNotExistError, ENotificationType.Error, 5000);
                 return true;

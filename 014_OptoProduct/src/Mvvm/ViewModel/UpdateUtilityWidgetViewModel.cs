@@ -1,26 +1,12 @@
-using GeneralModuleUi.Dtos;
-using GeneralModuleUi.Mvvm.Module.View;
-using GeneralModuleUi.Mvvm.Module.View.DynamicWidget;
 using GeneralModuleUi.Mvvm.Module.ViewModel;
-using GeneralModuleUi.Mvvm.Module.ViewModel.System;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Services;
-using OptoProduct.Core.Services;
 using OptoProduct.Mvvm.ViewExecutors;
-using GeneralModuleUi.Actions;
-using GeneralModuleUi.Actions.Base;
 using OptoProduct.Mvvm.Models;
 using OptoProduct.Redux.State;
 using OptoProduct.Resources.Localization;
 using OptoProduct.Services;
-using OptoProduct.Services.SuspenderService;
 using EvmeVo;
-using EvmeVo.Extensions;
-using EvmeVo.Factories;
-using EvmeVo.SystemCore.Electronics.Dtos;
-using EvmeVo.SystemCore.Enums;
-using EvmeVo.SystemCore.Tabs;
-using EvmeVo.SystemCore.Dtos;
 using System.Windows.Input;
 
 namespace OptoProduct.Mvvm.ViewModel

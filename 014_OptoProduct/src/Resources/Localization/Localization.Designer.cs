@@ -140,5 +140,104 @@ namespace OptoProduct.Resources.Localization {
                 return ResourceManager.GetString("SelectElectronicError", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose a firmware file (.hex) first..
+        /// </summary>
+        internal static string DfuUpdateFileMissingError {
+            get {
+                return ResourceManager.GetString("DfuUpdateFileMissingError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware file does not exist or is not a .hex file..
+        /// </summary>
+        internal static string FileNotExistError {
+            get {
+                return ResourceManager.GetString("FileNotExistError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No electronic in firmware update (DFU) mode was found..
+        /// </summary>
+        internal static string NoDfuDeviceError {
+            get {
+                return ResourceManager.GetString("NoDfuDeviceError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The electronic's port is closed..
+        /// </summary>
+        internal static string PortClosedError {
+            get {
+                return ResourceManager.GetString("PortClosedError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reconnecting to the electronic failed..
+        /// </summary>
+        internal static string ReconnectingFailed {
+            get {
+                return ResourceManager.GetString("ReconnectingFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware update failed..
+        /// </summary>
+        internal static string UpdateFailed {
+            get {
+                return ResourceManager.GetString("UpdateFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update firmware.
+        /// </summary>
+        internal static string UpdateFirmware {
+            get {
+                return ResourceManager.GetString("UpdateFirmware", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware of this electronic cannot be updated here..
+        /// </summary>
+        internal static string UpdateNotSupported {
+            get {
+                return ResourceManager.GetString("UpdateNotSupported", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware was updated..
+        /// </summary>
+        internal static string UpdateSuccess {
+            get {
+                return ResourceManager.GetString("UpdateSuccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Power cycle needed.
+        /// </summary>
+        internal static string UpdateUtility_PowerCycleNeeded_Header {
+            get {
+                return ResourceManager.GetString("UpdateUtility_PowerCycleNeeded_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No electronic in firmware update mode was found. Switch the electronic off and on again, then click OK to try once more..
+        /// </summary>
+        internal static string UpdateUtility_PowerCycleNeeded_Message {
+            get {
+                return ResourceManager.GetString("UpdateUtility_PowerCycleNeeded_Message", resourceCulture);
+            }
+        }
     }
 }
