@@ -1,12 +1,12 @@
 using System;
 using System.Threading;
-using EvmeVo.Dtos;
 using GeneralModuleCore.Device.Errors;
 using GeneralModuleCore.Services;
 using LorsaLix.Dtos;
 using MrE2ModuleSdk.Device.Errors;
 using OptoProduct.Redux.State;
 using OptoProduct.Services;
+using OptoProduct.Tests.MrE2Module;
 using OptoProduct.Tests.Platform;
 using OptoProduct.Tests.XprModule;
 using Unity;
@@ -47,36 +47,18 @@ namespace OptoProduct.Tests.Shell
         }
 
         [Fact]
-        public void AnErrorStateReadsAsTheMessageItsModuleGivesAndAnUnknownOneAsTheUnknownError()
+        public void AnMrE2ErrorStateReadsAsItsModulesMessageAndAnUnregisteredCodeAsTheUnknownError()
         {
-            var start = new XprDriverModuleStart();
-            start.Container.Resolve<ModuleContextDto>(XprDriverModuleStart.XprDriver.Type).Context
-                .RegisterInstance<IDeviceError>("MirrorIsOverheated", new ModuleDeviceError(new MirrorIsOverheated().Code, "Overheated"));
-            var errorFlagsTranslatorManager = start.Container.Resolve<IErrorFlagsTranslatorManager>();
+            var errorFlagsTranslatorManager = new MrE2ModuleStart().Container.Resolve<IErrorFlagsTranslatorManager>();
 
-            Assert.Equal("Overheated", errorFlagsTranslatorManager.GetErrorMessage(XprDriverModuleStart.XprDriver, new MirrorIsOverheated()));
-            Assert.Equal("Unknown error", errorFlagsTranslatorManager.GetErrorMessage(XprDriverModuleStart.XprDriver, new DeviceNotResponding()));
+            Assert.Equal("Mirror is overheated", errorFlagsTranslatorManager.GetErrorMessage(MrE2ModuleStart.MrE2, new MirrorIsOverheated()));
+            Assert.Equal("XY Input was trimmed warning", errorFlagsTranslatorManager.GetErrorMessage(MrE2ModuleStart.MrE2, new XyInputWasTrimmed()));
+            Assert.Equal("Unknown error", errorFlagsTranslatorManager.GetErrorMessage(MrE2ModuleStart.MrE2, new DeviceNotResponding()));
         }
 
         private static ElectronicToolboxItem Item(ShellStart shell)
         {
             return Assert.Single(shell.ElectronicsState.List);
-        }
-
-        /// <summary>
-        /// A message as a module registers it for one of its error codes.
-        /// </summary>
-        private class ModuleDeviceError : IDeviceError
-        {
-            public ModuleDeviceError(int code, string errorMessage)
-            {
-                Code = code;
-                ErrorMessage = errorMessage;
-            }
-
-            public int Code { get; }
-
-            public string ErrorMessage { get; }
         }
     }
 }
