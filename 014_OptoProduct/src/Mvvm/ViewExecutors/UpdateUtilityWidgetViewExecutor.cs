@@ -217,6 +217,10 @@ namespace OptoProduct.Mvvm.ViewExecutors
             {
                 ReconnectToPort();
             }
+            else
+            {
+                _connectionManager.RestartPollingPort(WidgetId.ElectronicId);
+            }
             
             Model.IsUpdateNotInProgress = true;
             Model.UpdateWarningMessageVisibility = System.Windows.Visibility.Hidden;

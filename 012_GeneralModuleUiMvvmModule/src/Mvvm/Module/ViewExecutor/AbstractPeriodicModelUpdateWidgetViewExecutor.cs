@@ -40,34 +40,36 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 
         /// <summary>
         /// Runs on the worker thread. The model is always refreshed and propagated once before
-        /// cancellation is first checked.
+        /// cancellation is first checked. The loop reads its own worker, so one that is stopped but
+        /// still asleep ends there even when a new worker has started.
         /// </summary>
         private void UpdateModelThread(object sender, DoWorkEventArgs e)
         {
+            var worker = (BackgroundWorker) sender;
             do
             {
                 PeriodicUpdateModel();
                 PropagateModelChange(Model);
 
-            } while (!IsWorkerCanceled());
+            } while (!IsWorkerCanceled(worker));
 
-            _worker.Dispose();
+            worker.Dispose();
         }
 
         /// <summary>
         /// Checks cancellation before and after the sleep, so a stop requested during the wait ends
         /// the loop without another refresh.
         /// </summary>
-        private bool IsWorkerCanceled()
+        private bool IsWorkerCanceled(BackgroundWorker worker)
         {
-            if (_worker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 return true;
             }
 
             Thread.Sleep(_sleepInterval);
 
-            return _worker.CancellationPending;
+            return worker.CancellationPending;
         }
 
         public void StopUpdatingModel()
@@ -75,9 +77,12 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
             _worker.CancelAsync();
         }
 
+        /// <summary>
+        /// A new worker: the stopped one may still be asleep, and cannot run again until it ends.
+        /// </summary>
         public void RestartUpdatingModel()
         {
-            _worker.RunWorkerAsync();
+            StartUpdatingModel();
         }
     }
 }
