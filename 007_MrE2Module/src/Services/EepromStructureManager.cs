@@ -16,9 +16,9 @@ namespace MrE2Module.Services
 
         public IEepromStructure InitializeStructure(byte[] eepromData)
         {
-            // Fewer than 5 bytes cannot hold the version CRC, the versions and the data CRC, so
-            // the result is null.
-            if (eepromData.Length < 5)
+            // Fewer than 15 bytes cannot hold the version CRC, the versions, the data CRC and the
+            // 10 reserved bytes, so the result is null.
+            if (eepromData.Length < 15)
             {
                 return null;
             }

@@ -69,7 +69,8 @@ namespace FoVSetup.Mvvm.ViewModels
         }
 
         /// <summary>
-        /// On: the position's exposure time; off: the camera's continuous auto exposure.
+        /// On: the position's exposure time, from then on the one its box shows; off: the camera's
+        /// continuous auto exposure.
         /// </summary>
         public bool ExposureTimeIsEnabled
         {
@@ -79,6 +80,11 @@ namespace FoVSetup.Mvvm.ViewModels
                 if (SetProperty(ref _exposureTimeIsEnabled, value))
                 {
                     _widget.ViewExecutorModule.SetExposureTimeEnabled(Position, value);
+                    if (value)
+                    {
+                        _widget.ViewExecutorModule.ChangeValueInDeviceAsync(Position, EFoVParameters.ExposureTime, _exposureTime,
+                            IsWithin(_exposureTime, _widget.ExposureTimeMinimum, _widget.ExposureTimeMaximum));
+                    }
                 }
             }
         }

@@ -116,13 +116,14 @@ namespace FoVSetup.Mvvm.Views
                 // example, a width of 1000 gives 166, which becomes 164.
                 var xCoordinate = (int)(Math.Floor(imgWidth / divider)) / 4 * 4;
                 var yCoordinate = (int)(Math.Floor(imgHeight / divider)) / 4 * 4;
-                // The click is mapped from display units to source pixels, then moved back by half
-                // the region size so the region is centred.
+                // The click is mapped from display units to source pixels, the row through the flip
+                // of the shown frames around the X axis, then moved back by half the region size so
+                // the region is centred.
                 var xCoordinateStart =
                     (int)Math.Floor(mouseLocation.X / GetImageByNumber(selectedPosition).ActualWidth * imgWidth) -
                     (int)Math.Ceiling(xCoordinate / 2.0);
                 var yCoordinateStart =
-                    (int)Math.Floor(mouseLocation.Y / GetImageByNumber(selectedPosition).ActualHeight * imgHeight) -
+                    (int)Math.Floor((1 - mouseLocation.Y / GetImageByNumber(selectedPosition).ActualHeight) * imgHeight) -
                     (int)Math.Ceiling(yCoordinate / 2.0);
                 // The start is clamped so the region stays inside the source, then rounded down to
                 // a multiple of 4.
