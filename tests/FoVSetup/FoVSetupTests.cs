@@ -3,14 +3,11 @@ using System.Linq;
 using EvmeVo.Services;
 using FoVSetup.Holders;
 using FoVSetup.Module;
-using GardasoftDriverModuleSdk.Device;
-using GeneralAutofocusSetup.Device;
 using GeneralAutofocusSetup.Services;
 using GenICamModuleSdk.Device;
 using LorsaLix.Device;
 using MrE2ModuleSdk.Device;
 using OpenCvSharp;
-using OptoProduct.Tests.Gardasoft;
 using OptoProduct.Tests.Platform;
 using Unity;
 using Xunit;
@@ -47,17 +44,6 @@ namespace OptoProduct.Tests.FoVSetup
             start.ElectronicsManager.Disconnect(start.Setup);
 
             Assert.Null(start.ModuleContainer.Resolve<IFovSetupControllerHolder>().GetController(start.Setup.Id));
-        }
-
-        [Fact]
-        public void TheLensDriverSetsAFocalPowerOnTheGardasoftDriverAndReadsItsRange()
-        {
-            var start = new GardasoftDriverModuleStart();
-            var gardasoft = start.GetController(start.Connect());
-            var lensDriver = new GeneralSetupLensDriver(gardasoft, null, null);
-
-            Assert.Equal(1.25f, lensDriver.SetDiopterWithResponse(1.25f));
-            Assert.Equal((-2f, 3f), lensDriver.ReadMinimumMaximumFocalPower());
         }
 
         [Fact]

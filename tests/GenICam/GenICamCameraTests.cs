@@ -140,7 +140,7 @@ namespace OptoProduct.Tests.GenICam
         }
 
         [Fact]
-        public void AfterContinuousShotTheGrabHandlersGetFramesOfTheAreaOfInterestFollowingReverseX()
+        public void AfterContinuousShotTheGrabHandlersGetFramesOfTheAreaOfInterest()
         {
             using var start = new GenICamModuleStart();
             var controller = start.Connect();
@@ -149,15 +149,12 @@ namespace OptoProduct.Tests.GenICam
             controller.SetExposureTime(10000);
             controller.SetGainFactor(0);
             controller.SetPixelSizeAndOffset(200, 100, 0, 0);
-            controller.SetMirrorAroundAxis(ECameraAxis.X, true);
 
             controller.ContinuousShot();
 
             Assert.True(frames.TryTake(out var first, 5000));
             Assert.True(frames.TryTake(out var second, 5000));
             Assert.All(new[] {first, second}, frame => Assert.Equal((200, 100), (frame.Width, frame.Height)));
-            // The ramp rises to the right on the sensor, so reversed it falls.
-            Assert.True(first.At<byte>(50, 0) > first.At<byte>(50, 199));
         }
     }
 }

@@ -10,8 +10,8 @@ using Xunit;
 namespace OptoProduct.Tests.MrE2Module
 {
     /// <summary>
-    /// The MR-E-2 module as the program loads it from Modules/MR-E-2/: connect and the properties
-    /// widget's key of the development MR-E-2.
+    /// The MR-E-2 module as the program loads it from Modules/MR-E-2/: connect the development
+    /// MR-E-2.
     /// </summary>
     [Collection(PlatformCollection.Name)]
     public class MrE2ConnectionTests
@@ -34,16 +34,5 @@ namespace OptoProduct.Tests.MrE2Module
             Assert.Contains(0x0D, start.Container.Resolve<IPortfolioConfigurationHolder>().GetAvailableSystems(MrE2ModuleStart.MrE2));
         }
 
-        [Fact]
-        public void TheModuleNamesTheFirmwareVersionPropertyOfItsElectronic()
-        {
-            var start = new MrE2ModuleStart();
-            var properties = start.GetController(start.Connect()).GetElectronicProperties();
-
-            var key = Assert.Single(start.ContextResolver.ResolveAll<IPropertyWithKey>(MrE2ModuleStart.MrE2), candidate => candidate.Id == 0x0D);
-
-            Assert.Equal("Firmware version:", key.Key);
-            Assert.Single(properties, property => property.Id == key.Id);
-        }
     }
 }

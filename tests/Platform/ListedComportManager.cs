@@ -5,7 +5,8 @@ using LorsaLix.Device;
 namespace OptoProduct.Tests.Platform
 {
     /// <summary>
-    /// The ports the registry would list (PLAN decision 8): the search runs for real from here on.
+    /// The ports the Windows registry would list, which a test cannot read here: the search runs
+    /// for real from here on.
     /// </summary>
     public class ListedComportManager : IComportManager
     {

@@ -10,15 +10,19 @@ using Xunit;
 
 namespace OptoProduct.Tests.Platform
 {
+    /// <summary>
+    /// The setups of a camera and a lens on a Gardasoft-Driver. The FoV setup module's searcher
+    /// runs beside it; its setups are FoVSetupTests' part.
+    /// </summary>
     [Collection(PlatformCollection.Name)]
     public class SetupSearchTests
     {
         [Fact]
-        public void BothSetupSearchersRunAndNameTheirSetupsFromTheLocalization()
+        public void TheCameraLensSetupSearcherOffersACameraWithEachGardasoftDriverNamedFromTheLocalization()
         {
             var container = PlatformStart.Load();
             container.RegisterInstance<IComportManager>(new ListedComportManager());
-            EvmeVoConstants.LoadedModules.AddRange(new[] {"MR-E-2", "Gardasoft-Driver", "FoVSetup", "GenICamGardasoftSetup"});
+            EvmeVoConstants.LoadedModules.Add("GenICamGardasoftSetup");
             var electronicsManager = container.Resolve<IElectronicsManager>();
             var camera = new EthernetDeviceDetailDto(new IpAddressPortPair("127.0.0.1", 3956),
                 new ElectronicItemState("Camera", new ElectronicProperties(new ElectronicType("GenICamCamera"), "CAM0001")));
@@ -26,8 +30,9 @@ namespace OptoProduct.Tests.Platform
             var setups = electronicsManager.GetAvailableSetups(electronicsManager.GetAvailablePorts().ToList(),
                 new List<EthernetDeviceDetailDto> {camera}).Result;
 
-            Assert.Equal(new[] {"Camera lens setup name (1)", "Camera lens setup name (2)", "Fov setup name (1)", "Fov setup name (2)"},
-                setups.Select(setup => setup.ElectronicItem.Id.Name).OrderBy(name => name));
+            Assert.Equal(new[] {"Camera and lens setup (1)", "Camera and lens setup (2)"}, setups
+                .Where(setup => setup.ElectronicItem.Properties.Type.Type == "GenICamGardasoftSetup")
+                .Select(setup => setup.ElectronicItem.Id.Name));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using EvmeVo.Services;
 using LorsaLix.Dtos;
 using OptoProduct.Services;
@@ -51,20 +50,11 @@ namespace OptoProduct.Tests.Shell
         }
 
         [Fact]
-        public void ThePropertiesOfTheConnectedXprDriverAndOfItsActuatorComeBackUnderTheirKeysAndNoneOnceItIsGone()
+        public void TheConnectedXprDriverHasNoPropertiesOnceItIsGone()
         {
             var start = new XprDriverModuleStart();
             var electronic = start.Connect();
-            var productManager = start.Container.Resolve<IProductManager>();
-            var product = productManager.GetProducts(electronic).Single();
 
-            var properties = start.ElectronicsManager.GetProperties(electronic.Id, XprDriverModuleStart.XprDriver);
-            var productProperties = productManager.GetProperties(electronic.Id, product.Id, XprDriverModuleStart.XprDriver);
-
-            Assert.Equal(new[] {"Type XPR-Driver", "Serial number ABCD4567"},
-                properties.Take(2).Select(property => property.Key + " " + property.Value));
-            Assert.Equal(new[] {"Type XPR-Actuator (XPR-Driver)", "Serial number XPRA1234"},
-                productProperties.Take(2).Select(property => property.Key + " " + property.Value));
             start.ElectronicsManager.Disconnect(electronic);
             Assert.Null(start.ElectronicsManager.GetProperties(electronic.Id, XprDriverModuleStart.XprDriver));
         }

@@ -117,7 +117,11 @@ namespace SharedModuleSdk.Device
                 try
                 {
                     _comPort.Read(response, 0, responseLength);
-                    response = GetRemainingBytesOfResponse(responseLength, response);
+                    // Each removed escape shortens the buffer by one, so that many bytes of the
+                    // reply are still waiting on the port.
+                    response = _hdlcByteStuffingService.HdlcByteUnstuffing(response, out var specialCharacters);
+                    if (specialCharacters > 0)
+                        response = GetRemainingBytesOfResponse(responseLength, specialCharacters, response);
                 }
                 catch
                 {
@@ -131,29 +135,22 @@ namespace SharedModuleSdk.Device
         }
 
         /// <summary>
-        /// Each escape in the stuffed reply pushes one byte past responseLength. Those bytes are
-        /// read and the whole stuffed reply is unstuffed at once, so an escape pair split between
-        /// two reads is restored too: an escape left last still waits for its partner byte.
-        /// Example: responseLength 15 with 2 escapes gives 13 unstuffed bytes, and 2 more are read
-        /// to fill 15.
+        /// Reads the bytes pushed past responseLength by escapes and appends them. Example:
+        /// responseLength 15 with 2 escapes gives 13 unstuffed bytes, and 2 more are read to fill
+        /// 15.
         /// </summary>
-        private byte[] GetRemainingBytesOfResponse(int responseLength, byte[] stuffedResponse)
+        private byte[] GetRemainingBytesOfResponse(int responseLength, int specialCharacters, byte[] response)
         {
-            var response = _hdlcByteStuffingService.HdlcByteUnstuffing(stuffedResponse, out _);
-            int missingBytes;
+            var remainingBytes = new byte[specialCharacters];
 
-            while ((missingBytes = responseLength - response.Length
-                                   + (stuffedResponse[stuffedResponse.Length - 1] == SharedModuleSdkConstants.EscapeByte ? 1 : 0)) > 0)
-            {
-                var moreBytes = new byte[stuffedResponse.Length + missingBytes];
-
-                Array.Copy(stuffedResponse, moreBytes, stuffedResponse.Length);
-                _comPort.Read(moreBytes, stuffedResponse.Length, missingBytes);
-                stuffedResponse = moreBytes;
-                response = _hdlcByteStuffingService.HdlcByteUnstuffing(stuffedResponse, out _);
-            }
-
-            return response;
+            _comPort.Read(remainingBytes, 0, specialCharacters);
+            remainingBytes = _hdlcByteStuffingService.HdlcByteUnstuffing(remainingBytes, out var seek);
+            var secondTryBytes = new byte[responseLength];
+                
+            Array.Copy(response, 0, secondTryBytes, 0, response.Length);
+            Array.Copy(remainingBytes, 0, secondTryBytes, response.Length, specialCharacters);
+                
+            return secondTryBytes;
         }
 
         private void DiscardBuffers()

@@ -50,8 +50,6 @@ namespace GardasoftDriverModuleSdk.Device
 
         private bool _isConnected;
 
-        private float _focalPower;
-
         public DummyGardasoftDriverDeviceTransporter()
         {
             InitializeEeprom();
@@ -124,11 +122,6 @@ namespace GardasoftDriverModuleSdk.Device
             return null;
         }
 
-        public string GetFirmwareVersion()
-        {
-            return "CL190 (HW01) V001";
-        }
-
         public string GetLensType()
         {
             return "EL-16-40-TC";
@@ -192,10 +185,7 @@ namespace GardasoftDriverModuleSdk.Device
         /// </summary>
         public float SetFocalPowerWithResponse(float focalPower)
         {
-            lock (_lock)
-            {
-                return _focalPower = Math.Clamp(focalPower, MinimumFocalPower, MaximumFocalPower);
-            }
+            return Math.Clamp(focalPower, MinimumFocalPower, MaximumFocalPower);
         }
 
         public (float Minimum, float Maximum) ReadMinimumMaximumFocalPower()

@@ -10,11 +10,6 @@ namespace GardasoftDriverModuleSdk.Device
         bool Connect(IIpAddressPortPair ipAddressPortPair);
 
         /// <summary>
-        /// Null when the controller does not answer.
-        /// </summary>
-        string GetFirmwareVersion();
-
-        /// <summary>
         /// The type of the connected lens, e.g. "EL-16-40-TC"; empty when no lens is connected.
         /// </summary>
         string GetLensType();

@@ -51,7 +51,7 @@ namespace EvmeVo.Resources.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Camera lens setup name.
+        ///   Looks up a localized string similar to Camera and lens setup.
         /// </summary>
         internal static string CameraLensSetupName {
             get {
@@ -96,7 +96,7 @@ namespace EvmeVo.Resources.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fov setup name.
+        ///   Looks up a localized string similar to FoV setup.
         /// </summary>
         internal static string FovSetupName {
             get {
