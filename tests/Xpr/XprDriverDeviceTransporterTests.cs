@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using GeneralModuleCore.Dtos;
 using OptoProduct.Tests.Device;
 using XprDriverModuleSdk.Device;
+using XprDriverModuleSdk.Device.Registers;
 using XprDriverModuleSdk.Utils;
 using Xunit;
 
@@ -77,6 +79,17 @@ namespace OptoProduct.Tests.Xpr
             Assert.Equal(new byte[] {0x7E, 0x00, 0x14, 45, 0x26, 0x00, 0x00, 48, 40}, _driver.Sent[1][..9]);
             Assert.Equal(new byte[] {0x26, 0x00, 0x00, 88, 8, 0x41, 0x20, 0x00, 0x00}, _driver.Sent[2][4..13]);
             Assert.Equal(5, _driver.Sent.Count);
+        }
+
+        /// <summary>
+        /// The transporter decodes a register by the type its name gives; each register count has
+        /// an address of its own, not that of the float minimum frequency.
+        /// </summary>
+        [Fact]
+        public void TheRegisterCountsAreReadAsIntsAtTheirOwnAddresses()
+        {
+            Assert.Equal("int", XprDriverRegisters.Ism005VpuRegCntChannel0.ToDescriptionString());
+            Assert.Equal("int", XprDriverRegisters.Ism005VpuRegCntChannel1.ToDescriptionString());
         }
 
         private class RecordingDriver : RecordingZendalinDriver, IXprDriverDeviceDriver
