@@ -93,6 +93,28 @@ namespace OptoProduct.Tests.XprModule
             Assert.Equal(-2 * 0.45 / 2 + 0.1, waveform.Axis0Values.Min(), 9);
         }
 
+        /// <summary>
+        /// At 100 Hz half a period is 50 samples, shorter than the 66 of the transition: the
+        /// period is the up and the down transition with no hold between them.
+        /// </summary>
+        [Fact]
+        public void ATransitionLongerThanHalfThePeriodLeavesNoHold()
+        {
+            var service = new XprDriverModuleStart().ContextResolver.Resolve<ISignalGeneratorService>(XprDriverModuleStart.XprDriver);
+
+            var waveform = service.GenerateWaveformWithGainOffset(100, 0.45, 2, 2, 100, 100, 0, 1, 0, 14);
+
+            Assert.Equal(2 * 66, waveform.Axis0Values.Count);
+        }
+
+        [Fact]
+        public void TheEepromStructureHoldsTheBytesItIsGiven()
+        {
+            var bytes = new byte[] {0x42, 0x02, 0x58, 0x41};
+
+            Assert.Equal(bytes, new XprDriverEepromStructureManager().InitializeStructure(bytes).Data);
+        }
+
         [Theory]
         [InlineData(90, 50)]
         [InlineData(-90, 150)]

@@ -233,9 +233,13 @@ namespace GeneralXprActuatorsModule.Services
         private static (List<double> time, List<double> current) GenerateBothAxis(double phase, double[] upTransitions, double holdCurrent, int numberSamplesHold, double[] downTransition, double period)
         {
             var axisCurrent = upTransitions.Concat(Enumerable.Repeat(holdCurrent, numberSamplesHold)).Concat(downTransition).Concat(Enumerable.Repeat(-holdCurrent, numberSamplesHold)).ToArray();
-            // Phase is in degrees. A negative phase keeps its sign under % and makes a negative
-            // start index.
+            // Phase is in degrees. A negative phase keeps its sign under %, so it is turned into
+            // the same phase within one turn: -90 becomes 270.
             phase = phase % 360;
+            if (phase < 0)
+            {
+                phase += 360;
+            }
             var phaseIndex = (int)Math.Round(phase / 360 * axisCurrent.Length);
             // Rotates the period left by the phase. For 90 degrees of 100 samples, output starts
             // at sample 25.
@@ -251,9 +255,9 @@ namespace GeneralXprActuatorsModule.Services
             // and divide by 2 cancel.
             var numberSamples = (int)(Math.Round(period * samplingFrequency / 2) * 2 / 2);
             var numberSamplesTransition = (int)Math.Round(transitionTime / 1000 * samplingFrequency);
-            // If the transition is longer than half a period this goes negative and the hold
-            // segments become empty.
-            numberSamplesHold = numberSamples - numberSamplesTransition;
+            // If the transition is longer than half a period there is nothing left to hold, and
+            // the hold segments are empty.
+            numberSamplesHold = Math.Max(numberSamples - numberSamplesTransition, 0);
             holdCurrent = displacement / xprSam;
             transitionTimes = Generate.LinearSpaced(numberSamplesTransition + 1, -transitionTime / 2d, transitionTime / 2d);
             // The end point is dropped so transition and hold samples do not overlap, and the

@@ -39,9 +39,9 @@ namespace GeneralXprActuatorsModule.Services
         /// <param name="eepromData">the eeprom data as byte[]</param>
         public XprDriverEepromStructure(byte[] eepromData)
         {
-            // Only the length of the input is kept. Data starts all zero and none of the given
-            // bytes are copied.
+            // Data is a copy of the given bytes.
             this.Data = new byte[eepromData.Length];
+            eepromData.CopyTo(this.Data, 0);
         }
 
         /// <inheritdoc/>

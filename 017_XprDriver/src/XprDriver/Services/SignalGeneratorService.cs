@@ -193,7 +193,7 @@ namespace XprDriver.Services
 
         /// <summary>
         /// One period is built as up transition, hold at +holdCurrent, down transition, then hold
-        /// at -holdCurrent. A negative hold count makes Enumerable.Repeat throw.
+        /// at -holdCurrent. A hold count of zero leaves only the two transitions.
         /// </summary>
         private static (List<double>, List<double>) GenerateBothAxis(double phase, double[] upTransitions,
             double holdCurrent, int numberSamplesHold, double[] downTransition, double period)
@@ -233,9 +233,10 @@ namespace XprDriver.Services
             // Samples per half period: 60 Hz at 10 kHz gives round(83.33) = 83.
             int numberOfPointsCompleteWaveForm = (int)(Math.Round(period * samplingFrequency / 2.0) * 2.0 / 2.0);
 
-            // A 2 ms transition at 10 kHz gives 20 samples, leaving a hold of 83 - 20 = 63.
+            // A 2 ms transition at 10 kHz gives 20 samples, leaving a hold of 83 - 20 = 63; a
+            // transition longer than half a period leaves no hold.
             int numberSamplesTransition = (int)Math.Round(transitionTime / 1000.0 * samplingFrequency);
-            numberSamplesHold = numberOfPointsCompleteWaveForm - numberSamplesTransition;
+            numberSamplesHold = Math.Max(numberOfPointsCompleteWaveForm - numberSamplesTransition, 0);
 
             // With the defaults, 0.45 / 2 = 0.225.
             holdCurrent = displacement / xprSam;

@@ -28,6 +28,7 @@ namespace XprDriver.Services
         public XprDriverEepromStructure(byte[] eepromData)
         {
             Data = new byte[eepromData.Length];
+            eepromData.CopyTo(Data, 0);
         }
 
         public byte[] Data { get; set; }
