@@ -5,6 +5,7 @@ using LiveCharts.Defaults;
 using MathNet.Numerics;
 using MathNet.Numerics.Optimization;
 using LorsaLix.Dtos;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -169,10 +170,13 @@ namespace XprDriverModule.Mvvm.ViewExecutors
 				PropagateModelChange(Model);
 
 				// Device writes of full vectors run off the calling thread; the lock is released
-				// before they finish.
+				// before they finish. They write the axes chosen for this save, whatever a later
+				// request sets on the model meanwhile.
+				var isAxis0Running = Model.IsAxis0Running;
+				var isAxis1Running = Model.IsAxis1Running;
 				Task.Run(() =>
 				{
-					SaveWaveformToArbitraryVector(axis0Values, axis1Values, controller);
+					SaveWaveformToArbitraryVector(axis0Values, axis1Values, controller, isAxis0Running, isAxis1Running);
 				});
 			}
         }
@@ -180,27 +184,36 @@ namespace XprDriverModule.Mvvm.ViewExecutors
         private void SaveWaveformToArbitraryVector(
                     (List<double> Axis0Times, List<double> Axis0Values) axis0Values,
                     (List<double> Axis1Times, List<double> Axis1Values) axis1Values,
-                    IXprDriverDeviceController controller)
+                    IXprDriverDeviceController controller, bool isAxis0Running, bool isAxis1Running)
         {
-            // Only running axes get new values; a stopped axis keeps whatever vector the device
-            // already holds.
-            if (Model.IsAxis0Running)
+            try
             {
-                controller.WriteArbitraryVectorValues(EChannel.Channel0, NormalizeValues(axis0Values.Axis0Values), 0);
+                // Only running axes get new values; a stopped axis keeps whatever vector the device
+                // already holds.
+                if (isAxis0Running)
+                {
+                    controller.WriteArbitraryVectorValues(EChannel.Channel0, NormalizeValues(axis0Values.Axis0Values), 0);
+                }
+
+                if (isAxis1Running)
+                {
+                    controller.WriteArbitraryVectorValues(EChannel.Channel1, NormalizeValues(axis1Values.Axis1Values), 0);
+                }
+
+                // Running state for both axes is written after the vectors, so an axis starts with its
+                // new data already loaded.
+                controller.WriteInputSignalArbitraryVectorRunning(isAxis0Running, isAxis1Running);
+                ShowNotification(Resources.Localization.Localization.ValuesWriteSuccess, ENotificationType.Success, 5000);
+
+                // The model is marked running when an axis runs, as the device then reports it.
+                Model.WaveformRunning = isAxis0Running || isAxis1Running;
+            }
+            catch (Exception)
+            {
+                ShowNotification(Resources.Localization.Localization.ValuesWriteFailed, ENotificationType.Error, 5000);
             }
 
-            if (Model.IsAxis1Running)
-            {
-                controller.WriteArbitraryVectorValues(EChannel.Channel1, NormalizeValues(axis1Values.Axis1Values), 0);
-            }
-
-            // Running state for both axes is written after the vectors, so an axis starts with its
-            // new data already loaded.
-            controller.WriteInputSignalArbitraryVectorRunning(Model.IsAxis0Running, Model.IsAxis1Running);
-            ShowNotification(Resources.Localization.Localization.ValuesWriteSuccess, ENotificationType.Success, 5000);
-
-            // The model is marked running here even when both axis flags are false.
-            Model.WaveformRunning = true;
+            // Whether the writes succeeded or threw, saving is possible again.
 			Model.SaveNotInProgress = true;
 			Model.ProgressVisibility = Visibility.Hidden;
 			PropagateModelChange(Model);

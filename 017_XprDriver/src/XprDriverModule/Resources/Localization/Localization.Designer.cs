@@ -365,6 +365,15 @@ namespace XprDriverModule.Resources.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The values could not be written to the device..
+        /// </summary>
+        public static string ValuesWriteFailed {
+            get {
+                return ResourceManager.GetString("ValuesWriteFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to All values were successfully written to the device..
         /// </summary>
         public static string ValuesWriteSuccess {
