@@ -203,9 +203,9 @@ namespace XprDriver.Device
             _sourceController.WriteArbitraryVectorValues(channel, values, requiredStartIndex);
         }
 
-        public void WriteInputSignalArbitraryVectorRunning(bool channel, bool running)
+        public void WriteInputSignalArbitraryVectorRunning(bool channel0Running, bool channel1Running)
         {
-            _sourceController.WriteInputSignalArbitraryVectorRunning(channel, running);
+            _sourceController.WriteInputSignalArbitraryVectorRunning(channel0Running, channel1Running);
         }
 
         public void WriteInputSignalArbitraryVectorSamplingFrequency(EChannel channel, float frequency)
