@@ -250,7 +250,7 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                         new EepromValue("Subframe Delay Value [ns]",
                             startIndex + i * AwgDataSetLength + 160, 32,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object)(((ushort)value) * 20)),
+                            value => (object)(Convert.ToUInt64(value) * 20)),
                         new EepromValue("Subframe Watchdog [us]", startIndex + i * AwgDataSetLength + 192,
                             16,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,

@@ -28,21 +28,21 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
             List<EepromValue> keyValues = new List<EepromValue>()
             {
                 //Standardized Velrolio Header
-                new EepromValue("Serial Number", 35584, 64, EValueType.STRING, value => value),
-                new EepromValue("OQC Result", 35648, 8, EValueType.UNSIGNED, value => (ushort)value == 0 ? "Fail" : "Pass"),
-                new EepromValue("Nominal T75 Transition [us]", 35656, 8, EValueType.UNSIGNED, value => 100 * (ushort)value),
-                new EepromValue("Nominal Displacement [deg]", 35664, 8, EValueType.UNSIGNED, value => 0.004 * (ushort)value),
-                new EepromValue("SAM Thermal Coefficient [%/100degC]", 35672, 8, EValueType.SIGNED, (value) => ((sbyte) value) / 5.0),
-                new EepromValue("RFM Thermal Coefficient [%/100degC]", 35680, 8, EValueType.SIGNED, (value) => ((sbyte) value) / 5.0),
+                new EepromValue("Serial Number", 35584, 64, EValueType.String, value => value),
+                new EepromValue("OQC Result", 35648, 8, EValueType.UnsignedShort, value => (ushort)value == 0 ? "Fail" : "Pass"),
+                new EepromValue("Nominal T75 Transition [us]", 35656, 8, EValueType.UnsignedShort, value => 100 * (ushort)value),
+                new EepromValue("Nominal Displacement [deg]", 35664, 8, EValueType.UnsignedShort, value => 0.004 * (ushort)value),
+                new EepromValue("SAM Thermal Coefficient [%/100degC]", 35672, 8, EValueType.SignedChar, (value) => ((sbyte) value) / 5.0),
+                new EepromValue("RFM Thermal Coefficient [%/100degC]", 35680, 8, EValueType.SignedChar, (value) => ((sbyte) value) / 5.0),
 
-                new EepromValue("Axis 0 SAM [deg/A]", 35688, 8, EValueType.UNSIGNED, value => ((ushort)value)/128.0),
-                new EepromValue("Axis 0 RFM [Hz]", 35696, 16, EValueType.UNSIGNED, value => ((ushort)value)/255.0, deprecated: false),
-                new EepromValue("Axis 0 Q-factor", 35712, 8, EValueType.UNSIGNED, value => ((ushort)value)/2.0),
+                new EepromValue("Axis 0 SAM [deg/A]", 35688, 8, EValueType.UnsignedShort, value => ((ushort)value)/128.0),
+                new EepromValue("Axis 0 RFM [Hz]", 35696, 16, EValueType.UnsignedShort, value => ((ushort)value)/255.0, false),
+                new EepromValue("Axis 0 Q-factor", 35712, 8, EValueType.UnsignedShort, value => ((ushort)value)/2.0),
 
-                new EepromValue("Axis 1 SAM [deg/A]", 35720, 8, EValueType.UNSIGNED, value => ((ushort)value)/128.0),
-                new EepromValue("Axis 1 RFM [Hz]", 35728, 16, EValueType.UNSIGNED, value => ((ushort)value)/255.0, deprecated: false),
-                new EepromValue("Axis 1 Q-factor", 35744, 8, EValueType.UNSIGNED, value => ((ushort)value)/2.0),
-                new EepromValue("CRC", 35752, 16, EValueType.UNSIGNED, value => value),
+                new EepromValue("Axis 1 SAM [deg/A]", 35720, 8, EValueType.UnsignedShort, value => ((ushort)value)/128.0),
+                new EepromValue("Axis 1 RFM [Hz]", 35728, 16, EValueType.UnsignedShort, value => ((ushort)value)/255.0, false),
+                new EepromValue("Axis 1 Q-factor", 35744, 8, EValueType.UnsignedShort, value => ((ushort)value)/2.0),
+                new EepromValue("CRC", 35752, 16, EValueType.UnsignedShort, value => value),
             };
 
             return new VelrolioData(DecodeEepromKeyValues(bytes, keyValues));
