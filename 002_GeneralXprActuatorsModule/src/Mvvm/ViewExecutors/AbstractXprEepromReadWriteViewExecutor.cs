@@ -93,6 +93,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors
             catch
             {
                 ShowNotification(GeneralXprActuatorsModule.Resources.Localization.DecodeEepromFailed, ENotificationType.Error);
+                Model.DecodedEeprom = null;
             }
 
             // Raw rows are stored even when decoding fails, so an unsupported layout can still be

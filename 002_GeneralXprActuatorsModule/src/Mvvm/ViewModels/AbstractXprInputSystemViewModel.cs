@@ -353,12 +353,12 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewModels
                 Displacement = model.Displacement;
             }
 
-            // The comparison is done on the string form because the property is text. With this
-            // form, a model frequency of -1 reads as "-1" against "" and is written back, which
-            // stores -1 again.
+            // The comparison is done on the string form because the property is text. A model
+            // frequency of -1 reads as "-1" against "" and is written back as "", which stores -1
+            // again.
             if (SelectedFrequency != model.Frequency.ToString())
             {
-                SelectedFrequency = model.Frequency.ToString();
+                SelectedFrequency = -1 != model.Frequency ? model.Frequency.ToString() : "";
             }
 
             if (TransitionTime != model.TransitionTime)
