@@ -86,5 +86,26 @@ namespace OptoProduct.Tests.Gardasoft
                 AbstractEthernetDeviceSearcher.SearchAddress = IPAddress.Broadcast;
             }
         }
+
+        /// <summary>
+        /// A search whose message cannot be sent (here to an IPv6 address from its IPv4 sockets)
+        /// finds nothing and leaves its source port free for a socket that does not share it.
+        /// </summary>
+        [Fact]
+        public async Task AnEthernetSearchThatCannotSendFreesItsSourcePort()
+        {
+            AbstractEthernetDeviceSearcher.SearchAddress = IPAddress.IPv6Loopback;
+            try
+            {
+                Assert.Empty(await new GardasoftEthernetDeviceSearcher().SearchDevices());
+            }
+            finally
+            {
+                AbstractEthernetDeviceSearcher.SearchAddress = IPAddress.Broadcast;
+            }
+
+            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            socket.Bind(new IPEndPoint(IPAddress.Any, 30310));
+        }
     }
 }

@@ -77,6 +77,7 @@ namespace EvmeVo.Services
             {
                 // If the bind or the broadcast fails, the result is an empty list rather than an
                 // exception.
+                udpSocket.Dispose();
                 return new List<EthernetDeviceDetailDto>();
             }
         }
@@ -96,11 +97,10 @@ namespace EvmeVo.Services
                 var ep = new IPEndPoint(SearchAddress, _destinationPort);
                 // One socket per local address, so the broadcast leaves through each network
                 // interface.
-                var udpSocket = new UdpClient();
+                using var udpSocket = new UdpClient();
                 udpSocket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 udpSocket.Client.Bind(localEp);
                 udpSocket.Send(_searchMessage, _searchMessage.Length, ep);
-                udpSocket.Dispose();
             }
         }
 
