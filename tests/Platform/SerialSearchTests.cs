@@ -103,6 +103,8 @@ namespace OptoProduct.Tests.Platform
             var transporter = new ScriptedZendalinTransporter(4711, "QHBA4821");
             container.RegisterInstance<IInitializationZendalinTransporter>(transporter);
 
+            Assert.False(container.Resolve<IInitializationZendalinDeviceController>().Connect(ZendalinPort));
+            Assert.False(transporter.Connected);
             Assert.Null(container.Resolve<IElectronicsManager>().TryToConnect(ZendalinPort));
             Assert.False(transporter.Connected);
         }

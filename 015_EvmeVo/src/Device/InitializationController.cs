@@ -79,8 +79,9 @@ namespace EvmeVo.Device
             }
             else
             {
-                // An unknown PID throws instead of returning false. Callers that only check the
-                // boolean result will not see this case.
+                // An unknown PID closes the transport and throws instead of returning false.
+                // Callers that only check the boolean result will not see this case.
+                _transporter.Disconnect();
                 throw new Exception("Device Type not recognized");
             }
 

@@ -49,8 +49,9 @@ namespace EvmeVo.Device
             }
             else
             {
-                // An unknown firmware id fails Connect while the port stays open and
-                // ElectronicsType keeps its earlier value.
+                // An unknown firmware id closes the port again before failing; ElectronicsType
+                // keeps its earlier value.
+                InitializationZendalinTransporter.Disconnect();
                 return false;
             }
 

@@ -45,8 +45,8 @@ namespace EvmeVo.Device.Zendalin
                 return false;
             }
 
-            // For an unknown firmware id the method returns false without calling Disconnect, so
-            // the port stays open.
+            // An unknown firmware id closes the port again before failing, as a missing serial
+            // number does.
             if (ZendalinElectronicTypeList.ContainsKey(fwVersion))
             {
                 var electronicType = new ElectronicType(ZendalinElectronicTypeList[fwVersion]);
@@ -55,6 +55,7 @@ namespace EvmeVo.Device.Zendalin
             }
             else
             {
+                InitializationZendalinTransporter.Disconnect();
                 return false;
             }
 
