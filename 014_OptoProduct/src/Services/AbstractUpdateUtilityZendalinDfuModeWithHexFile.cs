@@ -76,7 +76,7 @@ namespace OptoProduct.Services
 
         private int UpdateFirmwareProcess(string path, DfuDevice device)
         {
-            var updateProcess = InitializeUpdateProcess(path, device);
+            using var updateProcess = InitializeUpdateProcess(path, device);
 
             try
             {
@@ -121,7 +121,7 @@ namespace OptoProduct.Services
 
         public bool GetDeviceFromDfuMode(DfuDevice device)
         {
-            var getFromDfuProcess = InitializeGetFromDfuProcess(device);
+            using var getFromDfuProcess = InitializeGetFromDfuProcess(device);
 
             try
             {
@@ -172,7 +172,7 @@ namespace OptoProduct.Services
         /// </summary>
         public IEnumerable<DfuDevice> GetDfuDevices()
         {
-            var streamReader = GetDfuDemoDevicesStreamReader();
+            using var streamReader = GetDfuDemoDevicesStreamReader();
 
             if (streamReader == null)
             {
@@ -223,13 +223,13 @@ namespace OptoProduct.Services
 
         public bool CheckIfFileExists(string path)
         {
-            // The extension match is case-sensitive, so ".HEX" is rejected.
-            return !string.IsNullOrEmpty(path) && File.Exists(path) && Path.GetExtension(path).Equals(".hex");
+            // The extension match ignores case, as the dialog's filter does, so ".HEX" is taken.
+            return !string.IsNullOrEmpty(path) && File.Exists(path) && Path.GetExtension(path).Equals(".hex", System.StringComparison.OrdinalIgnoreCase);
         }
 
         private StreamReader GetDfuDemoDevicesStreamReader()
         {
-            var getDfuDevicesProcess = new Process
+            using var getDfuDevicesProcess = new Process
             {
                 StartInfo = GetDfuSeDemoCommandProcessStartInfo(
                                                                 GetCommandArguments(EUpdateOperations.GetDfuDevices, null,

@@ -37,9 +37,9 @@ namespace OptoProduct.Services
         /// </summary>
         protected override void RestartDeviceIfNeeded(DfuDevice device)
         {
-            var process = new System.Diagnostics.Process
+            using var process = new System.Diagnostics.Process
             {
-                StartInfo = GetDfuSeDemoCommandProcessStartInfo("-c port=" + device.Id + " --start 0x08000123", false)
+                StartInfo = GetDfuSeDemoCommandProcessStartInfo("-c port=" + device.Id + " --start 0x08000000", false)
             };
             process.Start();
             process.WaitForExit();

@@ -209,10 +209,15 @@ namespace OptoProduct.Mvvm.ViewExecutors
 
         /// <summary>
         /// Runs after DoWork ends whether it succeeded or threw, so the UI is always unlocked and
-        /// the warning hidden again.
+        /// the warning hidden again; a throw is shown as a failed update.
         /// </summary>
         private void FinishUpdating(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ShowNotification(Localization.UpdateFailed, ENotificationType.Error, 5000);
+            }
+
             if (_reconnect)
             {
                 ReconnectToPort();
