@@ -263,23 +263,18 @@ namespace EvmeVo.Services
         }
 
         /// <summary>
-        /// LoadModules runs MEF composition again here, so each call rescans the module folders and
-        /// adds their ids to LoadedModules a second time.
+        /// The module contexts that RegisterModulesUnity registered, so the module folders are not
+        /// scanned again.
         /// </summary>
         private void RegisterSingletonAcrossModules<TType>(TType instance)
         {
-            var modulesList = LoadModules();
-
             // Register instance in main unity container
             // Needed to register instances even to former modules
             IoCContainer.RegisterInstance(instance);
 
-            foreach (var module in modulesList)
+            foreach (var moduleContext in IoCContainer.ResolveAll<ModuleContextDto>())
             {
-                // Each module context was registered under its module id by RegisterModulesUnity;
-                // a module added to the folder between the two scans has no context, and this
-                // Resolve then fails.
-                IoCContainer.Resolve<ModuleContextDto>(module.Id).Context.RegisterInstance(instance);
+                moduleContext.Context.RegisterInstance(instance);
             }
         }
 
@@ -365,6 +360,7 @@ namespace EvmeVo.Services
             }
             catch (Exception ex)
             {
+                Registrators = null;
                 HandleInitializationException(ex);
             }
         }

@@ -32,13 +32,16 @@ namespace EvmeVo.Services
             InitializeComportsInfo(out serialPortNames, out regex, out currentControlSet);
             if (currentControlSet == null)
                 yield break;
-            foreach (var currentControlSetSubKey in currentControlSet.GetSubKeyNames())
+            using (currentControlSet)
             {
-                var currentControlSetSubKeyOpened = currentControlSet.OpenSubKey(currentControlSetSubKey);
-                if (currentControlSetSubKeyOpened == null)
-                    continue;
-                foreach (var comPort in AnalyzeCurrentControlSetSubKeys(currentControlSetSubKeyOpened, regex, serialPortNames))
-                    yield return comPort;
+                foreach (var currentControlSetSubKey in currentControlSet.GetSubKeyNames())
+                {
+                    using var currentControlSetSubKeyOpened = currentControlSet.OpenSubKey(currentControlSetSubKey);
+                    if (currentControlSetSubKeyOpened == null)
+                        continue;
+                    foreach (var comPort in AnalyzeCurrentControlSetSubKeys(currentControlSetSubKeyOpened, regex, serialPortNames))
+                        yield return comPort;
+                }
             }
         }
 
@@ -63,7 +66,7 @@ namespace EvmeVo.Services
                 GetActualVidPid(vidPid, out actVid, out actPid);
                 if (!IsVidPidValid(actVid, actPid))
                     continue;
-                var usbRegister = currentControlSetSubKey.OpenSubKey(vidPid);
+                using var usbRegister = currentControlSetSubKey.OpenSubKey(vidPid);
                 if (usbRegister == null)
                     continue;
                 foreach (var comPort in AnalyzeUsbRegisterSubnames(usbRegister, serialPortNames, actVid, actPid))
@@ -94,7 +97,8 @@ namespace EvmeVo.Services
         {
             foreach (var usbRegisterSubKey in usbRegister.GetSubKeyNames())
             {
-                var regKey = usbRegister.OpenSubKey(usbRegisterSubKey)?.OpenSubKey("Device Parameters");
+                using var usbRegisterSubKeyOpened = usbRegister.OpenSubKey(usbRegisterSubKey);
+                using var regKey = usbRegisterSubKeyOpened?.OpenSubKey("Device Parameters");
                 if (regKey == null)
                     continue;
                 // Ports listed in the registry but not currently present in the system port list

@@ -32,16 +32,12 @@ namespace EvmeVo.Services
         /// </summary>
         public IDevicePort GetPort(EntityId electronicId)
         {
-            if (_comPorts.ContainsKey(electronicId))
-                return _comPorts[electronicId];
-            return null;
+            return _comPorts.TryGetValue(electronicId, out var port) ? port : null;
         }
 
         public IIpAddressPortPair GetIpPair(EntityId electronicId)
         {
-            if (_ipPairs.ContainsKey(electronicId))
-                return _ipPairs[electronicId];
-            return null;
+            return _ipPairs.TryGetValue(electronicId, out var ipPair) ? ipPair : null;
         }
 
         /// <summary>
