@@ -145,6 +145,8 @@ namespace SharedModuleSdk.Device
 
             _comPort.Read(remainingBytes, 0, specialCharacters);
             remainingBytes = _hdlcByteStuffingService.HdlcByteUnstuffing(remainingBytes, out var seek);
+            if (seek > 0)
+                remainingBytes = GetRemainingBytesOfResponse(specialCharacters, seek, remainingBytes);
             var secondTryBytes = new byte[responseLength];
                 
             Array.Copy(response, 0, secondTryBytes, 0, response.Length);
