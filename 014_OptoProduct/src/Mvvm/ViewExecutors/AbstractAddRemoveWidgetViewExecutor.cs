@@ -194,9 +194,8 @@ namespace OptoProduct.Mvvm.ViewExecutors
         }
 
         /// <summary>
-        /// With a product id the match needs an equal product; without one, any widget with the
-        /// same system and electronic matches, whatever its product. SingleOrDefault throws if more
-        /// than one matches.
+        /// With a product id the match needs an equal product; without one, a widget with the same
+        /// system and electronic and no product. SingleOrDefault throws if more than one matches.
         /// </summary>
         private WidgetHolderItem GetWidgetContentIfAlreadyExists(WidgetId widgetId)
         {
@@ -215,6 +214,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
                     widget.Id is not null
                     && widget.Id.Id.Equals(widgetId.Id)
                     && widget.Id.ElectronicId.Equals(widgetId.ElectronicId)
+                    && widget.Id.ProductId == null
                 );
             }
         }

@@ -115,9 +115,15 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
             return isPropUpdated;
         }
 
+        /// <summary>
+        /// A copy, taken under the lock that the rule checks on the thread pool also take.
+        /// </summary>
         public IEnumerable GetErrors(string propertyName)
         {
-            return _errors.ContainsKey(propertyName) ? _errors[propertyName] : Enumerable.Empty<object>();
+            lock (_errors)
+            {
+                return propertyName != null && _errors.ContainsKey(propertyName) ? _errors[propertyName].ToList() : Enumerable.Empty<object>();
+            }
         }
 
         private void ApplyRules()
@@ -138,13 +144,16 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         private bool ApplyRules(string propertyName)
         {
             var errors = Rules.Apply((TViewModel)this, propertyName).ToList();
-            if (errors.Count > 0)
+            lock (_errors)
             {
-                PropagateError(propertyName, errors);
-            }
-            else if (_errors.ContainsKey(propertyName))
-            {
-                ClearError(propertyName);
+                if (errors.Count > 0)
+                {
+                    PropagateError(propertyName, errors);
+                }
+                else if (_errors.ContainsKey(propertyName))
+                {
+                    ClearError(propertyName);
+                }
             }
 
             return errors.Count == 0;
@@ -158,8 +167,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
 
         private void PropagateError(string propertyName, IList<string> errors)
         {
-            // The existing list is refilled rather than replaced, so a list already returned by
-            // GetErrors shows the new errors.
+            // The existing list is refilled rather than replaced; GetErrors hands out copies of it.
             if (_errors.ContainsKey(propertyName))
             {
                 _errors[propertyName].Clear();

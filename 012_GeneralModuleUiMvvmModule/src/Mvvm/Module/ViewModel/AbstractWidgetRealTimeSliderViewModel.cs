@@ -11,7 +11,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
     {
         /// <summary>
         /// IsSet is a busy flag checked under the lock. A call made while a previous setTask runs
-        /// is dropped, not queued.
+        /// is dropped, not queued; a setTask that throws is dropped too, and frees the flag.
         /// </summary>
         protected async void SetWhenAvailable(FloatDataModel data, System.Action setTask)
         {
@@ -25,7 +25,14 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
                 data.IsSet = false;
             }
 
-            await Task.Factory.StartNew(setTask);
+            try
+            {
+                await Task.Factory.StartNew(setTask);
+            }
+            catch (System.Exception)
+            {
+                // The next call sets again.
+            }
 
             lock (data)
             {
