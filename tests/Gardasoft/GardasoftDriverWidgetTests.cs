@@ -85,12 +85,16 @@ namespace OptoProduct.Tests.Gardasoft
             executor.ShowNotificationEvent += (text, type, time) => notifications.Add(text);
             Read(executor, executor.GetNumberOfBytesInEeprom() / 8);
             var read = executor.Model.EepromData.ToList();
+            object shownPage = null;
+            executor.OnModelChange += model => shownPage = model.RenderedEepromData;
 
             executor.ExecuteMenuItem(2);
             executor.DeleteRows(read);
             executor.ExecuteMenuItem(1);
 
             Assert.Equal(new[] {Localization.ExportSuccess, Localization.ImportSuccess}, notifications);
+            // The view is handed the page rebuilt from the imported rows.
+            Assert.Same(executor.Model.RenderedEepromData, shownPage);
             Assert.Equal(read.Select(row => (row.Index, Convert.ToHexString(row.Bytes))),
                 executor.Model.EepromData.Select(row => (row.Index, Convert.ToHexString(row.Bytes))));
             Assert.Equal("LENS1234", executor.Model.DecodedEeprom.Header.Single(value => value.Name == "Serial number").GetValue());

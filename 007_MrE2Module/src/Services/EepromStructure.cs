@@ -16,7 +16,7 @@ namespace MrE2Module.Services
         {
             VersionCrc = eepromData[0];
             
-            Version = (ushort) ((eepromData[2] & 0b00000010) << 8 | eepromData[1]);
+            Version = (ushort) ((eepromData[2] & 0b00000011) << 8 | eepromData[1]);
             SubVersion = (byte) (eepromData[2] & 0b11111100);
 
             var dataCrc = new byte[2];

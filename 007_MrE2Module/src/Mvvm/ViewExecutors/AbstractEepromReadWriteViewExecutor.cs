@@ -69,6 +69,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
                 ValidateEepromCrc(import.ToList());
                 DispatchChangeEepromDataAction(import.ToList());
                 UpdateRenderedEepromData();
+                PropagateModelChange(Model);
 
                 ShowNotification(Localization.ImportSuccess, ENotificationType.Success, 5000);
             }

@@ -69,6 +69,7 @@ namespace GeneralLensesModule.Mvvm.ViewExecutors
                 // Rendering must follow the data change, since it pages over the new
                 // Model.EepromData.
                 UpdateRenderedEepromData();
+                PropagateModelChange(Model);
 
                 ShowNotification(GeneralModuleUi.Resources.Localization.ImportSuccess, LorsaLix.Dtos.ENotificationType.Success);
             }
@@ -109,6 +110,7 @@ namespace GeneralLensesModule.Mvvm.ViewExecutors
             // Null rows and rows without bytes are skipped, and the rest are flattened into one
             // byte array for decoding.
             var dataArray = eepromData.Where(data => data != null && data.Bytes != null).SelectMany(dataRow => dataRow.Bytes).ToArray();
+            Model.DecodedEeprom = null;
             if (dataArray.Length > 0)
             {
                 // SingleOrDefault throws if more than one decoder accepts the data; when none
