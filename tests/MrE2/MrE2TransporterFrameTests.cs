@@ -62,6 +62,16 @@ namespace OptoProduct.Tests.MrE2
         }
 
         [Fact]
+        public void ArbitraryVectorSampleFrequencyKeepsItsFraction()
+        {
+            var driver = new RecordingDriver();
+            var transporter = new MrE2ForMr15Dash30Transporter {Driver = driver};
+            driver.Replies.Enqueue(Reply(0x11, Float(2.5f)));
+
+            Assert.Equal(2.5f, transporter.ReadInputSignalArbitraryVectorSampleFrequency(EAxis.X));
+        }
+
+        [Fact]
         public void ErrorFlagsGiveTheStatesWhoseBitIsSetAndNoReplyGivesDeviceNotResponding()
         {
             var driver = new RecordingDriver();

@@ -885,11 +885,9 @@ namespace MrE2ModuleSdk.Device
         /// <returns>Returns the signal of an axis.</returns>
         public float ReadInputSignalArbitraryVectorSampleFrequency(EAxis axis)
         {
-            // The frequency register is read as an integer and widened to float, so any fraction
-            // is lost.
             return axis == EAxis.X
-                ? GetSingleRegisterValueInt(EmrE2Registers.Ism005VpuFrequencyX)
-                : GetSingleRegisterValueInt(EmrE2Registers.Ism005VpuFrequencyY);
+                ? GetSingleRegisterValueFloat(EmrE2Registers.Ism005VpuFrequencyX)
+                : GetSingleRegisterValueFloat(EmrE2Registers.Ism005VpuFrequencyY);
         }
 
         /// <summary>

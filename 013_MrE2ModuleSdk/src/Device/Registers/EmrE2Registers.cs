@@ -345,7 +345,7 @@ namespace MrE2ModuleSdk.Device.Registers
         /// Resource locatet in MRE2_B_1.
         /// </summary>
         [Description("int")]
-        Ism005VpuRegCntX = 0x6800 + 0x05,
+        Ism005VpuRegCntX = 0x6800 + 0x07,
 
         /// <summary>
         /// Register Ism005VpuUnitY.
@@ -401,7 +401,7 @@ namespace MrE2ModuleSdk.Device.Registers
         /// Resource locatet in MRE2_B_1.
         /// </summary>
         [Description("int")]
-        Ism005VpuRegCntY = 0x6900 + 0x05,
+        Ism005VpuRegCntY = 0x6900 + 0x07,
 
         // system5Register
         /// <summary>

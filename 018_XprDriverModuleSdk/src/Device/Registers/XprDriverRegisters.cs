@@ -77,7 +77,7 @@ namespace XprDriverModuleSdk.Device.Registers
         /// This is for Arbitrary Vector RegCnt for Channel0.
         /// </summary>
         [Description("int")]
-        Ism005VpuRegCntChannel0 = 0x6805,
+        Ism005VpuRegCntChannel0 = 0x6807,
 
         /// <summary>
         /// This is for the SystemIdS1ArbitraryVector for Channel1.
@@ -131,6 +131,6 @@ namespace XprDriverModuleSdk.Device.Registers
         /// This is for Arbitrary Vector RegCnt for Channel1.
         /// </summary>
         [Description("int")]
-        Ism005VpuRegCntChannel1 = 0x6905
+        Ism005VpuRegCntChannel1 = 0x6907
     }
 }
