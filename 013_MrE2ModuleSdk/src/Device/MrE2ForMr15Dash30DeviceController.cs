@@ -43,10 +43,15 @@ namespace MrE2ModuleSdk.Device
 			// run even if the connection failed.
 			Connect(port);
 
-			AssignProducts();
-
-			ChangeModeToSimple();
-			Disconnect();
+			try
+			{
+				AssignProducts();
+			}
+			finally
+			{
+				ChangeModeToSimple();
+				Disconnect();
+			}
 		}
 
 		/// <summary>

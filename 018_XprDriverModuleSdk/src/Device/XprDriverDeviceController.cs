@@ -52,11 +52,17 @@ namespace XprDriverModuleSdk.Device
             // The constructor itself opens a connection, reads the serial and closes it again, so
             // building a controller with a port costs a full round trip to the device.
             Connect(port);
-            AssignProducts();
-            // The device is put back into simple mode before disconnecting, since Connect had
-            // switched it to pro mode.
-            ChangeModeToSimple();
-            Disconnect();
+            try
+            {
+                AssignProducts();
+            }
+            finally
+            {
+                // The device is put back into simple mode before disconnecting, since Connect had
+                // switched it to pro mode.
+                ChangeModeToSimple();
+                Disconnect();
+            }
         }
 
         /// <summary>
