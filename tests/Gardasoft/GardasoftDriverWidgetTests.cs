@@ -72,6 +72,10 @@ namespace OptoProduct.Tests.Gardasoft
             Assert.Equal(new object[] {4.0f, 100.0f}, series.MeasurementSeriesPoints[4].Select(value => value.GetValue()));
             Assert.Equal(0xAB, executor.Model.EepromData.Last().Bytes[0]);
             Assert.Equal(0xAB, start.GetController(electronic).GetEepromBytes(248, 1)[0]);
+
+            Read(executor, 4);
+            Assert.Equal(4, executor.Model.EepromData.Count);
+            Assert.Null(executor.Model.DecodedEeprom);
         }
 
         [Fact]

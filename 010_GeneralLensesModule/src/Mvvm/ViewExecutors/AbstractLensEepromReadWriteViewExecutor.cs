@@ -116,7 +116,15 @@ namespace GeneralLensesModule.Mvvm.ViewExecutors
                 // SingleOrDefault throws if more than one decoder accepts the data; when none
                 // matches, DecodedEeprom becomes null.
                 var decoder = LensEepromStructureDecoders.SingleOrDefault(decode => decode.IsSupported(dataArray));
-                Model.DecodedEeprom = decoder?.DecodeEeprom(dataArray);
+                try
+                {
+                    Model.DecodedEeprom = decoder?.DecodeEeprom(dataArray);
+                }
+                catch (System.ArgumentOutOfRangeException)
+                {
+                    // Fewer rows than the structure spans (e.g. the first 4 rows of a version 6.2
+                    // lens) are shown undecoded, and the read still finishes.
+                }
             }
             // The model change is propagated even when no bytes were decoded, so the new rows
             // still reach the view.
