@@ -231,7 +231,7 @@ namespace GenICamModuleSdk.Device
             else if (mBufferFilled.PixelFormat == "Mono12")
             {
                 Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
-                    mBufferFilled.MemPtr, (int) mBufferFilled.Width * 2);
+                    mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 2);
                 // Widens 12-bit samples to the full 16-bit range: 4095 × 16 = 65520.
                 raw.ConvertTo(raw, MatType.CV_16UC1, 16, 0);
                 return raw;
@@ -240,7 +240,7 @@ namespace GenICamModuleSdk.Device
                      mBufferFilled.PixelFormat == "BayerGB10")
             {
                 Mat raw = Mat.FromPixelData((int) mBufferFilled.Height, (int) mBufferFilled.Width, MatType.CV_16UC1,
-                    mBufferFilled.MemPtr, (int) mBufferFilled.Width * 2);
+                    mBufferFilled.MemPtr+(int)mBufferFilled.ImageOffset, (int) mBufferFilled.Width * 2);
                 // Widens 10-bit samples the same way: 1023 × 64 = 65472.
                 raw.ConvertTo(raw, MatType.CV_16UC1, 64, 0);
                 return raw;

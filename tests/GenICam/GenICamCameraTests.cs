@@ -139,6 +139,53 @@ namespace OptoProduct.Tests.GenICam
             Assert.NotEqual(0, Cv2.Norm(image, reversed));
         }
 
+        /// <summary>
+        /// A handler holds its frame while the camera, now reversed, goes on filling its buffers.
+        /// </summary>
+        [Fact]
+        public void AGrabHandlersFrameKeepsItsPixelsWhileTheCameraFillsItsBuffersAgain()
+        {
+            using var start = new GenICamModuleStart();
+            var controller = start.Connect();
+            controller.SetExposureTime(10000);
+            controller.SetGainFactor(0);
+            controller.SetMirrorAroundAxis(ECameraAxis.X, false);
+            controller.SetPixelSizeAndOffset(200, 100, 0, 0);
+            var held = new ManualResetEventSlim();
+            var release = new ManualResetEventSlim();
+            var changes = new BlockingCollection<double>();
+            controller.AddOnImageGrabEvent(frame =>
+            {
+                using var atArrival = frame.Clone();
+                held.Set();
+                release.Wait();
+                changes.Add(Cv2.Norm(atArrival, frame));
+            });
+
+            controller.ContinuousShot();
+            Assert.True(held.Wait(5000));
+            controller.SetMirrorAroundAxis(ECameraAxis.X, true);
+            Thread.Sleep(500);
+            release.Set();
+
+            Assert.True(changes.TryTake(out var change, 5000));
+            Assert.Equal(0, change);
+        }
+
+        [Fact]
+        public void AClosedCameraReconnectsAndGrabsAgain()
+        {
+            using var start = new GenICamModuleStart();
+            var controller = start.Connect();
+            controller.Disconnect();
+            Assert.False(controller.IsConnected());
+
+            Assert.True(start.ElectronicsManager.Reconnect(start.Electronic));
+
+            using var image = controller.GetMatImage();
+            Assert.NotNull(image);
+        }
+
         [Fact]
         public void AfterContinuousShotTheGrabHandlersGetFramesOfTheAreaOfInterest()
         {
