@@ -79,22 +79,20 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 controller.Stop();
             }
 
-            // All writes below run as separate thread-pool tasks with no ordering between them.
-            // That includes an auto mode and its manual value, and a binning mode and its factor.
+            // The writes below run as separate thread-pool tasks. A manual value follows its auto
+            // mode, and the image area follows all the others; the rest have no order between them.
             var tasks = new List<Task>();
             if (Model.IsExposureTimeAllowed)
             {
-                tasks.AddRange(new List<Task>()
-                {
-                    Task.Run(() => controller.SetAutoExposure(ConvertStringToAutoExposureOption(Model.SelectedAutoExposureOption))),
-                });
+                var autoExposure = Task.Run(() => controller.SetAutoExposure(ConvertStringToAutoExposureOption(Model.SelectedAutoExposureOption)));
+                tasks.Add(autoExposure);
 
                 // The manual exposure time is sent only when auto exposure is Off. In Once or
                 // Continuous mode the device chooses the value, so the model's number is not
-                // written.
+                // written. It is sent once auto exposure is off, or the device ignores or refuses it.
                 if (Model.SelectedAutoExposureOption == Localization.CameraProperties_AutoExposure_Off)
                 {
-                    tasks.Add(Task.Run(() => controller.SetExposureTime(Model.ExposureTime)));
+                    tasks.Add(autoExposure.ContinueWith(_ => controller.SetExposureTime(Model.ExposureTime)));
                 }
             }
 
@@ -135,16 +133,14 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
 
             if (Model.IsGainAllowed)
             {
-                tasks.AddRange(new List<Task>()
-                {
-                    Task.Run(() => controller.SetAutoGain(ConvertStringToAutoExposureOption(Model.SelectedAutoGainOption))),
-                });
+                var autoGain = Task.Run(() => controller.SetAutoGain(ConvertStringToAutoExposureOption(Model.SelectedAutoGainOption)));
+                tasks.Add(autoGain);
 
-                // The gain value is written only when auto gain is Off, for the same reason as
-                // exposure time.
+                // The gain value is written only when auto gain is Off, and after it, for the same
+                // reasons as exposure time.
                 if (Model.SelectedAutoGainOption == Localization.CameraProperties_AutoExposure_Off)
                 {
-                    tasks.Add(Task.Run(() => controller.SetGainFactor(Model.Gain)));
+                    tasks.Add(autoGain.ContinueWith(_ => controller.SetGainFactor(Model.Gain)));
                 }
             }
 
@@ -169,19 +165,24 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
             }
 
             // The image area is always written, whatever the allowed flags say. Width, height and
-            // both offsets go together in a single call.
+            // both offsets go together in a single call, once the other writes are done, since
+            // binning and subsampling change the area's limits.
             tasks.AddRange(new List<Task>()
             {
-                Task.Run(() => controller.SetPixelSizeAndOffset((long)Model.Width, (long)Model.Height, (long)Model.OffsetX, (long)Model.OffsetY))
+                Task.WhenAll(tasks).ContinueWith(_ => controller.SetPixelSizeAndOffset((long)Model.Width, (long)Model.Height, (long)Model.OffsetX, (long)Model.OffsetY))
             });
 
-            // If any write throws, WhenAll rethrows here. The restart below is then not reached,
-            // so acquisition stays stopped.
-            await Task.WhenAll(tasks);
-
-            if (isGrabbing)
+            // If any write throws, WhenAll rethrows it, and acquisition is restarted all the same.
+            try
             {
-                controller.ContinuousShot();
+                await Task.WhenAll(tasks);
+            }
+            finally
+            {
+                if (isGrabbing)
+                {
+                    controller.ContinuousShot();
+                }
             }
         }
 
