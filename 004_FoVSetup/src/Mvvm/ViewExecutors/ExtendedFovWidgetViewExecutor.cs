@@ -378,8 +378,8 @@ namespace FoVSetup.Mvvm.ViewExecutors
                     image.ExposureTime = (int)(value * 1000);
                     if (!positionChanged && image.ExposureTimeIsEnabled)
                     {
-                        controller.GenICamController.SetExposureTime(image.ExposureTime);
                         controller.GenICamController.SetAutoExposure(ECameraSettingOption.Off);
+                        controller.GenICamController.SetExposureTime(image.ExposureTime);
                     }
                     break;
             }
@@ -404,19 +404,23 @@ namespace FoVSetup.Mvvm.ViewExecutors
         }
         private void OnImageGrab(Mat mat)
         {
-            var temp = new Mat();
+            using var temp = new Mat();
             // Frames are flipped around the X axis before they are rotated.
             Cv2.Flip(mat, temp, FlipMode.X);
-            var image = GetSelectedImage(_selectedImage);
+            // Read once: the cycle timer may switch the position while this frame is shown.
+            var selectedImage = _selectedImage;
+            var image = GetSelectedImage(selectedImage);
             // Null while switching positions (index -1); the frame is discarded.
             if (image == null)
             {
                 return;
             }
-            image.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(
-                RotateImage(new Bitmap(BitmapConverter.ToBitmap(temp)), image.Rotation));
+            using var frame = BitmapConverter.ToBitmap(temp);
+            using var copy = new Bitmap(frame);
+            using var rotated = RotateImage(copy, image.Rotation);
+            image.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(rotated);
             image.LiveViewImage.Freeze();
-            _fullScreen?.UpdateLiveImageSource(_selectedImage, image.LiveViewImage);
+            _fullScreen?.UpdateLiveImageSource(selectedImage, image.LiveViewImage);
             PropagateModelChange(Model);
         }
 
@@ -439,14 +443,14 @@ namespace FoVSetup.Mvvm.ViewExecutors
         private Bitmap RotateImage(Bitmap b, float angle)
         {
             var rotatedRect = LargestRotatedRect(b.Width, b.Height, angle);
-            var bitmap = new Bitmap(b.Width, b.Height);
-            var g = Graphics.FromImage(bitmap);
+            using var bitmap = new Bitmap(b.Width, b.Height);
+            using var g = Graphics.FromImage(bitmap);
             g.TranslateTransform(b.Width / 2f, b.Height / 2f);
             g.RotateTransform(angle);
             g.TranslateTransform(-b.Width / 2f, -b.Height / 2f);
             g.DrawImage(b, new Point(0, 0));
             var cropped = new Bitmap(rotatedRect.Width, rotatedRect.Height);
-            var gfx = Graphics.FromImage(cropped);
+            using var gfx = Graphics.FromImage(cropped);
             gfx.DrawImage(bitmap, new Rectangle(new Point(0,0), new Size(cropped.Width, cropped.Height)), new Rectangle(new Point(bitmap.Width/2 - cropped.Width/2, bitmap.Height/2 - cropped.Height/2), new Size(cropped.Width, cropped.Height)), GraphicsUnit.Pixel);
             
             return cropped;
