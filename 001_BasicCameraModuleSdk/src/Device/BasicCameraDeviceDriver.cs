@@ -20,6 +20,10 @@ namespace BasicCameraModuleSdk.Device
         private bool _running;
         private Action<Mat> _onImageGrab;
         private bool _processing;
+        /// <summary>
+        /// Guards _videoCapture: one read at a time, and no read while Disconnect disposes it.
+        /// </summary>
+        private readonly object _captureLock = new object();
 
 
         public BasicCameraDeviceDriver()
@@ -31,6 +35,11 @@ namespace BasicCameraModuleSdk.Device
         {
             _cameraId = cameraId;
             _videoCapture = new VideoCapture(cameraId);
+            if (!_videoCapture.IsOpened())
+            {
+                Disconnect();
+                return false;
+            }
             _videoCapture.Set(CaptureProperty.FrameWidth, 1920);
             _videoCapture.Set(CaptureProperty.FrameHeight, 1080);
             _videoCapture.Set(CaptureProperty.Fps, 30);
@@ -86,35 +95,43 @@ namespace BasicCameraModuleSdk.Device
                         _processing = true;
                         try
                         {
-                            if (_videoCapture != null)
+                            lock (_captureLock)
                             {
-                                var frame = new Mat();
-                                _videoCapture.Read(frame);
-
-                                // Listeners run on a separate task so a slow listener delays only
-                                // the next grab, not this loop's timing.
-                                Task.Run(() =>
+                                if (_videoCapture != null)
                                 {
-                                    try
+                                    var frame = new Mat();
+                                    _videoCapture.Read(frame);
+
+                                    // Listeners run on a separate task so a slow listener delays only
+                                    // the next grab, not this loop's timing.
+                                    Task.Run(() =>
                                     {
-                                        // With no listener registered the delegate is null; the
-                                        // resulting exception is caught below, so frames are still
-                                        // released.
-                                        _onImageGrab(frame);
-                                    }
-                                    catch
-                                    {
-                                        //ignored
-                                    }
-                                    finally
-                                    {
-                                        // Clearing the flag and disposing the frame happen even
-                                        // when a listener throws, so the loop never stays blocked
-                                        // and listeners must not keep the frame.
-                                        _processing = false;
-                                        frame.Dispose();
-                                    }
-                                });
+                                        try
+                                        {
+                                            // With no listener registered the delegate is null; the
+                                            // resulting exception is caught below, so frames are still
+                                            // released.
+                                            _onImageGrab(frame);
+                                        }
+                                        catch
+                                        {
+                                            //ignored
+                                        }
+                                        finally
+                                        {
+                                            // Clearing the flag and disposing the frame happen even
+                                            // when a listener throws, so the loop never stays blocked
+                                            // and listeners must not keep the frame.
+                                            _processing = false;
+                                            frame.Dispose();
+                                        }
+                                    });
+                                }
+                                else
+                                {
+                                    // Disconnected since the check above: no listener task clears it.
+                                    _processing = false;
+                                }
                             }
                         }
                         catch (Exception ex)
@@ -134,8 +151,11 @@ namespace BasicCameraModuleSdk.Device
         public void Disconnect()
         {
             Stop();
-            _videoCapture.Dispose();
-            _videoCapture = null;
+            lock (_captureLock)
+            {
+                _videoCapture.Dispose();
+                _videoCapture = null;
+            }
         }
 
         public bool IsConnected() => _videoCapture != null;
@@ -145,7 +165,7 @@ namespace BasicCameraModuleSdk.Device
             // Opens the camera again with the last index but keeps the default properties, not the
             // size and rate set in Connect.
             _videoCapture = new VideoCapture(_cameraId);
-            return true;
+            return _videoCapture.IsOpened();
         }
 
         /// <summary>
@@ -156,16 +176,20 @@ namespace BasicCameraModuleSdk.Device
             Mat mat = new Mat();
             try
             {
-                if (_videoCapture != null)
+                lock (_captureLock)
                 {
-                    _videoCapture.Read(mat);
-                    return mat;
+                    if (_videoCapture != null)
+                    {
+                        _videoCapture.Read(mat);
+                        return mat;
+                    }
                 }
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
             }
+            mat.Dispose();
             return null;
         }
     }
