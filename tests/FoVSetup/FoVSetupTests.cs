@@ -15,8 +15,8 @@ using Xunit;
 namespace OptoProduct.Tests.FoVSetup
 {
     /// <summary>
-    /// The FoV setup as the program loads it: the setup search and connect (J4) and the lens and
-    /// autofocus the extended FoV widget (J28) runs on. The widget's executor and model hold WPF
+    /// The FoV setup as the program loads it: the setup search and connect and the lens and
+    /// autofocus the extended FoV widget runs on. The widget's executor and model hold WPF
     /// image types and are followed by reading.
     /// </summary>
     [Collection(PlatformCollection.Name)]

@@ -20,8 +20,8 @@ namespace OptoProduct.Tests.GenICam
 {
     /// <summary>
     /// The GenICam camera module as the program loads it, on the simulated GigE camera of this
-    /// machine: the Ethernet search and connect, the camera properties widget (J23) and the image
-    /// grab (J24). The camera keeps its settings between tests, so each test sets those it reads.
+    /// machine: the Ethernet search and connect, the camera properties widget and the image
+    /// grab. The camera keeps its settings between tests, so each test sets those it reads.
     /// </summary>
     [Collection(PlatformCollection.Name)]
     public class GenICamCameraTests
