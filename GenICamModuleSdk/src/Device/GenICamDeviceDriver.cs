@@ -560,15 +560,15 @@ namespace GenICamModuleSdk.Device
             return null;
         }
 
-        public void SetBinning(ECameraDiagonals diagonal, int horizontalBinningValue)
+        public void SetBinning(ECameraDiagonals diagonal, int binningValue)
         {
             if (diagonal == ECameraDiagonals.Cols)
             {
-                _device.RemoteNodeList["BinningHorizontal"].Value = horizontalBinningValue;
+                _device.RemoteNodeList["BinningHorizontal"].Value = binningValue;
             }
             else
             {
-                _device.RemoteNodeList["BinningVertical"].Value = horizontalBinningValue;
+                _device.RemoteNodeList["BinningVertical"].Value = binningValue;
             }
 
         }
