@@ -120,8 +120,7 @@ namespace GenICamModuleSdk.Device
             {
                 // Four buffers let the camera fill up to four frames before the handler has
                 // requeued one.
-                BGAPI2.Buffer bufferTemp = new BGAPI2.Buffer();
-                _bufferList.Add(bufferTemp);
+                _bufferList.Add(new BGAPI2.Buffer());
             }
             foreach (KeyValuePair<string, BGAPI2.Buffer> pair in _bufferList)
             {
@@ -731,10 +730,9 @@ namespace GenICamModuleSdk.Device
                 if (bufferFilled.IsIncomplete == false)
                 {
                     Mat mat = CopyOfBuffer(bufferFilled);
-                    Mat temp = mat.Clone();
                     // Listeners get their own clone, which is disposed after they return. The
                     // returned Mat belongs to the caller.
-                    InvokeNewMat(temp);
+                    InvokeNewMat(mat.Clone());
                     return mat;
                 }
 
