@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GeneralModuleCore;
@@ -103,7 +102,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
             {
                 tasks.AddRange(new List<Task>()
                 {
-                    Task.Run(() => controller.SetGammaFactor(Convert.ToDouble(Model.Gamma))),
+                    Task.Run(() => controller.SetGammaFactor(Model.Gamma)),
                 });
             }
 
@@ -159,8 +158,8 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
             {
                 tasks.AddRange(new List<Task>()
                 {
-                    Task.Run(() => controller.SetSubSampling(ECameraDiagonals.Cols,(long)Model.HorizontalSubSampling )),
-                    Task.Run(() => controller.SetSubSampling(ECameraDiagonals.Rows,(long)Model.VerticalSubSampling )),
+                    Task.Run(() => controller.SetSubSampling(ECameraDiagonals.Cols, Model.HorizontalSubSampling)),
+                    Task.Run(() => controller.SetSubSampling(ECameraDiagonals.Rows, Model.VerticalSubSampling)),
                 });
             }
 
@@ -169,7 +168,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
             // binning and subsampling change the area's limits.
             tasks.AddRange(new List<Task>()
             {
-                Task.WhenAll(tasks).ContinueWith(_ => controller.SetPixelSizeAndOffset((long)Model.Width, (long)Model.Height, (long)Model.OffsetX, (long)Model.OffsetY))
+                Task.WhenAll(tasks).ContinueWith(_ => controller.SetPixelSizeAndOffset(Model.Width, Model.Height, Model.OffsetX, Model.OffsetY))
             });
 
             // If any write throws, WhenAll rethrows it, and acquisition is restarted all the same.
@@ -762,7 +761,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
 
             // The state object is a boxed int. It must be unboxed as int first and then widened,
             // because unboxing it straight to long throws InvalidCastException.
-            await Task.Factory.StartNew((i) => controller.SetSubSampling(ECameraDiagonals.Rows, (long)(int)i), value,
+            await Task.Factory.StartNew((i) => controller.SetSubSampling(ECameraDiagonals.Rows, (int)i), value,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
@@ -796,7 +795,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 controller.Stop();
             }
 
-            await Task.Factory.StartNew((i) => controller.SetSubSampling(ECameraDiagonals.Cols, (long)(int)i), value,
+            await Task.Factory.StartNew((i) => controller.SetSubSampling(ECameraDiagonals.Cols, (int)i), value,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
@@ -948,7 +947,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
 
             // For example, with the model at height 480 and offsets 0 and 0, passing 640 sends
             // 640, 480, 0, 0.
-            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset((long)(int)i, (long)Model.Height, (long)Model.OffsetX, (long)Model.OffsetY), widthValue,
+            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset((int)i, Model.Height, Model.OffsetX, Model.OffsetY), widthValue,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
@@ -985,7 +984,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 controller.Stop();
             }
 
-            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset((long)Model.Width, (long)Model.Height, (long)(int)i, (long)Model.OffsetY), offsetXValue,
+            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset(Model.Width, Model.Height, (int)i, Model.OffsetY), offsetXValue,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
@@ -1049,7 +1048,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 controller.Stop();
             }
 
-            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset((long)Model.Width, (long)(int)i, (long)Model.OffsetX, (long)Model.OffsetY), heightValue,
+            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset(Model.Width, (int)i, Model.OffsetX, Model.OffsetY), heightValue,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
@@ -1086,7 +1085,7 @@ namespace GenICamDriverModule.Mvvm.ViewExecutors
                 controller.Stop();
             }
 
-            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset((long)Model.Width, (long)Model.Height, (long)Model.OffsetX, (long)(int)i), offsetYValue,
+            await Task.Factory.StartNew((i) => controller.SetPixelSizeAndOffset(Model.Width, Model.Height, Model.OffsetX, (int)i), offsetYValue,
                 TaskCreationOptions.AttachedToParent);
 
             if (isGrabbing)
