@@ -54,9 +54,8 @@ namespace GardasoftDriverModule.Mvvm.ViewExecutors
 
         protected override byte[] GetEepromBytes(int currentIndex, int length)
         {
-            byte[] eepromImage = ProductControllersHolder.GetController(WidgetId.ElectronicId)
+            return ProductControllersHolder.GetController(WidgetId.ElectronicId)
                 .GetEepromBytes(currentIndex, length);
-            return eepromImage;
         }
 
         protected override void SetEepromBytes(int index, byte[] bytes)
