@@ -27,7 +27,7 @@ namespace MrE2Module.Services
         public string GetFilePathWithSaveFileDialog(string fileName = "ExportFile", string extension = ".csv",
             string filter = "Comma-separated values (.csv)|*.csv")
         {
-            var openFileDialog = new SaveFileDialog
+            var saveFileDialog = new SaveFileDialog
             {
                 FileName = fileName,
                 DefaultExt = extension,
@@ -37,9 +37,9 @@ namespace MrE2Module.Services
             };
 
 
-            var success = openFileDialog.ShowDialog();
+            var success = saveFileDialog.ShowDialog();
             if (success == true)
-                return openFileDialog.FileName;
+                return saveFileDialog.FileName;
 
             return null;
         }
