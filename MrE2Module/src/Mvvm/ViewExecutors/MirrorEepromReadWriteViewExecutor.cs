@@ -96,7 +96,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
             // Reads the first 8 bytes back from the device at the first row's Index and copies
             // them over the start of that row. The model then shows the checksum now stored. The
             // first row must hold at least as many bytes as come back, or Array.Copy throws.
-            var eepromCrc = GetEepromBytes(firstEeepromDataRow.Index, 8);
+            var eepromCrc = GetEepromBytes(firstEeepromDataRow.Index, EepromRowLength);
             Array.Copy(eepromCrc, Model.EepromData.First().Bytes, eepromCrc.Length);
 
             return Model.EepromData.ToList();
@@ -142,7 +142,7 @@ namespace MrE2Module.Mvvm.ViewExecutors
         /// </summary>
         private IEepromStructure CheckEepromStructure(ObservableCollection<EepromDataRow> modelEepromData)
         {
-            var eepromData = GetEepromRow(MaxEepromIndex / (8 * sizeof(byte)), 0)
+            var eepromData = GetEepromRow(MaxEepromIndex / (EepromRowLength * sizeof(byte)), 0)
                 .Where(data => data != null)
                 .SelectMany(data => data.Bytes).ToArray();
 
