@@ -9,6 +9,7 @@ using GeneralXprActuatorsModule.Extensions;
 using GeneralXprActuatorsModule.Mvvm.Models;
 using GeneralXprActuatorsModule.Resources;
 using GeneralXprActuatorsModule.Services;
+using GeneralXprActuatorsModule.Utils;
 using LiveCharts.Defaults;
 using LorsaLix.Dtos;
 using Unity.Attributes;
@@ -278,7 +279,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         protected float ReadNominalDisplacement(Func<int, int, byte[]> getBytes) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(4462, 1);
+            var value = getBytes(XprConstants.Eeprom.NominalDisplacementEepromIndex, XprConstants.Eeprom.NominalDisplacementEepromLength);
             if (value == null) { return float.NaN; }
             var displacementCode = ConvertToUShort(value);
             return 0.005f * displacementCode;
@@ -286,7 +287,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         protected float ReadNominalT75Transition(Func<int, int, byte[]> getBytes) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(4461, 1);
+            var value = getBytes(XprConstants.Eeprom.NominalT75TransitionEepromIndex, XprConstants.Eeprom.NominalT75TransitionEepromLength);
             if (value == null) { return float.NaN; }
             var t75Code = ConvertToUShort(value);
             // A code of 0 gives 0.5 and a code of 255 gives 3.05. This matches the 0.5 to 3.05
@@ -296,7 +297,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadXprSam(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4466 : 4472, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.XprSamChannel0EepromIndex : XprConstants.Eeprom.XprSamChannel1EepromIndex, XprConstants.Eeprom.XprSamEepromLength);
             if (value == null) { return float.NaN; }
             // This field is reversed before the conversion, but the resonance frequency field is
             // not, so the two 16-bit fields are read in opposite byte orders.
@@ -306,7 +307,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadResonanceFrequency(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4468 : 4474, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.ResonanceFrequencyChannel0EepromIndex : XprConstants.Eeprom.ResonanceFrequencyChannel1EepromIndex, XprConstants.Eeprom.ResonanceFrequencyEepromLength);
             if (value == null) { return float.NaN; }
             var xprResonanceFrequencyCode = ConvertToUShort(value);
             // For example, a code of 25000 gives 100 Hz, the two-channel default.
@@ -315,7 +316,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadQFactor(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4470 : 4476, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.QFactorChannel0EepromIndex : XprConstants.Eeprom.QFactorChannel1EepromIndex, XprConstants.Eeprom.QFactorEepromLength);
             if (value == null) { return float.NaN; }
             // Reversed like the SAM field. For example, a code of 3500 gives 35.0, the
             // single-channel default.
