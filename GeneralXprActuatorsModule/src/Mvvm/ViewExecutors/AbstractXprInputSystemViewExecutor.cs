@@ -41,23 +41,23 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
         /// </summary>
         private void PopulateByDefault() {
             if (Model.IsSingleChannel) {
-                Model.Displacement = new FloatWithIcon(0.45f, true);
-                Model.TransitionTime = new FloatWithIcon(1f, true);
-                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(218f, true);
-                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(218f, true);
-                Model.XprSamAxis0 = new FloatWithIcon(3.5f, true);
-                Model.XprSamAxis1 = new FloatWithIcon(3.5f, true);
-                Model.QFactorAxis0 = new FloatWithIcon(35f, true);
-                Model.QFactorAxis1 = new FloatWithIcon(35f, true);
+                Model.Displacement = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprDisplacementDefault, true);
+                Model.TransitionTime = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprTransitionTimeDefault, true);
+                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault, true);
+                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault, true);
+                Model.XprSamAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprSamDefault, true);
+                Model.XprSamAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprSamDefault, true);
+                Model.QFactorAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprQFactorDefault, true);
+                Model.QFactorAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprQFactorDefault, true);
             } else {
-                Model.Displacement = new FloatWithIcon(0.45f, true);
-                Model.TransitionTime = new FloatWithIcon(2f, true);
-                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, true);
-                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, true);
-                Model.XprSamAxis0 = new FloatWithIcon(2f, true);
-                Model.XprSamAxis1 = new FloatWithIcon(2f, true);
-                Model.QFactorAxis0 = new FloatWithIcon(100f, true);
-                Model.QFactorAxis1 = new FloatWithIcon(100f, true);
+                Model.Displacement = new FloatWithIcon(XprConstants.DefaultValues.XprDisplacementDefault, true);
+                Model.TransitionTime = new FloatWithIcon(XprConstants.DefaultValues.XprTransitionTimeDefault, true);
+                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, true);
+                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, true);
+                Model.XprSamAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, true);
+                Model.XprSamAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, true);
+                Model.QFactorAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, true);
+                Model.QFactorAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, true);
             }
             PropagateModelChange(Model);
         }
@@ -261,20 +261,20 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
             // marked with the icon flag set. The maxima are the largest codes the scales can
             // produce: 255 × 0.005 = 1.275, 0.5 + 0.01 × 255 = 3.05, and 65535 × 0.001, 0.004 and
             // 0.01 for the two-byte fields.
-            Model.Displacement = TryToGetValueFromDevice(ReadNominalDisplacement(getBytes), 0f, 1.275f, Model.IsSingleChannel ? 0.45f : 0.45f);
-            Model.TransitionTime = TryToGetValueFromDevice(ReadNominalT75Transition(getBytes), 0.5f, 3.05f, Model.IsSingleChannel ? 1 : 2);
-            Model.XprSamAxis0 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel0), 0f, 65.535f,
-                Model.IsSingleChannel ? 3.5f : 2);
-            Model.XprSamAxis1 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel1), 0f, 65.535f,
-                Model.IsSingleChannel ? 3.5f : 2);
-            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel0), 0f, 262.140f,
-                Model.IsSingleChannel ? 218f : 100f);
-            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel1), 0f, 262.140f,
-                Model.IsSingleChannel ? 218f : 100f);
-            Model.QFactorAxis0 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel0), 0f, 655.350f,
-                Model.IsSingleChannel ? 35f : 100f);
-            Model.QFactorAxis1 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel1), 0f, 655.350f,
-                Model.IsSingleChannel ? 35f : 100f);
+            Model.Displacement = TryToGetValueFromDevice(ReadNominalDisplacement(getBytes), XprConstants.Limits.XprDisplacementMinimum, XprConstants.Limits.XprDisplacementMaximum, Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprDisplacementDefault : XprConstants.DefaultValues.XprDisplacementDefault);
+            Model.TransitionTime = TryToGetValueFromDevice(ReadNominalT75Transition(getBytes), XprConstants.Limits.XprTransitionTimeMinimum, XprConstants.Limits.XprTransitionTimeMaximum, Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprTransitionTimeDefault : XprConstants.DefaultValues.XprTransitionTimeDefault);
+            Model.XprSamAxis0 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprSamDefault : XprConstants.DefaultValues.XprSamDefault);
+            Model.XprSamAxis1 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprSamDefault : XprConstants.DefaultValues.XprSamDefault);
+            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault : XprConstants.DefaultValues.XprResonanceFrequencyDefault);
+            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault : XprConstants.DefaultValues.XprResonanceFrequencyDefault);
+            Model.QFactorAxis0 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprQFactorDefault : XprConstants.DefaultValues.XprQFactorDefault);
+            Model.QFactorAxis1 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprQFactorDefault : XprConstants.DefaultValues.XprQFactorDefault);
         }
 
         protected float ReadNominalDisplacement(Func<int, int, byte[]> getBytes) {
