@@ -90,9 +90,9 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
             // Rejects the waveform when any axis-0 sample exceeds 1.0. Axis 1 is checked only in
             // two-channel mode. On rejection the method returns before anything is written to the
             // device or plotted, so the previous plot stays.
-            if (axis0Values.Waveform.Item2.Max() > 1.000 ||
-                (axis1Values.Waveform.Item2.Max() > 1.000 && !Model.IsSingleChannel)) {
-                ShowNotification(string.Format(Localization.WaveformGreaterThanMaxCurrent, 1d), ENotificationType.Error);
+            if (axis0Values.Waveform.Item2.Max() > XprConstants.MaxCurrent ||
+                (axis1Values.Waveform.Item2.Max() > XprConstants.MaxCurrent && !Model.IsSingleChannel)) {
+                ShowNotification(string.Format(Localization.WaveformGreaterThanMaxCurrent, XprConstants.MaxCurrent), ENotificationType.Error);
                 return;
             }
             if (setToDevice) {
