@@ -18,6 +18,7 @@ using EepromDecodersModule.Interfaces;
 using GeneralXprActuatorsModule.Item.Wrappers;
 using System.Windows;
 using GeneralXprActuatorsModule.Resources;
+using GeneralXprActuatorsModule.Utils;
 using Prism.Mvvm;
 using System.Windows.Input;
 using GeneralXprActuatorsModule.Item.Enums;
@@ -294,11 +295,11 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewModels
         {
             // Transition time must lie between 0.5 and 3.05.
             Rules.AddRange(nameof(TransitionTime), Localization.InputSignal_TransitionTime_WithUnit,
-                0.5, 3.05f,
+                XprConstants.Limits.XprTransitionTimeMinimum, XprConstants.Limits.XprTransitionTimeMaximum,
                 (x) => x._transitionTime.Value, true, true);
             // Displacement must lie between 0 and 1.275.
             Rules.AddRange(nameof(Displacement), Localization.InputSignal_Displacement_WithUnit,
-                0d, 1.275f,
+                XprConstants.Limits.XprDisplacementMinimum, XprConstants.Limits.XprDisplacementMaximum,
                 (x) => x._displacement.Value, true, true);
             Rules.AddRange(nameof(Phase), Localization.InputSignal_Phase_WithUnit,
                 float.MinValue, float.MaxValue,
@@ -306,23 +307,23 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewModels
             // Axis 0 limits: XprSam 0 to 65.535, resonance frequency 0 to 262.14, Q factor 0 to
             // 655.35.
             Rules.AddRange(nameof(XprSamAxis0), Localization.InputSignal_XprSam_WithUnit,
-                0d, 65.535f,
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
                 (x) => x._xprSamAxis0.Value, true, true);
             Rules.AddRange(nameof(ResonanceFrequencyAxis0), Localization.InputSignal_ResonanceFrequency_WithUnit,
-                0d, 262.14f,
+                XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
                 (x) => x._resonanceFrequencyAxis0.Value, true, true);
             Rules.AddRange(nameof(QFactorAxis0), Localization.InputSignal_QFactor_WithUnit,
-                0d, 655.35f,
+                XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
                 (x) => x._qFactorAxis0.Value, true, true);
             // Axis 1 uses the same limits as axis 0.
             Rules.AddRange(nameof(XprSamAxis1), Localization.InputSignal_XprSam_WithUnit,
-                0d, 65.535f,
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
                 (x) => x._xprSamAxis1.Value, true, true);
             Rules.AddRange(nameof(ResonanceFrequencyAxis1), Localization.InputSignal_ResonanceFrequency_WithUnit,
-                0d, 262.14f,
+                XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
                 (x) => x._resonanceFrequencyAxis1.Value, true, true);
             Rules.AddRange(nameof(QFactorAxis1), Localization.InputSignal_QFactor_WithUnit,
-                0d, 655.35f,
+                XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
                 (x) => x._qFactorAxis1.Value, true, true);
         }
 
