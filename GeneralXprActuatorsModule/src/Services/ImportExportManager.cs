@@ -8,6 +8,7 @@ namespace GeneralXprActuatorsModule.Services
     using GeneralModuleUi.Dto;
     using GeneralModuleUi.Services;
     using GeneralXprActuatorsModule.Services.EepromDecoders;
+    using GeneralXprActuatorsModule.Utils;
 
     /// <summary>
     ///     Service for opening/saving files
@@ -42,20 +43,20 @@ namespace GeneralXprActuatorsModule.Services
 
             // Splits the file into rows of eight bytes, each keyed by its byte offset (0, 8, 16,
             // ...). An empty file gives an empty list, not null.
-            for (var i = 0; i < byteArray.Length; i += 8)
+            for (var i = 0; i < byteArray.Length; i += XprConstants.Eeprom.EepromRowLength)
             {
                 try
                 {
-                    var chunk = new byte[8];
+                    var chunk = new byte[XprConstants.Eeprom.EepromRowLength];
                     // The last chunk may be short. Its missing bytes stay zero, so a 10-byte file
                     // gives rows at 0 and 8, with the second padded by six zero bytes.
-                    if (i + 8 > byteArray.Length)
+                    if (i + XprConstants.Eeprom.EepromRowLength > byteArray.Length)
                     {
                         System.Array.Copy(byteArray, i, chunk, 0, byteArray.Length - i);
                     }
                     else
                     {
-                        chunk = GeneralModuleCoreConstants.SubArray(byteArray, i, 8);
+                        chunk = GeneralModuleCoreConstants.SubArray(byteArray, i, XprConstants.Eeprom.EepromRowLength);
                     }
 
                     dataList.Add(new EepromDataRow(i, chunk));

@@ -8,6 +8,7 @@ using GeneralModuleUi.Services;
 using GeneralXprActuatorsModule.Mvvm.Models;
 using GeneralXprActuatorsModule.Services;
 using GeneralXprActuatorsModule.Services.EepromDecoders;
+using GeneralXprActuatorsModule.Utils;
 using LorsaLix.Dtos;
 using Unity.Attributes;
 
@@ -23,7 +24,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors
         public IXprEepromStructureDecoder[] EepromStructureDecoders { private get; set; }
 
         protected AbstractXprEepromReadWriteViewExecutor()
-            : base(4480, 8, 2000, 16)
+            : base(XprConstants.Eeprom.MaxXprDriverEepromIndex, XprConstants.Eeprom.EepromRowLength, 2000, 16)
         {
         }
 
