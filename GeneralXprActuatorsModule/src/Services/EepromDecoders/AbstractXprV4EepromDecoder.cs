@@ -169,8 +169,8 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                             new EepromValue("Edge Table Data " + j + " Half Word " + k, startIndex +
                                                                                         i * EdgeTableLength +
                                                                                         112 +
-                                                                                        j * dataWordSize * 8 +
-                                                                                        (k - 1) * 8, 8,
+                                                                                        j * dataWordSize * BitsInByte +
+                                                                                        (k - 1) * BitsInByte, 8,
                                 EepromDecodersModule.Dto.EValueType.NumeralString, value => value)
                         }).First());
                     }
