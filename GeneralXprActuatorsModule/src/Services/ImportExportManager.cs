@@ -102,9 +102,7 @@ namespace GeneralXprActuatorsModule.Services
                 awgEdgeTable.AwgEdgeTableData.ForEach(value => { stringBuilder.AppendLine($"{value.Name}{','}{value}"); });
             });
             
-            string exportDataString = stringBuilder.ToString();
-
-            return base.ExportIntoFile(exportDataString, s => s, ".csv", "Comma-separated values (.csv)|*.csv", serialNumber);
+            return base.ExportIntoFile(stringBuilder.ToString(), s => s, ".csv", "Comma-separated values (.csv)|*.csv", serialNumber);
         }
     }
 }

@@ -36,7 +36,6 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
 
             protected override VelrolioData DecodeVelrolioHeader(byte[] bytes)
             {
-                var decodeBytes = bytes;
                 // From Serial Number onward the offsets, sizes and scales match the version 2 and
                 // 3 layout, so a change there usually belongs in both files. For example, a raw
                 // T75 value of 30 gives 500 + 10 × 30 = 800 us.
@@ -71,7 +70,7 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                     new EepromValue("CRC", 0x8bf0, 0x10, EValueType.UnsignedShort, value => value)
                 };
 
-                return new VelrolioData(DecodeEepromKeyValues(decodeBytes, opticalData));
+                return new VelrolioData(DecodeEepromKeyValues(bytes, opticalData));
             }
         }
     }

@@ -40,7 +40,6 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
 
         protected override VelrolioData DecodeVelrolioHeader(byte[] bytes)
         {
-            var decodeBytes = bytes;
             // Offsets rise in steps that match each entry's size, so changing a size or offset
             // shifts every later field.
             var opticalData = new List<EepromValue>
@@ -77,7 +76,7 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
 
             // The entries are decoded from the whole image, so the bytes must reach past 0x8BF0
             // plus the CRC length.
-            return new VelrolioData(DecodeEepromKeyValues(decodeBytes, opticalData));
+            return new VelrolioData(DecodeEepromKeyValues(bytes, opticalData));
         }
     }
 }
