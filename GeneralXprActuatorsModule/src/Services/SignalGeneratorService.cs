@@ -113,20 +113,20 @@ namespace GeneralXprActuatorsModule.Services
 
         private static Vector<double> CreateRightSideRows(int n)
         {
-            var xValue = new double[n];
+            var rowValues = new double[n];
             foreach (var outerIndex in Enumerable.Range(0, n))
             {
                 if (outerIndex == 0)
                 {
-                    xValue[outerIndex] = 1;
+                    rowValues[outerIndex] = 1;
                 }
                 else
                 {
-                    xValue[outerIndex] = 0;
+                    rowValues[outerIndex] = 0;
                 }
             }
 
-            return Vector<double>.Build.Dense(xValue);
+            return Vector<double>.Build.Dense(rowValues);
         }
 
         private Matrix<double> CalculateLinearEquationMatrix(int n)
@@ -136,23 +136,23 @@ namespace GeneralXprActuatorsModule.Services
             {
                 foreach (var innerIndex in Enumerable.Range(0, n))
                 {
-                    double polynomialCharacteristic = 2 * innerIndex + 1;
+                    double exponent = 2 * innerIndex + 1;
                     // This branch is never taken, because the row index never exceeds 2j+1 for the
                     // orders in use. Otherwise the factorial product below would reach zero by
                     // itself.
-                    if (outerIndex > polynomialCharacteristic)
+                    if (outerIndex > exponent)
                     {
                         coefficients[outerIndex, innerIndex] = 0;
                         continue;
                     }
 
-                    double cValue = 1;
-                    foreach (var cIndex in Enumerable.Range(0, outerIndex))
+                    double product = 1;
+                    foreach (var i in Enumerable.Range(0, outerIndex))
                     {
-                        cValue *= (polynomialCharacteristic - cIndex);
+                        product *= (exponent - i);
                     }
 
-                    coefficients[outerIndex, innerIndex] = cValue;
+                    coefficients[outerIndex, innerIndex] = product;
                 }
             }
 
@@ -279,7 +279,7 @@ namespace GeneralXprActuatorsModule.Services
         {
             // There is one divisor per order from 0 to 30. Orders are clamped into that range so
             // the index stays valid.
-            var doubles = new[] { 0.43775, 0.46125, 0.46125, 0.46125, 0.46125, 0.46125, 0.46125, 0.40175, 0.40175, 0.36025, 0.36025, 0.32925, 0.32925, 0.30525, 0.30525, 0.28575, 0.28575, 0.26975, 0.26975, 0.25625, 0.25625, 0.24425, 0.24425, 0.23375, 0.23375, 0.22475, 0.22475, 0.21675, 0.21675, 0.20925, 0.20925 };
+            var conversionValues = new[] { 0.43775, 0.46125, 0.46125, 0.46125, 0.46125, 0.46125, 0.46125, 0.40175, 0.40175, 0.36025, 0.36025, 0.32925, 0.32925, 0.30525, 0.30525, 0.28575, 0.28575, 0.26975, 0.26975, 0.25625, 0.25625, 0.24425, 0.24425, 0.23375, 0.23375, 0.22475, 0.22475, 0.21675, 0.21675, 0.20925, 0.20925 };
             if (polynomialOrder > 30)
             {
                 polynomialOrder = 30;
@@ -291,7 +291,7 @@ namespace GeneralXprActuatorsModule.Services
             }
 
             // For order 0, 1 ms divided by 0.43775 gives about 2.284 ms.
-            return transitionTime / doubles[polynomialOrder];
+            return transitionTime / conversionValues[polynomialOrder];
         }
     }
 }
