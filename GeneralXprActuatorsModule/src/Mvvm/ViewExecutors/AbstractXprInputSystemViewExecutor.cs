@@ -65,26 +65,26 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
         protected void GenerateWaveform(bool setToDevice) {
             var type = StringToWaveformType(Model.SelectedWaveformType);
             GeneratedWaveformDto axis0Values, axis1Values;
-            var samples = GetSamplingRate();
+            var samplingRate = GetSamplingRate();
             if (type == EWaveformType.Square) {
                 // Axis 0 always uses phase 0, and only axis 1 takes Model.Phase. The literal 14
                 // for square waves and 1 for circular waves is passed to the generator service as
                 // given.
                 axis0Values = SignalGeneratorService.GenerateSquareWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.TransitionTime.Value, Model.XprSamAxis0.Value, Model.ResonanceFrequencyAxis0.Value, Model.QFactorAxis0.Value, 0,
-                    Model.Gain.Value, Model.Offset.Value, 14, samples);
+                    Model.Gain.Value, Model.Offset.Value, 14, samplingRate);
                 axis1Values = SignalGeneratorService.GenerateSquareWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.TransitionTime.Value, Model.XprSamAxis1.Value, Model.ResonanceFrequencyAxis1.Value, Model.QFactorAxis1.Value, Model.Phase.Value,
-                    Model.Gain.Value, Model.Offset.Value, 14, samples);
+                    Model.Gain.Value, Model.Offset.Value, 14, samplingRate);
             } else {
                 axis0Values = new GeneratedWaveformDto(
                     SignalGeneratorService.GenerateCircularWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                      Model.XprSamAxis0.Value, Model.ResonanceFrequencyAxis0.Value, Model.QFactorAxis0.Value, 0,
-                    Model.Gain.Value, Model.Offset.Value, 1, samples), null, null);
+                    Model.Gain.Value, Model.Offset.Value, 1, samplingRate), null, null);
                 axis1Values = new GeneratedWaveformDto(
                     SignalGeneratorService.GenerateCircularWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.XprSamAxis1.Value, Model.ResonanceFrequencyAxis1.Value, Model.QFactorAxis1.Value, Model.Phase.Value,
-                    Model.Gain.Value, Model.Offset.Value, 1, samples), null, null);
+                    Model.Gain.Value, Model.Offset.Value, 1, samplingRate), null, null);
             }
 
             // Rejects the waveform when any axis-0 sample exceeds 1.0. Axis 1 is checked only in
