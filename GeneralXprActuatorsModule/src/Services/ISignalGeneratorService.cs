@@ -14,10 +14,10 @@ namespace GeneralXprActuatorsModule.Services
         GeneratedWaveformDto GenerateSquareWaveformWithGainOffset(int frequency, double displacement, double transitionTime, double xprSam, double xprResonanceFrequency,
             double xprQFactor, double phase, double gain, double offset, int polynomialOrder = 0, float samplingFrequency = 10000f);
 
-        (List<double> x, List<double> y) GenerateCircularWaveform(int frequency, double radius, double xprSam, double xprResonanceFrequency, double xprQFactor, 
+        (List<double> time, List<double> current) GenerateCircularWaveform(int frequency, double radius, double xprSam, double xprResonanceFrequency, double xprQFactor, 
             double phaseDeg, int antialiasingFactor = 1, float samplingFrequency = 10000f);
 
-        (List<double> x, List<double> y) GenerateCircularWaveformWithGainOffset(int frequency, double radius, double xprSam, double xprResonanceFrequency, double xprQFactor,
+        (List<double> time, List<double> current) GenerateCircularWaveformWithGainOffset(int frequency, double radius, double xprSam, double xprResonanceFrequency, double xprQFactor,
             double phaseDeg, double gain, double offset, int antialiasingFactor = 1, float samplingFrequency = 10000f);
     }
 }
