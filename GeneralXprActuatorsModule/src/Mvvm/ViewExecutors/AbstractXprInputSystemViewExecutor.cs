@@ -9,6 +9,7 @@ using GeneralXprActuatorsModule.Extensions;
 using GeneralXprActuatorsModule.Mvvm.Models;
 using GeneralXprActuatorsModule.Resources;
 using GeneralXprActuatorsModule.Services;
+using GeneralXprActuatorsModule.Utils;
 using LiveCharts.Defaults;
 using LorsaLix.Dtos;
 using Unity.Attributes;
@@ -40,23 +41,23 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
         /// </summary>
         private void PopulateByDefault() {
             if (Model.IsSingleChannel) {
-                Model.Displacement = new FloatWithIcon(0.45f, true);
-                Model.TransitionTime = new FloatWithIcon(1f, true);
-                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(218f, true);
-                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(218f, true);
-                Model.XprSamAxis0 = new FloatWithIcon(3.5f, true);
-                Model.XprSamAxis1 = new FloatWithIcon(3.5f, true);
-                Model.QFactorAxis0 = new FloatWithIcon(35f, true);
-                Model.QFactorAxis1 = new FloatWithIcon(35f, true);
+                Model.Displacement = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprDisplacementDefault, true);
+                Model.TransitionTime = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprTransitionTimeDefault, true);
+                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault, true);
+                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault, true);
+                Model.XprSamAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprSamDefault, true);
+                Model.XprSamAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprSamDefault, true);
+                Model.QFactorAxis0 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprQFactorDefault, true);
+                Model.QFactorAxis1 = new FloatWithIcon(XprConstants.SingleChannelDefaultValues.XprQFactorDefault, true);
             } else {
-                Model.Displacement = new FloatWithIcon(0.45f, true);
-                Model.TransitionTime = new FloatWithIcon(2f, true);
-                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, true);
-                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, true);
-                Model.XprSamAxis0 = new FloatWithIcon(2f, true);
-                Model.XprSamAxis1 = new FloatWithIcon(2f, true);
-                Model.QFactorAxis0 = new FloatWithIcon(100f, true);
-                Model.QFactorAxis1 = new FloatWithIcon(100f, true);
+                Model.Displacement = new FloatWithIcon(XprConstants.DefaultValues.XprDisplacementDefault, true);
+                Model.TransitionTime = new FloatWithIcon(XprConstants.DefaultValues.XprTransitionTimeDefault, true);
+                Model.ResonanceFrequencyAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, true);
+                Model.ResonanceFrequencyAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, true);
+                Model.XprSamAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, true);
+                Model.XprSamAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, true);
+                Model.QFactorAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, true);
+                Model.QFactorAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, true);
             }
             PropagateModelChange(Model);
         }
@@ -64,34 +65,34 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
         protected void GenerateWaveform(bool setToDevice) {
             var type = StringToWaveformType(Model.SelectedWaveformType);
             GeneratedWaveformDto axis0Values, axis1Values;
-            var samples = GetSamplingRate();
+            var samplingRate = GetSamplingRate();
             if (type == EWaveformType.Square) {
                 // Axis 0 always uses phase 0, and only axis 1 takes Model.Phase. The literal 14
                 // for square waves and 1 for circular waves is passed to the generator service as
                 // given.
                 axis0Values = SignalGeneratorService.GenerateSquareWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.TransitionTime.Value, Model.XprSamAxis0.Value, Model.ResonanceFrequencyAxis0.Value, Model.QFactorAxis0.Value, 0,
-                    Model.Gain.Value, Model.Offset.Value, 14, samples);
+                    Model.Gain.Value, Model.Offset.Value, 14, samplingRate);
                 axis1Values = SignalGeneratorService.GenerateSquareWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.TransitionTime.Value, Model.XprSamAxis1.Value, Model.ResonanceFrequencyAxis1.Value, Model.QFactorAxis1.Value, Model.Phase.Value,
-                    Model.Gain.Value, Model.Offset.Value, 14, samples);
+                    Model.Gain.Value, Model.Offset.Value, 14, samplingRate);
             } else {
                 axis0Values = new GeneratedWaveformDto(
                     SignalGeneratorService.GenerateCircularWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                      Model.XprSamAxis0.Value, Model.ResonanceFrequencyAxis0.Value, Model.QFactorAxis0.Value, 0,
-                    Model.Gain.Value, Model.Offset.Value, 1, samples), null, null);
+                    Model.Gain.Value, Model.Offset.Value, 1, samplingRate), null, null);
                 axis1Values = new GeneratedWaveformDto(
                     SignalGeneratorService.GenerateCircularWaveformWithGainOffset(Model.Frequency, Model.Displacement.Value,
                     Model.XprSamAxis1.Value, Model.ResonanceFrequencyAxis1.Value, Model.QFactorAxis1.Value, Model.Phase.Value,
-                    Model.Gain.Value, Model.Offset.Value, 1, samples), null, null);
+                    Model.Gain.Value, Model.Offset.Value, 1, samplingRate), null, null);
             }
 
             // Rejects the waveform when any axis-0 sample exceeds 1.0. Axis 1 is checked only in
             // two-channel mode. On rejection the method returns before anything is written to the
             // device or plotted, so the previous plot stays.
-            if (axis0Values.Waveform.Item2.Max() > 1.000 ||
-                (axis1Values.Waveform.Item2.Max() > 1.000 && !Model.IsSingleChannel)) {
-                ShowNotification(string.Format(Localization.WaveformGreaterThanMaxCurrent, 1d), ENotificationType.Error);
+            if (axis0Values.Waveform.Item2.Max() > XprConstants.MaxCurrent ||
+                (axis1Values.Waveform.Item2.Max() > XprConstants.MaxCurrent && !Model.IsSingleChannel)) {
+                ShowNotification(string.Format(Localization.WaveformGreaterThanMaxCurrent, XprConstants.MaxCurrent), ENotificationType.Error);
                 return;
             }
             if (setToDevice) {
@@ -260,25 +261,25 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
             // marked with the icon flag set. The maxima are the largest codes the scales can
             // produce: 255 × 0.005 = 1.275, 0.5 + 0.01 × 255 = 3.05, and 65535 × 0.001, 0.004 and
             // 0.01 for the two-byte fields.
-            Model.Displacement = TryToGetValueFromDevice(ReadNominalDisplacement(getBytes), 0f, 1.275f, Model.IsSingleChannel ? 0.45f : 0.45f);
-            Model.TransitionTime = TryToGetValueFromDevice(ReadNominalT75Transition(getBytes), 0.5f, 3.05f, Model.IsSingleChannel ? 1 : 2);
-            Model.XprSamAxis0 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel0), 0f, 65.535f,
-                Model.IsSingleChannel ? 3.5f : 2);
-            Model.XprSamAxis1 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel1), 0f, 65.535f,
-                Model.IsSingleChannel ? 3.5f : 2);
-            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel0), 0f, 262.140f,
-                Model.IsSingleChannel ? 218f : 100f);
-            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel1), 0f, 262.140f,
-                Model.IsSingleChannel ? 218f : 100f);
-            Model.QFactorAxis0 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel0), 0f, 655.350f,
-                Model.IsSingleChannel ? 35f : 100f);
-            Model.QFactorAxis1 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel1), 0f, 655.350f,
-                Model.IsSingleChannel ? 35f : 100f);
+            Model.Displacement = TryToGetValueFromDevice(ReadNominalDisplacement(getBytes), XprConstants.Limits.XprDisplacementMinimum, XprConstants.Limits.XprDisplacementMaximum, Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprDisplacementDefault : XprConstants.DefaultValues.XprDisplacementDefault);
+            Model.TransitionTime = TryToGetValueFromDevice(ReadNominalT75Transition(getBytes), XprConstants.Limits.XprTransitionTimeMinimum, XprConstants.Limits.XprTransitionTimeMaximum, Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprTransitionTimeDefault : XprConstants.DefaultValues.XprTransitionTimeDefault);
+            Model.XprSamAxis0 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprSamDefault : XprConstants.DefaultValues.XprSamDefault);
+            Model.XprSamAxis1 = TryToGetValueFromDevice(ReadXprSam(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprSamDefault : XprConstants.DefaultValues.XprSamDefault);
+            Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault : XprConstants.DefaultValues.XprResonanceFrequencyDefault);
+            Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(ReadResonanceFrequency(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprResonanceFrequencyDefault : XprConstants.DefaultValues.XprResonanceFrequencyDefault);
+            Model.QFactorAxis0 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel0), XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprQFactorDefault : XprConstants.DefaultValues.XprQFactorDefault);
+            Model.QFactorAxis1 = TryToGetValueFromDevice(ReadQFactor(getBytes, ETwoChannel.Channel1), XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum,
+                Model.IsSingleChannel ? XprConstants.SingleChannelDefaultValues.XprQFactorDefault : XprConstants.DefaultValues.XprQFactorDefault);
         }
 
         protected float ReadNominalDisplacement(Func<int, int, byte[]> getBytes) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(4462, 1);
+            var value = getBytes(XprConstants.Eeprom.NominalDisplacementEepromIndex, XprConstants.Eeprom.NominalDisplacementEepromLength);
             if (value == null) { return float.NaN; }
             var displacementCode = ConvertToUShort(value);
             return 0.005f * displacementCode;
@@ -286,7 +287,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         protected float ReadNominalT75Transition(Func<int, int, byte[]> getBytes) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(4461, 1);
+            var value = getBytes(XprConstants.Eeprom.NominalT75TransitionEepromIndex, XprConstants.Eeprom.NominalT75TransitionEepromLength);
             if (value == null) { return float.NaN; }
             var t75Code = ConvertToUShort(value);
             // A code of 0 gives 0.5 and a code of 255 gives 3.05. This matches the 0.5 to 3.05
@@ -296,7 +297,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadXprSam(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4466 : 4472, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.XprSamChannel0EepromIndex : XprConstants.Eeprom.XprSamChannel1EepromIndex, XprConstants.Eeprom.XprSamEepromLength);
             if (value == null) { return float.NaN; }
             // This field is reversed before the conversion, but the resonance frequency field is
             // not, so the two 16-bit fields are read in opposite byte orders.
@@ -306,7 +307,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadResonanceFrequency(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4468 : 4474, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.ResonanceFrequencyChannel0EepromIndex : XprConstants.Eeprom.ResonanceFrequencyChannel1EepromIndex, XprConstants.Eeprom.ResonanceFrequencyEepromLength);
             if (value == null) { return float.NaN; }
             var xprResonanceFrequencyCode = ConvertToUShort(value);
             // For example, a code of 25000 gives 100 Hz, the two-channel default.
@@ -315,7 +316,7 @@ namespace GeneralXprActuatorsModule.Mvvm.ViewExecutors {
 
         public float ReadQFactor(Func<int, int, byte[]> getBytes, ETwoChannel channel) {
             if (Model.IsSingleChannel) return float.NaN;
-            var value = getBytes(channel == ETwoChannel.Channel0 ? 4470 : 4476, 2);
+            var value = getBytes(channel == ETwoChannel.Channel0 ? XprConstants.Eeprom.QFactorChannel0EepromIndex : XprConstants.Eeprom.QFactorChannel1EepromIndex, XprConstants.Eeprom.QFactorEepromLength);
             if (value == null) { return float.NaN; }
             // Reversed like the SAM field. For example, a code of 3500 gives 35.0, the
             // single-channel default.

@@ -169,8 +169,8 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                             new EepromValue("Edge Table Data " + j + " Half Word " + k, startIndex +
                                                                                         i * EdgeTableLength +
                                                                                         112 +
-                                                                                        j * dataWordSize * 8 +
-                                                                                        (k - 1) * 8, 8,
+                                                                                        j * dataWordSize * BitsInByte +
+                                                                                        (k - 1) * BitsInByte, 8,
                                 EepromDecodersModule.Dto.EValueType.NumeralString, value => value)
                         }).First());
                     }
@@ -218,13 +218,13 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                             value => ((ushort) value) == 0 ? "DAC" : "PWM"),
                         new EepromValue("Clock Width [ns]", startIndex + i * AwgDataSetLength + 72, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object) (((ushort) value + 1) * 40)),
+                            value => ((ushort) value + 1) * 40),
                         new EepromValue("Fixed Output Value", startIndex + i * AwgDataSetLength + 80, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
                             value => value),
                         new EepromValue("Dac Gain", startIndex + i * AwgDataSetLength + 88, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object) (((ushort) value) / 128d)),
+                            value => ((ushort) value) / 128d),
                         new EepromValue("Dac Offset", startIndex + i * AwgDataSetLength + 96, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
                             value => value),
@@ -243,18 +243,18 @@ namespace GeneralXprActuatorsModule.Services.EepromDecoders
                         new EepromValue("Subframe Filter Value [us]",
                             startIndex + i * AwgDataSetLength + 144, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object) (((ushort) value) * 60)),
+                            value => ((ushort) value) * 60),
                         new EepromValue("Reserved_2", startIndex + i * AwgDataSetLength + 152, 8,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
                             value => value),
                         new EepromValue("Subframe Delay Value [ns]",
                             startIndex + i * AwgDataSetLength + 160, 32,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object)(Convert.ToUInt64(value) * 20)),
+                            value => Convert.ToUInt64(value) * 20),
                         new EepromValue("Subframe Watchdog [us]", startIndex + i * AwgDataSetLength + 192,
                             16,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
-                            value => (object) (((ushort) value) * 60)),
+                            value => ((ushort) value) * 60),
                         new EepromValue("Reserved_3", startIndex + i * AwgDataSetLength + 208, 32,
                             EepromDecodersModule.Dto.EValueType.UnsignedInteger,
                             value => value),
