@@ -10,7 +10,7 @@ namespace SharedModuleSdk.Services
     {
         public byte[] HdlcByteStuffing(byte[] message)
         {
-            var indexOfDelimiter = Array.IndexOf(message, (byte) Resources.SharedModuleSdkConstants.MessageDelimiter);
+            var indexOfDelimiter = Array.IndexOf(message, Resources.SharedModuleSdkConstants.MessageDelimiter);
 
             // A leading 0x7E is the opening delimiter, so the search restarts after it.
             indexOfDelimiter = IndexOfDelimiterAfterFirst(message, indexOfDelimiter);
@@ -43,7 +43,7 @@ namespace SharedModuleSdk.Services
             {
                 var delimiterChecker = new byte[message.Length - 1];
                 Array.Copy(message, 1, delimiterChecker, 0, delimiterChecker.Length);
-                indexOfDelimiter = Array.IndexOf(delimiterChecker, (byte) Resources.SharedModuleSdkConstants.MessageDelimiter);
+                indexOfDelimiter = Array.IndexOf(delimiterChecker, Resources.SharedModuleSdkConstants.MessageDelimiter);
                 // The copy starts at byte 1, so a found index is one less than in message.
                 if (indexOfDelimiter != -1)
                     indexOfDelimiter++;
@@ -62,7 +62,7 @@ namespace SharedModuleSdk.Services
             Array.Copy(message, 0, byteStuffedMessage, 0, index);
             Array.Copy(message, index, byteStuffedMessage, index + 1, message.Length - index);
 
-            byteStuffedMessage[index] = 0x7d;
+            byteStuffedMessage[index] = Resources.SharedModuleSdkConstants.EscapeByte;
             byteStuffedMessage[index + 1] = (byte) (message[index] ^ 32);
 
             return byteStuffedMessage;
