@@ -272,7 +272,7 @@ namespace SharedModuleSdk.Device
             var payload = InitializeMessagePayload(registerIdsBytesList, valuesBytesList, numberOfRegistersBytes);
             
             // Skips the count bytes already copied in by InitializeMessagePayload.
-            var indexInPayload = numberOfRegistersBytes != null ? 2 : 0;
+            var indexInPayload = numberOfRegistersBytes != null ? Resources.SharedModuleSdkConstants.NumberOfRegisterMessageLength : 0;
             indexInPayload = PopulateMessageWithByteArrays(registerIdsBytesList, payload, indexInPayload);
             
             if (valuesBytesList == null)
@@ -286,16 +286,16 @@ namespace SharedModuleSdk.Device
         {
             // Sizes assume 2-byte ids and 4-byte values, as produced by GetRegisterIdBytes and
             // ValueToBytes.
-            var payloadLength = registerIdsBytes.Count * 2;
+            var payloadLength = registerIdsBytes.Count * Resources.SharedModuleSdkConstants.SingleRegisterIdLength;
             if (valuesBytes != null)
-                payloadLength += valuesBytes.Count * 4;
+                payloadLength += valuesBytes.Count * Resources.SharedModuleSdkConstants.SingleRegisterValueLength;
 
             var payload = new byte[payloadLength];
 
             if (numberOfRegistersBytes == null)
                 return payload;
 
-            payloadLength += 2;
+            payloadLength += Resources.SharedModuleSdkConstants.NumberOfRegisterMessageLength;
             payload = new byte[payloadLength];
             Array.Copy(numberOfRegistersBytes, 0, payload, 0, numberOfRegistersBytes.Length);
 
