@@ -144,9 +144,9 @@ namespace SharedModuleSdk.Device
             var remainingBytes = new byte[specialCharacters];
 
             _comPort.Read(remainingBytes, 0, specialCharacters);
-            remainingBytes = _hdlcByteStuffingService.HdlcByteUnstuffing(remainingBytes, out var seek);
-            if (seek > 0)
-                remainingBytes = GetRemainingBytesOfResponse(specialCharacters, seek, remainingBytes);
+            remainingBytes = _hdlcByteStuffingService.HdlcByteUnstuffing(remainingBytes, out var remainingSpecialCharacters);
+            if (remainingSpecialCharacters > 0)
+                remainingBytes = GetRemainingBytesOfResponse(specialCharacters, remainingSpecialCharacters, remainingBytes);
             var secondTryBytes = new byte[responseLength];
                 
             Array.Copy(response, 0, secondTryBytes, 0, response.Length);
