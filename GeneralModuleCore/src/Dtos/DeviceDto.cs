@@ -10,10 +10,10 @@ namespace GeneralModuleCore.Dtos
         public IDevicePort DevicePort { get; }
         public TController Controller { get; }
 
-        public DeviceDto(IDevicePort devicePort, TController mrE2ForMr15Dash30DeviceController)
+        public DeviceDto(IDevicePort devicePort, TController controller)
         {
             DevicePort = devicePort;
-            Controller = mrE2ForMr15Dash30DeviceController;
+            Controller = controller;
         }
     }
 }
