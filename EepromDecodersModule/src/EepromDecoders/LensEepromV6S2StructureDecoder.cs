@@ -190,11 +190,11 @@ namespace EepromDecodersModule.EepromDecoders
             var eepromValues = DecodeEepromKeyValues(bytes, EepromHeader);
             // Single throws if "Number of series" is absent or duplicated in the header table, so
             // that name must stay unique.
-            var NumberOfSeries = eepromValues.Single(eepromValue => eepromValue.Name.Equals("Number of series")).GetValue();
+            var numberOfSeries = eepromValues.Single(eepromValue => eepromValue.Name.Equals("Number of series")).GetValue();
             // Series reading is given the announced count, the at most 10 series the layout holds
             // and the 5 points of each; the count comes from the already scaled header value, so
             // it is at least 1.
-            var temperatureSeries = DecodeTemperatureSeries(bytes, (int)NumberOfSeries, 10, 5);
+            var temperatureSeries = DecodeTemperatureSeries(bytes, (int)numberOfSeries, 10, 5);
 
             return new LensEepromStructure(eepromValues, temperatureSeries);
         }
