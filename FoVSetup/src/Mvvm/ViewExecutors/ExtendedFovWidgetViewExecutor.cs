@@ -2,6 +2,7 @@ using FoVSetup.Holders;
 using FoVSetup.Module;
 using FoVSetup.Mvvm.Models;
 using FoVSetup.Mvvm.Views;
+using FoVSetup.Utils;
 using GeneralAutofocusSetup.Device;
 using GeneralAutofocusSetup.Services;
 using GeneralModuleCore.Dtos;
@@ -47,7 +48,7 @@ namespace FoVSetup.Mvvm.ViewExecutors
         /// Milliseconds to wait after moving to a new position before its frames are treated as
         /// belonging to it.
         /// </summary>
-        private int _mirrorSettleTime = 40;
+        private int _mirrorSettleTime = FovSetupConstants.MirrorSettleTime;
         /// <summary>
         /// Index 0 to 3 of the active position; -1 while switching, so incoming frames are dropped.
         /// </summary>
@@ -68,8 +69,13 @@ namespace FoVSetup.Mvvm.ViewExecutors
         {
             // Ids 10 and 11 must match the cases in ExecuteMenuItem. The four positions start at
             // focal power -0.5, 0, 0.5 and 1 with mirrored angle pairs and no rotation.
-            Model = new ExtendedFovWidgetModel(new[] { new ActionButtonContextMenuItem(Resources.Localization.ExtendedFov_Settings, 10), new ActionButtonContextMenuItem(Resources.Localization.ExtendedFov_FullScreen, 11) }, new FovImage(-0.5f, -0.25f, 0.25f, 0), new FovImage(0, 0.25f, 0.25f, 0), new FovImage(0.5f, -0.25f, -0.25f, 0), new FovImage(1f, 0.25f, -0.25f, 0));
-            _cycleTimer = new Timer { Interval = 5000 };
+            Model = new ExtendedFovWidgetModel(
+                new[] { new ActionButtonContextMenuItem(Resources.Localization.ExtendedFov_Settings, FovSetupConstants.ActionMenuIdSettings), new ActionButtonContextMenuItem(Resources.Localization.ExtendedFov_FullScreen, FovSetupConstants.ActionMenuIdFullScreenMode) },
+                new FovImage(FovSetupConstants.Image0.FocalPower, FovSetupConstants.Image0.AngleX, FovSetupConstants.Image0.AngleY, FovSetupConstants.Image0.Rotation),
+                new FovImage(FovSetupConstants.Image1.FocalPower, FovSetupConstants.Image1.AngleX, FovSetupConstants.Image1.AngleY, FovSetupConstants.Image1.Rotation),
+                new FovImage(FovSetupConstants.Image2.FocalPower, FovSetupConstants.Image2.AngleX, FovSetupConstants.Image2.AngleY, FovSetupConstants.Image2.Rotation),
+                new FovImage(FovSetupConstants.Image3.FocalPower, FovSetupConstants.Image3.AngleX, FovSetupConstants.Image3.AngleY, FovSetupConstants.Image3.Rotation));
+            _cycleTimer = new Timer { Interval = FovSetupConstants.TimePerImage };
             _cycleTimer.Elapsed += CycleTimerOnElapsed;
         }
         
@@ -78,8 +84,8 @@ namespace FoVSetup.Mvvm.ViewExecutors
         {
             switch (actionItemId)
             {
-                case 10: ToggleSettings(!Model.SettingsOpen); break;
-                case 11: FullScreenOpen();break;
+                case FovSetupConstants.ActionMenuIdSettings: ToggleSettings(!Model.SettingsOpen); break;
+                case FovSetupConstants.ActionMenuIdFullScreenMode: FullScreenOpen();break;
             }
         }
         public void ToggleSettings(bool open)
