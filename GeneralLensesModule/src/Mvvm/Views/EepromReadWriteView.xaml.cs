@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
+using GeneralLensesModule.Utils;
 
 namespace GeneralLensesModule.Mvvm.Views
 {
@@ -72,7 +73,7 @@ namespace GeneralLensesModule.Mvvm.Views
 
             if (_alreadyCalled[sender.GetHashCode()] < 3)
             {
-                Thread.Sleep(500);
+                Thread.Sleep(GeneralLensesModuleConstants.PlotRenderInterval);
             }
         }
     }
