@@ -2,6 +2,7 @@ using System.Collections.Immutable;
 using System.Globalization;
 using System.Linq;
 using GeneralLensesModule.Services;
+using GeneralLensesModule.Utils;
 using GeneralModuleUi;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Services;
@@ -94,7 +95,7 @@ namespace GeneralLensesModule.Services
                 var maxIndex = bytes.Count - 1;
                 // Steps by eight because each merged row holds eight bytes, e.g. 20 single bytes
                 // give rows starting at 0, 8 and 16.
-                for (var outerIndex = 0; outerIndex < bytes.Count; outerIndex += 8)
+                for (var outerIndex = 0; outerIndex < bytes.Count; outerIndex += GeneralLensesModuleConstants.Eeprom.BytesPerRow)
                 {
                     eepromData.Add(MergeOneByteEepromRows(bytes, outerIndex, maxIndex));
                 }
@@ -106,9 +107,9 @@ namespace GeneralLensesModule.Services
 
         private EepromDataRow MergeOneByteEepromRows(ImmutableList<EepromDataRow> bytes, int outerIndex, int maxIndex)
         {
-            var dataBytes = new byte[8];
+            var dataBytes = new byte[GeneralLensesModuleConstants.Eeprom.BytesPerRow];
 
-            for (var enumerationIndex = 0; enumerationIndex < 8; enumerationIndex++)
+            for (var enumerationIndex = 0; enumerationIndex < GeneralLensesModuleConstants.Eeprom.BytesPerRow; enumerationIndex++)
             {
                 dataBytes[enumerationIndex] = TryToGetByte(enumerationIndex, outerIndex, bytes, maxIndex);
             }
