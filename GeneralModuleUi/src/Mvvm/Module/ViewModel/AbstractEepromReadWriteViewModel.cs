@@ -35,7 +35,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
 
         private bool _isSettingsVisible;
 
-        private bool _isSettingsesHidden;
+        private bool _isSettingsHidden;
 
         protected int _startIndex;
 
@@ -76,10 +76,10 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
             ViewExecutorModule.DeleteRows(selectedEepromDataList);
         }
 
-        protected void InsertRow(object rowsToDelete)
+        protected void InsertRow(object selectedRows)
         {
             var selectedEepromDataList =
-                ((IList) rowsToDelete).Cast<EepromDataRow>().ToList();
+                ((IList) selectedRows).Cast<EepromDataRow>().ToList();
 
             // With nothing selected, the executor appends at the end. Otherwise the new row
             // follows the last selected row.
@@ -141,8 +141,8 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
 
         public bool IsSettingsHidden
         {
-            get { return _isSettingsesHidden; }
-            set { SetProperty(ref _isSettingsesHidden, value); }
+            get { return _isSettingsHidden; }
+            set { SetProperty(ref _isSettingsHidden, value); }
         }
 
         public int StartIndex

@@ -31,7 +31,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         protected bool SetProperty(ref FloatDataModel storage, string value)
         {
             string negativeSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
-            value = IsValueValid(value);
+            value = LimitDecimalPlaces(value);
             float newValue;
             newValue = float.TryParse(value, out float res) ? res : float.NaN;
 
@@ -87,7 +87,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         /// Input with more than 7 digits after the separator is rounded to 7 places, e.g.
         /// "0.123456789" becomes "0.1234568". Text that does not parse comes back unchanged.
         /// </summary>
-        private string IsValueValid(string value)
+        private string LimitDecimalPlaces(string value)
         {
             string[] values = value.Split(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray()[0]);
             if (values.Length > 1 && values[1].Length > 7)

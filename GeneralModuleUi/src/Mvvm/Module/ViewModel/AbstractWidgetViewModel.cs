@@ -60,11 +60,11 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         {
         }
 
-        private void OnViewExecutorChangeOnMainThread(TModel obj)
+        private void OnViewExecutorChangeOnMainThread(TModel model)
         {
             // Invoke blocks the executor's TriggerModelChanged until the view has handled the
             // change.
-            Application.Current.Dispatcher?.Invoke(() => OnViewExecutorChange(obj));
+            Application.Current.Dispatcher?.Invoke(() => OnViewExecutorChange(model));
         }
 
         protected virtual void AddValidationRules()
@@ -125,7 +125,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
                 var isStable = true;
                 var originalValue = source.Value;
 
-                for (int unused = 0; unused < 3; unused++)
+                for (int check = 0; check < 3; check++)
                 {
                     await System.Threading.Tasks.Task.Delay(100);
 
