@@ -118,14 +118,14 @@ namespace GeneralLensesModule.Services
             return new EepromDataRow(outerIndex, dataBytes);
         }
 
-        private byte TryToGetByte(int enumerationIndex, int byteOrder, ImmutableList<EepromDataRow> bytes, int maxIndex)
+        private byte TryToGetByte(int enumerationIndex, int outerIndex, ImmutableList<EepromDataRow> bytes, int maxIndex)
         {
             // Past the last imported byte the row is padded with zero, so a final partial row
             // always has eight bytes.
-            if (enumerationIndex + byteOrder > maxIndex)
+            if (enumerationIndex + outerIndex > maxIndex)
                 return 0;
 
-            return bytes[enumerationIndex + byteOrder].Bytes[0];
+            return bytes[enumerationIndex + outerIndex].Bytes[0];
         }
 
         /// <summary>

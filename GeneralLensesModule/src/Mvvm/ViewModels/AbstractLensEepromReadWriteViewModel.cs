@@ -44,14 +44,14 @@ namespace GeneralLensesModule.Mvvm.ViewModels
         private void GetColumnHeaders()
         {
             if (_decodedEeprom == null) { return; }
-            var firstOrDefault = _decodedEeprom.TemperatureSeries.FirstOrDefault()?.MeasurementSeriesPoints
+            var firstPoint = _decodedEeprom.TemperatureSeries.FirstOrDefault()?.MeasurementSeriesPoints
                 ?.FirstOrDefault();
-            if (firstOrDefault == null) { return; }
+            if (firstPoint == null) { return; }
 
             var seriesPointColumns = new List<string>();
             // Only the names of the first two values of the first point of the first series become
             // column headers.
-            foreach (var eepromValue in firstOrDefault.Take(2))
+            foreach (var eepromValue in firstPoint.Take(2))
             {
                 seriesPointColumns.Add(eepromValue.Name);
             }
