@@ -288,15 +288,15 @@ namespace FoVSetup.Mvvm.ViewExecutors
         {
             // A blank bitmap at camera resolution, shared by all four placeholders; freezing lets
             // them cross threads.
-            var widthHeight = new Bitmap(controller.GenICamController.GetWidth(),
+            var placeholder = new Bitmap(controller.GenICamController.GetWidth(),
                 controller.GenICamController.GetHeight());
-            Model.Image0.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(widthHeight);
+            Model.Image0.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(placeholder);
             Model.Image0.LiveViewImage.Freeze();
-            Model.Image1.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(widthHeight);
+            Model.Image1.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(placeholder);
             Model.Image1.LiveViewImage.Freeze();
-            Model.Image2.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(widthHeight);
+            Model.Image2.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(placeholder);
             Model.Image2.LiveViewImage.Freeze();
-            Model.Image3.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(widthHeight);
+            Model.Image3.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(placeholder);
             Model.Image3.LiveViewImage.Freeze();
             PropagateModelChange(Model);
         }

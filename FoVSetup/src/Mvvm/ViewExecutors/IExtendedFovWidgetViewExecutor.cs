@@ -27,7 +27,7 @@ namespace FoVSetup.Mvvm.ViewExecutors
     /// Writes one parameter of one preset image to the device; valid tells whether the value passed
     /// range checks.
     /// </summary>
-    Task ChangeValueInDeviceAsync(int position, EFoVParameters angleY, float value, bool valid);
+    Task ChangeValueInDeviceAsync(int position, EFoVParameters parameter, float value, bool valid);
     void SetTimePerImage(float value);
     void ToggleSettings(bool open);
 

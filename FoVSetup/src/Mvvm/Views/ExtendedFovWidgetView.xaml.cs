@@ -114,21 +114,21 @@ namespace FoVSetup.Mvvm.Views
                 Canvas.SetTop(GetFocusRectangle(selectedPosition), y);
                 // The region is one sixth of the source size, rounded down to a multiple of 4. For
                 // example, a width of 1000 gives 166, which becomes 164.
-                var xCoordinate = (int)(Math.Floor(imgWidth / divider)) / 4 * 4;
-                var yCoordinate = (int)(Math.Floor(imgHeight / divider)) / 4 * 4;
+                var regionWidth = (int)(Math.Floor(imgWidth / divider)) / 4 * 4;
+                var regionHeight = (int)(Math.Floor(imgHeight / divider)) / 4 * 4;
                 // The click is mapped from display units to source pixels, the row through the flip
                 // of the shown frames around the X axis, then moved back by half the region size so
                 // the region is centred.
                 var xCoordinateStart =
                     (int)Math.Floor(mouseLocation.X / GetImageByNumber(selectedPosition).ActualWidth * imgWidth) -
-                    (int)Math.Ceiling(xCoordinate / 2.0);
+                    (int)Math.Ceiling(regionWidth / 2.0);
                 var yCoordinateStart =
                     (int)Math.Floor((1 - mouseLocation.Y / GetImageByNumber(selectedPosition).ActualHeight) * imgHeight) -
-                    (int)Math.Ceiling(yCoordinate / 2.0);
+                    (int)Math.Ceiling(regionHeight / 2.0);
                 // The start is clamped so the region stays inside the source, then rounded down to
                 // a multiple of 4.
-                xCoordinateStart = (int)Math.Min(Math.Max(xCoordinateStart, 0), imgWidth - xCoordinate) / 4 * 4;
-                yCoordinateStart = (int)Math.Min(Math.Max(yCoordinateStart, 0), imgHeight - yCoordinate) / 4 * 4;
+                xCoordinateStart = (int)Math.Min(Math.Max(xCoordinateStart, 0), imgWidth - regionWidth) / 4 * 4;
+                yCoordinateStart = (int)Math.Min(Math.Max(yCoordinateStart, 0), imgHeight - regionHeight) / 4 * 4;
                 // During the run only the whole-image close-up frame shows. The clicked-area
                 // marker appears when the run ends.
                 GetFocusRectangle(selectedPosition).Visibility = Visibility.Hidden;
@@ -141,7 +141,7 @@ namespace FoVSetup.Mvvm.Views
                     LensSettleTimeText.Text = lensSettleTime.ToString();
                 }
                 ((ExtendedFovWidgetViewModel)DataContext).StartAutoFocus(selectedPosition,
-                    xCoordinateStart, yCoordinateStart, xCoordinate, yCoordinate, lensSettleTime);
+                    xCoordinateStart, yCoordinateStart, regionWidth, regionHeight, lensSettleTime);
             }
         }
         /// <summary>
