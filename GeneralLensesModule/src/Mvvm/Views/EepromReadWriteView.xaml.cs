@@ -48,8 +48,7 @@ namespace GeneralLensesModule.Mvvm.Views
 
                 // The edited cell receives the decimal form of the hex input, e.g. "0xA" becomes
                 // "10".
-                var intValue = int.Parse(hex, NumberStyles.HexNumber);
-                return intValue.ToString();
+                return int.Parse(hex, NumberStyles.HexNumber).ToString();
             }
             catch
             {

@@ -108,8 +108,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
         {
             // At most MaxEepromIndex / EepromRowLength rows, for example 128 for a MaxEepromIndex
             // of 1024 and rows of 8.
-            numberOfRows = numberOfRows > MaxEepromIndex / EepromRowLength ? MaxEepromIndex / EepromRowLength : numberOfRows;
-            return numberOfRows;
+            return numberOfRows > MaxEepromIndex / EepromRowLength ? MaxEepromIndex / EepromRowLength : numberOfRows;
         }
 
         private int CropStartIndex(int startIndex)
@@ -118,8 +117,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
             // The start index is kept within 0 and the start of the last row, for example 0..1016
             // for a MaxEepromIndex of 1024 and rows of 8.
             var lastRowStart = MaxEepromIndex - EepromRowLength;
-            startIndex = startIndex > lastRowStart ? lastRowStart : startIndex;
-            return startIndex;
+            return startIndex > lastRowStart ? lastRowStart : startIndex;
         }
 
         private void ReadEepromBytes(int startIndex, int numberOfRows)

@@ -51,7 +51,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
             WriteEepromCommand = new DelegateCommand(() => { ViewExecutorModule.WriteEeprom(_isCrcUpdate); });
             DeleteRowsCommand = new DelegateCommand<object>(DeleteRows);
             InsertRowCommand = new DelegateCommand<object>(InsertRow);
-            AddRowCommand = new DelegateCommand(() => { ViewExecutorModule.InsertRow((EepromDataRow)null); });
+            AddRowCommand = new DelegateCommand(() => { ViewExecutorModule.InsertRow(null); });
             ToggleSettingsCommand = new DelegateCommand(() => { ViewExecutorModule.ToggleSettingsVisible(); });
             NextPageCommand = new DelegateCommand(() => { ViewExecutorModule.EepromDataNextPage(); });
             PreviousPageCommand = new DelegateCommand(() => { ViewExecutorModule.EepromDataPreviousPage(); });

@@ -32,8 +32,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         {
             string negativeSign = CultureInfo.CurrentCulture.NumberFormat.NegativeSign;
             value = LimitDecimalPlaces(value);
-            float newValue;
-            newValue = float.TryParse(value, out float res) ? res : float.NaN;
+            float newValue = float.TryParse(value, out float res) ? res : float.NaN;
 
             if (newValue.Equals(float.NaN) && !string.IsNullOrEmpty(value) && !value.Equals(negativeSign))
             {
