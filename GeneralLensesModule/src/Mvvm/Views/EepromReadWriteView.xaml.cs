@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
+using GeneralLensesModule.Utils;
 
 namespace GeneralLensesModule.Mvvm.Views
 {
@@ -47,8 +48,7 @@ namespace GeneralLensesModule.Mvvm.Views
 
                 // The edited cell receives the decimal form of the hex input, e.g. "0xA" becomes
                 // "10".
-                var intValue = int.Parse(hex, NumberStyles.HexNumber);
-                return intValue.ToString();
+                return int.Parse(hex, NumberStyles.HexNumber).ToString();
             }
             catch
             {
@@ -72,7 +72,7 @@ namespace GeneralLensesModule.Mvvm.Views
 
             if (_alreadyCalled[sender.GetHashCode()] < 3)
             {
-                Thread.Sleep(500);
+                Thread.Sleep(GeneralLensesModuleConstants.PlotRenderInterval);
             }
         }
     }
