@@ -68,7 +68,7 @@ namespace MrE2ModuleSdk.Device
 			// A null serial or a serial of eight NUL characters is treated as "no mirror attached"
 			// and yields an empty list. Any other string, including an empty one, is accepted as a
 			// valid serial.
-			if (productTypeSerialNumber != null && !productTypeSerialNumber.Equals("\0\0\0\0\0\0\0\0"))
+			if (productTypeSerialNumber != null && !productTypeSerialNumber.Equals(MrE2ModuleSdkConstants.NoDeviceSerialNumber))
 			{
 				// The product type is fixed to this one mirror model; this controller never
 				// reports any other type.

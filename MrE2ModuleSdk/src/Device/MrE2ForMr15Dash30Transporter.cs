@@ -8,6 +8,7 @@ using MrE2ModuleSdk.Device.Errors;
 using MrE2ModuleSdk.Device.Registers;
 using MrE2ModuleSdk.Dto;
 using MrE2ModuleSdk.Services;
+using MrE2ModuleSdk.Utils;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using LorsaLix;
@@ -1257,7 +1258,7 @@ namespace MrE2ModuleSdk.Device
             // Writing this exact float to the lock register unlocks writing; writing 0 locks it
             // again.
             SetRegisterValueMrE2(new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.MirrorEepromLock,
-                0.434995f));
+                MrE2ModuleSdkConstants.MirrorEepromUnlockValue));
         }
 
         /// <summary>
@@ -1283,7 +1284,7 @@ namespace MrE2ModuleSdk.Device
         {
             // Writing this exact float to the board lock register unlocks writing; 0 locks it.
             SetRegisterValueMrE2(new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.BoardEepromLock,
-                0.778396f));
+                MrE2ModuleSdkConstants.BoardEepromUnlockValue));
         }
 
         /// <summary>
@@ -1412,7 +1413,7 @@ namespace MrE2ModuleSdk.Device
             // Convert.ToByte throws OverflowException for numbers outside 0 to 255.
             byte[] snapshotBytes = new byte[] {Convert.ToByte(snapshotNumber)};
             // The command byte selects the action: 5 saves the snapshot, 4 loads it.
-            byte[] command = MergePartsOfMessage(snapshotBytes, (byte) (isSave ? 5 : 4));
+            byte[] command = MergePartsOfMessage(snapshotBytes, (byte) (isSave ? ECommandId.StoreSnapshotConfiguration : ECommandId.LoadSnapshotConfiguration));
 
             // The snapshot command expects no response, so success is not confirmed here.
             Driver.SendMessageNoResponseLocked(command);
