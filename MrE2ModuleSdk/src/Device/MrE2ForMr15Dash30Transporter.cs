@@ -239,8 +239,8 @@ namespace MrE2ModuleSdk.Device
         {
             SetRegisterValueMrE2(
                 axis == EAxis.X
-                    ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentX, Convert.ToSingle(value))
-                    : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentY, Convert.ToSingle(value))
+                    ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentX, value)
+                    : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentY, value)
             );
         }
 
@@ -252,8 +252,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalAngle(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleY, value)
             );
         }
 
@@ -265,8 +265,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalOpticalFeedback(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfY, value)
             );
         }
 
@@ -380,9 +380,9 @@ namespace MrE2ModuleSdk.Device
             SetRegisterValueMrE2(
                 axis == EAxis.X
                     ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004WaveformRunX,
-                        isRunning ? (int) 1 : (int) 0)
+                        isRunning ? 1 : 0)
                     : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004WaveformRunY,
-                        isRunning ? (int) 1 : (int) 0)
+                        isRunning ? 1 : 0)
             );
         }
 
@@ -420,8 +420,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorAmplitude(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeY, value)
             );
         }
 
@@ -433,8 +433,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorFrequency(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyY, value)
             );
         }
 
@@ -446,8 +446,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorOffset(EAxis axis, float offset)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetX, Convert.ToSingle(offset))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetY, Convert.ToSingle(offset))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetX, offset)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetY, offset)
             );
         }
 
@@ -463,9 +463,9 @@ namespace MrE2ModuleSdk.Device
 
             SetRegisterValueMrE2(axis == EAxis.X
                 ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004PhaseDelayX,
-                    Convert.ToSingle(phaseDelay))
+                    phaseDelay)
                 : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004PhaseDelayY,
-                    Convert.ToSingle(phaseDelay))
+                    phaseDelay)
             );
         }
 
@@ -526,8 +526,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputConditioningOffsetAndScaleScale(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleY, value)
             );
         }
 
@@ -551,8 +551,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputConditioningOffsetAndScaleOffset(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetY, value)
             );
         }
 
@@ -669,8 +669,8 @@ namespace MrE2ModuleSdk.Device
             // amplitude, frequency, offset, phase delay, shape, running flag.
             return new SignalGeneratorValuesDto(
                 Convert.ToSingle(values[0].Value), Convert.ToSingle(values[1].Value),
-                Convert.ToSingle(values[2].Value), Convert.ToSingle(
-                    _convertManager.ConvertRadiansToDegrees(Convert.ToSingle(values[3].Value))),
+                Convert.ToSingle(values[2].Value),
+                _convertManager.ConvertRadiansToDegrees(Convert.ToSingle(values[3].Value)),
                 Convert.ToInt32(values[4].Value),
                 Convert.ToInt32(values[5].Value) == 1
             );
