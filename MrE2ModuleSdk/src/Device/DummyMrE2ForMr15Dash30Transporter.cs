@@ -297,7 +297,7 @@ namespace MrE2ModuleSdk.Device
         SignalGeneratorValuesDto IMrE2ForMr15Dash30Transporter.ReadInputSignalSignalGenerator(GeneralModuleCore.Dtos.EAxis axis)
         {
             // Returns the same constant values for either axis. Values given to
-            // WriteInputSignalSignalGeneratorSignal are not kept.
+            // WriteInputSignalSignalGenerator are not kept.
             return new SignalGeneratorValuesDto(0,0,0,0,0, true);
         }
 
