@@ -8,6 +8,7 @@ using MrE2ModuleSdk.Device.Errors;
 using MrE2ModuleSdk.Device.Registers;
 using MrE2ModuleSdk.Dto;
 using MrE2ModuleSdk.Services;
+using MrE2ModuleSdk.Utils;
 using LorsaLix.Device;
 using LorsaLix.Dtos;
 using LorsaLix;
@@ -238,8 +239,8 @@ namespace MrE2ModuleSdk.Device
         {
             SetRegisterValueMrE2(
                 axis == EAxis.X
-                    ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentX, Convert.ToSingle(value))
-                    : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentY, Convert.ToSingle(value))
+                    ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentX, value)
+                    : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002CurrentY, value)
             );
         }
 
@@ -251,8 +252,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalAngle(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002AngleY, value)
             );
         }
 
@@ -264,8 +265,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalOpticalFeedback(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism002OfY, value)
             );
         }
 
@@ -379,9 +380,9 @@ namespace MrE2ModuleSdk.Device
             SetRegisterValueMrE2(
                 axis == EAxis.X
                     ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004WaveformRunX,
-                        isRunning ? (int) 1 : (int) 0)
+                        isRunning ? 1 : 0)
                     : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004WaveformRunY,
-                        isRunning ? (int) 1 : (int) 0)
+                        isRunning ? 1 : 0)
             );
         }
 
@@ -419,8 +420,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorAmplitude(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004AmplitudeY, value)
             );
         }
 
@@ -432,8 +433,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorFrequency(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004FrequencyY, value)
             );
         }
 
@@ -445,8 +446,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputSignalSignalGeneratorOffset(EAxis axis, float offset)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetX, Convert.ToSingle(offset))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetY, Convert.ToSingle(offset))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetX, offset)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004OffsetY, offset)
             );
         }
 
@@ -462,9 +463,9 @@ namespace MrE2ModuleSdk.Device
 
             SetRegisterValueMrE2(axis == EAxis.X
                 ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004PhaseDelayX,
-                    Convert.ToSingle(phaseDelay))
+                    phaseDelay)
                 : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Ism004PhaseDelayY,
-                    Convert.ToSingle(phaseDelay))
+                    phaseDelay)
             );
         }
 
@@ -525,8 +526,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputConditioningOffsetAndScaleScale(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001ScaleY, value)
             );
         }
 
@@ -550,8 +551,8 @@ namespace MrE2ModuleSdk.Device
         public void WriteInputConditioningOffsetAndScaleOffset(EAxis axis, float value)
         {
             SetRegisterValueMrE2(axis == EAxis.X
-                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetX, Convert.ToSingle(value))
-                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetY, Convert.ToSingle(value))
+                ? new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetX, value)
+                : new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.Icm001OffsetY, value)
             );
         }
 
@@ -668,8 +669,8 @@ namespace MrE2ModuleSdk.Device
             // amplitude, frequency, offset, phase delay, shape, running flag.
             return new SignalGeneratorValuesDto(
                 Convert.ToSingle(values[0].Value), Convert.ToSingle(values[1].Value),
-                Convert.ToSingle(values[2].Value), Convert.ToSingle(
-                    _convertManager.ConvertRadiansToDegrees(Convert.ToSingle(values[3].Value))),
+                Convert.ToSingle(values[2].Value),
+                _convertManager.ConvertRadiansToDegrees(Convert.ToSingle(values[3].Value)),
                 Convert.ToInt32(values[4].Value),
                 Convert.ToInt32(values[5].Value) == 1
             );
@@ -1257,7 +1258,7 @@ namespace MrE2ModuleSdk.Device
             // Writing this exact float to the lock register unlocks writing; writing 0 locks it
             // again.
             SetRegisterValueMrE2(new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.MirrorEepromLock,
-                0.434995f));
+                MrE2ModuleSdkConstants.MirrorEepromUnlockValue));
         }
 
         /// <summary>
@@ -1283,7 +1284,7 @@ namespace MrE2ModuleSdk.Device
         {
             // Writing this exact float to the board lock register unlocks writing; 0 locks it.
             SetRegisterValueMrE2(new KeyValuePair<EmrE2Registers, ValueType>(EmrE2Registers.BoardEepromLock,
-                0.778396f));
+                MrE2ModuleSdkConstants.BoardEepromUnlockValue));
         }
 
         /// <summary>
@@ -1412,7 +1413,7 @@ namespace MrE2ModuleSdk.Device
             // Convert.ToByte throws OverflowException for numbers outside 0 to 255.
             byte[] snapshotBytes = new byte[] {Convert.ToByte(snapshotNumber)};
             // The command byte selects the action: 5 saves the snapshot, 4 loads it.
-            byte[] command = MergePartsOfMessage(snapshotBytes, (byte) (isSave ? 5 : 4));
+            byte[] command = MergePartsOfMessage(snapshotBytes, (byte) (isSave ? ECommandId.StoreSnapshotConfiguration : ECommandId.LoadSnapshotConfiguration));
 
             // The snapshot command expects no response, so success is not confirmed here.
             Driver.SendMessageNoResponseLocked(command);
