@@ -60,9 +60,9 @@ namespace EvmeVo.Services
             return GetContext(electronicType).Context.Resolve<T>();
         }
 
-        public IList<T> ResolveAll<T>(ElectronicType deviceId)
+        public IList<T> ResolveAll<T>(ElectronicType electronicType)
         {
-            return GetContext(deviceId).Context.ResolveAll<T>().ToList();
+            return GetContext(electronicType).Context.ResolveAll<T>().ToList();
         }
 
         public T Resolve<T>(params ResolverOverride[] parameters)
@@ -70,15 +70,15 @@ namespace EvmeVo.Services
             return Container.Resolve<T>(parameters);
         }
         
-        private ModuleContextDto GetContext(ElectronicType deviceId)
+        private ModuleContextDto GetContext(ElectronicType electronicType)
         {
             // SingleOrDefault throws InvalidOperationException when more than one registered
             // context has the same Type, and gives null when none does.
             var context = this.ResolveAll<ModuleContextDto>()
-                .SingleOrDefault(contextL => Equals(contextL.Id.Type, deviceId.Type));
+                .SingleOrDefault(moduleContext => Equals(moduleContext.Id.Type, electronicType.Type));
             if (context == null)
             {
-                throw new ArgumentException($"Context not found for {deviceId}");
+                throw new ArgumentException($"Context not found for {electronicType}");
             }
 
             return context;
