@@ -103,15 +103,15 @@ namespace EvmeVo.Services
                     continue;
                 // Ports listed in the registry but not currently present in the system port list
                 // are skipped.
-                var portNameObscured = (string)regKey.GetValue("PortName");
-                if (portNameObscured == null)
+                var portName = (string)regKey.GetValue("PortName");
+                if (portName == null)
                 {
                     foreach (var comPort in HandleNoPortName(vid, pid, serialPortNames))
                         yield return comPort;
                     continue;
                 }
-                if(serialPortNames.Contains(portNameObscured))
-                    yield return new ComPort(int.Parse(portNameObscured.Substring(3)), vid, pid);
+                if(serialPortNames.Contains(portName))
+                    yield return new ComPort(int.Parse(portName.Substring(3)), vid, pid);
             }
         }
 
