@@ -319,8 +319,8 @@ namespace EvmeVo.Services
         {
             // Each subfolder counts as one module; folders without a registrar are logged and
             // skipped.
-            var areDirectoriesAvailable = Directory.GetDirectories(path);
-            foreach (var directory in areDirectoriesAvailable)
+            var directories = Directory.GetDirectories(path);
+            foreach (var directory in directories)
             {
                 // ComposeParts overwrites Registrators with the exports found in this folder only.
                 ComposeRegistrar(directory);
