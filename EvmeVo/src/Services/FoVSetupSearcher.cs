@@ -29,15 +29,15 @@ namespace EvmeVo.Services
             // The serial-port controller goes into the serial device list together with the MR-E-2
             // device; the camera is the only network device.
             foreach (var gardasoftDevice in gardasoftComportDevices)
-                foreach (var mrAkkudev in mrAEthernetDevices)
+                foreach (var mrAdev in mrAEthernetDevices)
                     foreach (var mrEdev in mrEDevices)
-                        setups.Add(new SetupDetailDto(new List<EthernetDeviceDetailDto> {mrAkkudev}, new List<DeviceDetailDto> { gardasoftDevice, mrEdev }, new ElectronicItemState($"{Localization.FovSetupName} ({++availableSetupNumber})", new ElectronicProperties(new ElectronicType("FoVSetup"), $"FoVSetup{availableSetupNumber},{mrAkkudev.ElectronicItem.Properties.SerialNumber},{gardasoftDevice.ElectronicItem.Properties.SerialNumber},{mrEdev.ElectronicItem.Properties.SerialNumber}"), null, true)));
+                        setups.Add(new SetupDetailDto(new List<EthernetDeviceDetailDto> {mrAdev}, new List<DeviceDetailDto> { gardasoftDevice, mrEdev }, new ElectronicItemState($"{Localization.FovSetupName} ({++availableSetupNumber})", new ElectronicProperties(new ElectronicType("FoVSetup"), $"FoVSetup{availableSetupNumber},{mrAdev.ElectronicItem.Properties.SerialNumber},{gardasoftDevice.ElectronicItem.Properties.SerialNumber},{mrEdev.ElectronicItem.Properties.SerialNumber}"), null, true)));
             // Numbering continues from the serial-port loop, so network setups always follow the
             // serial ones.
             foreach (var gardasoftDevice in gardasoftEthernetDevices)
-                foreach (var mrAkkudev in mrAEthernetDevices)
+                foreach (var mrAdev in mrAEthernetDevices)
                     foreach (var mrEdev in mrEDevices)
-                        setups.Add(new SetupDetailDto(new List<EthernetDeviceDetailDto> { mrAkkudev, gardasoftDevice }, new List<DeviceDetailDto> { mrEdev }, new ElectronicItemState($"{Localization.FovSetupName} ({++availableSetupNumber})", new ElectronicProperties(new ElectronicType("FoVSetup"), $"FoVSetup{availableSetupNumber},{mrAkkudev.ElectronicItem.Properties.SerialNumber},{gardasoftDevice.ElectronicItem.Properties.SerialNumber},{mrEdev.ElectronicItem.Properties.SerialNumber}"), null, true)));
+                        setups.Add(new SetupDetailDto(new List<EthernetDeviceDetailDto> { mrAdev, gardasoftDevice }, new List<DeviceDetailDto> { mrEdev }, new ElectronicItemState($"{Localization.FovSetupName} ({++availableSetupNumber})", new ElectronicProperties(new ElectronicType("FoVSetup"), $"FoVSetup{availableSetupNumber},{mrAdev.ElectronicItem.Properties.SerialNumber},{gardasoftDevice.ElectronicItem.Properties.SerialNumber},{mrEdev.ElectronicItem.Properties.SerialNumber}"), null, true)));
             // If any of the three device groups is empty, no setup of that kind is produced.
             return setups;
         }
