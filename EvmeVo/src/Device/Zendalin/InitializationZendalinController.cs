@@ -36,7 +36,7 @@ namespace EvmeVo.Device.Zendalin
             // simple mode whether or not the reads succeeded.
             InitializationZendalinTransporter.ChangeModeToPro();
             var serialNumber = InitializationZendalinTransporter.GetElectronicSerialNumber();
-            var fwVersion = InitializationZendalinTransporter.GetBoardFirmwareId();
+            var firmwareId = InitializationZendalinTransporter.GetBoardFirmwareId();
             InitializationZendalinTransporter.ChangeModeToSimple();
 
             if (serialNumber == null)
@@ -47,9 +47,9 @@ namespace EvmeVo.Device.Zendalin
 
             // An unknown firmware id closes the port again before failing, as a missing serial
             // number does.
-            if (ZendalinElectronicTypeList.ContainsKey(fwVersion))
+            if (ZendalinElectronicTypeList.ContainsKey(firmwareId))
             {
-                var electronicType = new ElectronicType(ZendalinElectronicTypeList[fwVersion]);
+                var electronicType = new ElectronicType(ZendalinElectronicTypeList[firmwareId]);
                 // A serial number made of eight NUL characters is replaced with "NoSerialNumber".
                 ElectronicsType = new ElectronicProperties(electronicType, serialNumber == "\u0000\u0000\u0000\u0000\u0000\u0000\u0000\u0000" ? "NoSerialNumber" : serialNumber);
             }
