@@ -22,7 +22,7 @@ namespace XprDriverModuleSdk.Device
         {
             // The serial number is eight bytes at EEPROM offset 0x1164, decoded as UTF-8 with any
             // padding bytes kept in the string.
-            var serialNumber = GetDeviceEepromBytes(0x1164, 0x8);
+            var serialNumber = GetDeviceEepromBytes(XprDriverSdkConstants.SerialNumberEepromIndex, 0x8);
             return serialNumber != null ? Encoding.UTF8.GetString(serialNumber) : null;
         }
 
@@ -67,7 +67,7 @@ namespace XprDriverModuleSdk.Device
         {
             // A single byte is read, so the displacement ranges from 0 to 255 steps of 0.005, for
             // example a raw 100 gives 0.5.
-            var nomDisplValRaw = GetDeviceEepromBytes(0x116E, 0x1);
+            var nomDisplValRaw = GetDeviceEepromBytes(XprDriverSdkConstants.NominalDisplacementEepromIndex, 0x1);
             if (nomDisplValRaw == null)
             {
                 // NaN marks a failed read so callers can tell it apart from a real zero.
@@ -81,7 +81,7 @@ namespace XprDriverModuleSdk.Device
         /// <inheritdoc />
         public float ReadNominalT75Transition()
         {
-            var nomT75TransValRaw = GetDeviceEepromBytes(0x116D, 0x1);
+            var nomT75TransValRaw = GetDeviceEepromBytes(XprDriverSdkConstants.NominalT75TransitionEepromIndex, 0x1);
             if (nomT75TransValRaw == null)
             {
                 return float.NaN;
@@ -97,7 +97,7 @@ namespace XprDriverModuleSdk.Device
         {
             // Channel 1 data sits six bytes after channel 0 in the EEPROM, with SAM, resonance
             // frequency and Q factor as consecutive two-byte values.
-            var xprSamValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? 0x1172 : 0x1178, 0x2);
+            var xprSamValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? XprDriverSdkConstants.XprSamChannel0EepromIndex : XprDriverSdkConstants.XprSamChannel1EepromIndex, 0x2);
             if (xprSamValRaw == null)
             {
                 return float.NaN;
@@ -110,7 +110,7 @@ namespace XprDriverModuleSdk.Device
         /// <inheritdoc />
         public float ReadResonanceFrequency(EChannel channel)
         {
-            var resFreqValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? 0x1174 : 0x117A, 0x2);
+            var resFreqValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? XprDriverSdkConstants.ResonanceFrequencyChannel0EepromIndex : XprDriverSdkConstants.ResonanceFrequencyChannel1EepromIndex, 0x2);
             if (resFreqValRaw == null)
             {
                 return float.NaN;
@@ -123,7 +123,7 @@ namespace XprDriverModuleSdk.Device
         /// <inheritdoc />
         public float ReadQFactor(EChannel channel)
         {
-            var qFactorValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? 0x1176 : 0x117C, 0x2);
+            var qFactorValRaw = GetDeviceEepromBytes(channel == EChannel.Channel0 ? XprDriverSdkConstants.QFactorChannel0EepromIndex : XprDriverSdkConstants.QFactorChannel1EepromIndex, 0x2);
             if (qFactorValRaw == null)
             {
                 return float.NaN;
