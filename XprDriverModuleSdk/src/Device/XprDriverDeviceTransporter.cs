@@ -230,8 +230,8 @@ namespace XprDriverModuleSdk.Device
             // always sets the other too.
             SetMultipleRegistersValues(new[]
             {
-                new KeyValuePair<int, ValueType>(0x6801, channel0Running ? 1 : 0),
-                new KeyValuePair<int, ValueType>(0x6901, channel1Running ? 1 : 0),
+                new KeyValuePair<int, ValueType>((int)XprDriverRegisters.Ism005VpuRunChannel0, channel0Running ? 1 : 0),
+                new KeyValuePair<int, ValueType>((int)XprDriverRegisters.Ism005VpuRunChannel1, channel1Running ? 1 : 0),
             });
         }
 
