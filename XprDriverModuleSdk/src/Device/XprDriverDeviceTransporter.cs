@@ -373,9 +373,9 @@ namespace XprDriverModuleSdk.Device
         {
             // Only the register id is converted to an int; the value keeps its boxed type, so a
             // float value is sent as a float.
-            var registerValuePairPowerPmac = new KeyValuePair<int, ValueType>((int)registerValuePairXprDriver.Key
+            var registerValuePair = new KeyValuePair<int, ValueType>((int)registerValuePairXprDriver.Key
                 , registerValuePairXprDriver.Value);
-            SetRegisterValue(registerValuePairPowerPmac);
+            SetRegisterValue(registerValuePair);
         }
 
         /// <inheritdoc />
