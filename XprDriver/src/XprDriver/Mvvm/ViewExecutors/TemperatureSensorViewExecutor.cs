@@ -3,6 +3,7 @@ using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using Unity;
 using XprDriver.Holders;
 using XprDriver.Mvvm.Models;
+using XprDriver.Utils;
 
 namespace XprDriver.Mvvm.ViewExecutors
 {
@@ -22,7 +23,7 @@ namespace XprDriver.Mvvm.ViewExecutors
             Model = new TemperatureSensorModel(new ActionButtonContextMenuItem[] { }, 0);
         }
 
-        public TemperatureSensorViewExecutor() : base(2000)
+        public TemperatureSensorViewExecutor() : base(XprConstants.TemperatureReadInterval)
         {
         }
 
