@@ -39,10 +39,10 @@ namespace XprDriverModule.Mvvm.ViewExecutors
                      new ActionButtonContextMenuItem(Resources.Localization.Localization.MenuItems_ReadValuesFromDevice, 0),
                      new ActionButtonContextMenuItem(Resources.Localization.Localization.MenuItems_PopulateByDefaultValues, 4),
                  },
-                 new FloatWithIcon(0.45f), 50,
-            new FloatWithIcon(2f), new FloatWithIcon(90f), new FloatWithIcon(1f), new FloatWithIcon(0f),
-            true, new FloatWithIcon(2f), new FloatWithIcon(100f), new FloatWithIcon(100f),
-            true, new FloatWithIcon(2f), new FloatWithIcon(100f), new FloatWithIcon(100f),
+                 new FloatWithIcon(XprConstants.DefaultValues.XprDisplacementDefault), 50,
+            new FloatWithIcon(XprConstants.DefaultValues.XprTransitionTimeDefault), new FloatWithIcon(90f), new FloatWithIcon(1f), new FloatWithIcon(XprConstants.DefaultValues.XprDefaultOffset),
+            true, new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault), new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault), new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault),
+            true, new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault), new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault), new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault),
             new ChartValues<ObservablePoint>(), new ChartValues<ObservablePoint>());
         }
 
@@ -66,14 +66,14 @@ namespace XprDriverModule.Mvvm.ViewExecutors
         private void PopulateByDefault()
         {
             // These defaults match the fallbacks used when device readouts are out of range.
-            Model.Displacement = new FloatWithIcon(0.45f, isIconVisible: true);
-            Model.TransitionTime = new FloatWithIcon(2f, isIconVisible: true);
-            Model.ResonanceFrequencyAxis0 = new FloatWithIcon(100f, isIconVisible: true);
-            Model.ResonanceFrequencyAxis1 = new FloatWithIcon(100f, isIconVisible: true);
-            Model.XprSamAxis0 = new FloatWithIcon(2f, isIconVisible: true);
-            Model.XprSamAxis1 = new FloatWithIcon(2f, isIconVisible: true);
-            Model.QFactorAxis0 = new FloatWithIcon(100f, isIconVisible: true);
-            Model.QFactorAxis1 = new FloatWithIcon(100f, isIconVisible: true);
+            Model.Displacement = new FloatWithIcon(XprConstants.DefaultValues.XprDisplacementDefault, isIconVisible: true);
+            Model.TransitionTime = new FloatWithIcon(XprConstants.DefaultValues.XprTransitionTimeDefault, isIconVisible: true);
+            Model.ResonanceFrequencyAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, isIconVisible: true);
+            Model.ResonanceFrequencyAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprResonanceFrequencyDefault, isIconVisible: true);
+            Model.XprSamAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, isIconVisible: true);
+            Model.XprSamAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprSamDefault, isIconVisible: true);
+            Model.QFactorAxis0 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, isIconVisible: true);
+            Model.QFactorAxis1 = new FloatWithIcon(XprConstants.DefaultValues.XprQFactorDefault, isIconVisible: true);
 
             PropagateModelChange(Model);
         }
@@ -85,28 +85,28 @@ namespace XprDriverModule.Mvvm.ViewExecutors
             // Each range bounds what the device may report; anything outside it is treated as
             // unset and the default is shown instead.
             Model.Displacement = TryToGetValueFromDevice(xprController.ReadNominalDisplacement(),
-                0f, 1.275f, 0.45f);
+                XprConstants.Limits.XprDisplacementMinimum, XprConstants.Limits.XprDisplacementMaximum, XprConstants.DefaultValues.XprDisplacementDefault);
 
             Model.TransitionTime = TryToGetValueFromDevice(xprController.ReadNominalT75Transition(),
-                0.5f, 3.05f, 2f);
+                XprConstants.Limits.XprTransitionTimeMinimum, XprConstants.Limits.XprTransitionTimeMaximum, XprConstants.DefaultValues.XprTransitionTimeDefault);
 
             Model.XprSamAxis0 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.Channel0),
-                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, 2f);
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, XprConstants.DefaultValues.XprSamDefault);
 
             Model.XprSamAxis1 = TryToGetValueFromDevice(xprController.ReadXprSam(EChannel.Channel1),
-                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, 2f);
+                XprConstants.Limits.XprSamMinimum, XprConstants.Limits.XprSamMaximum, XprConstants.DefaultValues.XprSamDefault);
 
             Model.ResonanceFrequencyAxis0 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.Channel0),
-                0f, 262.14f, 100f);
+                XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum, XprConstants.DefaultValues.XprResonanceFrequencyDefault);
 
             Model.ResonanceFrequencyAxis1 = TryToGetValueFromDevice(xprController.ReadResonanceFrequency(EChannel.Channel1),
-                0f, 262.14f, 100f);
+                XprConstants.Limits.XprResonanceFrequencyMinimum, XprConstants.Limits.XprResonanceFrequencyMaximum, XprConstants.DefaultValues.XprResonanceFrequencyDefault);
 
             Model.QFactorAxis0 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.Channel0),
-                0f, 655.35f, 100f);
+                XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum, XprConstants.DefaultValues.XprQFactorDefault);
 
             Model.QFactorAxis1 = TryToGetValueFromDevice(xprController.ReadQFactor(EChannel.Channel1),
-                0f, 655.35f, 100f);
+                XprConstants.Limits.XprQFactorMinimum, XprConstants.Limits.XprQFactorMaximum, XprConstants.DefaultValues.XprQFactorDefault);
 
             Model.IsAxis0Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.Channel0);
             Model.IsAxis1Running = xprController.ReadInputSignalArbitraryVectorRunning(EChannel.Channel1);
@@ -223,7 +223,7 @@ namespace XprDriverModule.Mvvm.ViewExecutors
         {
             // Every sample is scaled by 0.93 before writing; for example 1.0 becomes 0.93 and -0.5
             // becomes -0.465.
-            return currentValues.Select(currentValue => (float)currentValue * 0.93f + 0f).ToList();
+            return currentValues.Select(currentValue => (float)currentValue * XprConstants.DefaultValues.XprGainFactor + XprConstants.DefaultValues.XprDefaultOffset).ToList();
         }
 
         public void SetToDevice(int frequency, FloatWithIcon displacement,
