@@ -5,6 +5,7 @@ using Prism.Commands;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
+using XprDriver.Utils;
 using AbstractWidgetViewModel = GeneralModuleUi.Mvvm.Module.ViewModel.AbstractWidgetViewModel<
 	XprDriverModule.Mvvm.ViewExecutors.IInputSystemViewExecutor,
 	XprDriver.Mvvm.Models.InputSystemModel,
@@ -180,18 +181,17 @@ namespace XprDriverModule.Mvvm.ViewModels
 
 		protected override void AddValidationRules()
 		{
-            // The lower bound is a double and the upper a float. Transition time is accepted from
-            // 0.5 to 3.05.
+            // Transition time is accepted from 0.5 to 3.05.
             Rules.AddRange(nameof(TransitionTime),
                 MyResources.InputSignal_TransitionTime_WithUnit,
-                0.5,
-                3.05f,
+                XprConstants.Limits.XprTransitionTimeMinimum,
+                XprConstants.Limits.XprTransitionTimeMaximum,
                 x => x._transitionTime.Value);
 
             Rules.AddRange(nameof(Displacement),
                 MyResources.InputSignal_Displacement_WithUnit,
-                0,
-                1.275f,
+                XprConstants.Limits.XprDisplacementMinimum,
+                XprConstants.Limits.XprDisplacementMaximum,
                 x => x._displacement.Value);
 
             // The full float range puts no practical limit on phase. Only the field's presence in
@@ -206,38 +206,38 @@ namespace XprDriverModule.Mvvm.ViewModels
             // to keep the two axes consistent.
             Rules.AddRange(nameof(XprSamAxis0),
                 MyResources.InputSignal_XprSam_WithUnit,
-                0,
-                65.535f,
+                XprConstants.Limits.XprSamMinimum,
+                XprConstants.Limits.XprSamMaximum,
                 x => x._xprSamAxis0.Value);
 
             Rules.AddRange(nameof(ResonanceFrequencyAxis0),
                 MyResources.InputSignal_ResonanceFrequency_WithUnit,
-                0,
-                262.14f,
+                XprConstants.Limits.XprResonanceFrequencyMinimum,
+                XprConstants.Limits.XprResonanceFrequencyMaximum,
                 x => x._resonanceFrequencyAxis0.Value);
 
             Rules.AddRange(nameof(QFactorAxis0),
                 MyResources.InputSignal_QFactor_WithUnit,
-                0,
-                655.35f,
+                XprConstants.Limits.XprQFactorMinimum,
+                XprConstants.Limits.XprQFactorMaximum,
                 x => x._qFactorAxis0.Value);
 
             Rules.AddRange(nameof(XprSamAxis1),
                 MyResources.InputSignal_XprSam_WithUnit,
-                0,
-                65.535f,
+                XprConstants.Limits.XprSamMinimum,
+                XprConstants.Limits.XprSamMaximum,
                 x => x._xprSamAxis1.Value);
 
             Rules.AddRange(nameof(ResonanceFrequencyAxis1),
                 MyResources.InputSignal_ResonanceFrequency_WithUnit,
-                0,
-                262.14f,
+                XprConstants.Limits.XprResonanceFrequencyMinimum,
+                XprConstants.Limits.XprResonanceFrequencyMaximum,
                 x => x._resonanceFrequencyAxis1.Value);
 
             Rules.AddRange(nameof(QFactorAxis1),
                 MyResources.InputSignal_QFactor_WithUnit,
-                0,
-                655.35f,
+                XprConstants.Limits.XprQFactorMinimum,
+                XprConstants.Limits.XprQFactorMaximum,
                 x => x._qFactorAxis1.Value);
         }
 
