@@ -115,8 +115,7 @@ namespace OptoProduct.Services
             // Gives the device time to re-enumerate after switching to bootloader mode. If several
             // devices are listed, the last one is used.
             Thread.Sleep(3000);
-            var dfuDevice = GetDfuDevices().LastOrDefault();
-            return dfuDevice;
+            return GetDfuDevices().LastOrDefault();
         }
 
         public bool GetDeviceFromDfuMode(DfuDevice device)

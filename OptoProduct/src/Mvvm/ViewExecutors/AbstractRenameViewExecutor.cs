@@ -50,8 +50,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
             var viewModel = new DialogInputViewModel(name, Localization.Rename + " " + category, Localization.NewName);
             var newName = DialogService.OpenDialogFromTemplate<string>(viewModel);
             if (selectedItem == null || newName == null) { return; }
-            var newAction = action(newName);
-            Dispatch(newAction);
+            Dispatch(action(newName));
         }
     }
 }
