@@ -24,9 +24,9 @@ namespace OptoProduct.Services
         /// Falls back to the localized unknown-error text when no error matches the code;
         /// SingleOrDefault throws if two registered errors share the same code.
         /// </summary>
-        public string GetErrorMessage(ElectronicType electronicId, IDeviceErrorState error)
+        public string GetErrorMessage(ElectronicType electronicType, IDeviceErrorState error)
         {
-            return _contextResolver.ResolveAll<IDeviceError>(electronicId)
+            return _contextResolver.ResolveAll<IDeviceError>(electronicType)
                                    .SingleOrDefault(deviceError => error.Code == deviceError.Code)
                                   ?.ErrorMessage ?? Localization.DeviceError_UnknownError;
         }

@@ -22,9 +22,9 @@ namespace OptoProduct.Services
 
             foreach (var electronic in allElectronics)
             {
-                var deviceController = platformContextResolver.Resolve<LorsaLix.Device.IDeviceControllerResolver>(electronic.Properties.Type);
+                var controllerResolver = platformContextResolver.Resolve<LorsaLix.Device.IDeviceControllerResolver>(electronic.Properties.Type);
 
-                deviceController.Get(electronic.Id).CleanUpDevice();
+                controllerResolver.Get(electronic.Id).CleanUpDevice();
             }
         }
 

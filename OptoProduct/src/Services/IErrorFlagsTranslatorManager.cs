@@ -4,6 +4,6 @@ namespace OptoProduct.Services
 {
     public interface IErrorFlagsTranslatorManager
     {
-        string GetErrorMessage(ElectronicType electronicId, IDeviceErrorState error);
+        string GetErrorMessage(ElectronicType electronicType, IDeviceErrorState error);
     }
 }

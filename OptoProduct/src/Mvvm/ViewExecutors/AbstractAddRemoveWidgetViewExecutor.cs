@@ -240,12 +240,12 @@ namespace OptoProduct.Mvvm.ViewExecutors
         /// Cancelling the returned source ends both the store subscription and the view model's
         /// dispatch registration.
         /// </summary>
-        private CancellationTokenSource RegisterExecutorChanges(WidgetId systemId,
+        private CancellationTokenSource RegisterExecutorChanges(WidgetId widgetId,
             IWidgetViewModel viewModel)
         {
             var tokenSource = new CancellationTokenSource();
             RegisterDispatch(viewModel, tokenSource);
-            RegisterStoreChanged(systemId, viewModel, tokenSource);
+            RegisterStoreChanged(widgetId, viewModel, tokenSource);
             return tokenSource;
         }
 
