@@ -72,7 +72,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
                 ShowNotification(Localization.SelectElectronicError, ENotificationType.Error, 5000);
                 return;
             }
-            selectedProducts = IsProductRequired(selectedSystem, selectedProducts);
+            selectedProducts = DropProductIfNotRequired(selectedSystem, selectedProducts);
 
             var widgetId = new WidgetId(
                 selectedSystem.Id,
@@ -99,7 +99,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
         /// System ids 1000 to 1999 and 3000 and above build widgets without a product, so the
         /// product is dropped from the id; for example 1500 and 3003 drop it and 2500 keeps it.
         /// </summary>
-        private ProductItemState IsProductRequired(SystemState selectedSystem, ProductItemState selectedProducts)
+        private ProductItemState DropProductIfNotRequired(SystemState selectedSystem, ProductItemState selectedProducts)
         {
             if (selectedSystem.Id.Id is >= 1000L   // product not required for senors
                                                         and < 2000L 
@@ -174,7 +174,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
 
             // Registration must happen before the add action so the view exists when the dashboard
             // renders, and PostRegistration runs last on a fully wired view model.
-            var widgetUi = GetWidgetModel(selectedSystem, selectedElectronics, selectedProducts, widgetId);
+            var widgetUi = GetWidgetUi(selectedSystem, selectedElectronics, selectedProducts, widgetId);
 
             var changesHandlerTokenSource = RegisterExecutorChanges(widgetId, widgetUi.ViewModel);
 
@@ -219,7 +219,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
             }
         }
 
-        private WidgetUi GetWidgetModel(SystemState selectedSystem, ElectronicItemState selectedElectronics,
+        private WidgetUi GetWidgetUi(SystemState selectedSystem, ElectronicItemState selectedElectronics,
             ProductItemState selectedProducts, WidgetId widgetId)
         {
             // Ids above 2000 come from the platform system UI, which also receives the product
