@@ -62,23 +62,23 @@ namespace OptoProduct.Mvvm.ViewExecutors
                 return;
             }
 
-            var selectedElectronics = Store.GetState().ToolboxState.Electronics.Selected;
-            var selectedProducts = Store.GetState().ToolboxState.Products.Selected;
+            var selectedElectronic = Store.GetState().ToolboxState.Electronics.Selected;
+            var selectedProduct = Store.GetState().ToolboxState.Products.Selected;
 
-            selectedElectronics = HandleElectronicNotRequiredWidget(selectedSystem, selectedElectronics, ref selectedProducts);
+            selectedElectronic = HandleElectronicNotRequiredWidget(selectedSystem, selectedElectronic, ref selectedProduct);
             // Only reachable when an electronic is required and none is selected.
-            if (selectedElectronics is null)
+            if (selectedElectronic is null)
             {
                 ShowNotification(Localization.SelectElectronicError, ENotificationType.Error, 5000);
                 return;
             }
-            selectedProducts = DropProductIfNotRequired(selectedSystem, selectedProducts);
+            selectedProduct = DropProductIfNotRequired(selectedSystem, selectedProduct);
 
             var widgetId = new WidgetId(
                 selectedSystem.Id,
-                selectedElectronics.Id,
-                selectedProducts?.Id,
-                selectedProducts?.Properties);
+                selectedElectronic.Id,
+                selectedProduct?.Id,
+                selectedProduct?.Properties);
 
             var widgetState = Store.GetState()
                 .WorkspaceState
@@ -91,7 +91,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
                 return;
             }
 
-            AddWidgetToDashboard(selectedSystem, selectedElectronics, selectedProducts);
+            AddWidgetToDashboard(selectedSystem, selectedElectronic, selectedProduct);
             SystemsViewExecutor.Refresh();
         }
 
@@ -99,28 +99,28 @@ namespace OptoProduct.Mvvm.ViewExecutors
         /// System ids 1000 to 1999 and 3000 and above build widgets without a product, so the
         /// product is dropped from the id; for example 1500 and 3003 drop it and 2500 keeps it.
         /// </summary>
-        private ProductItemState DropProductIfNotRequired(SystemState selectedSystem, ProductItemState selectedProducts)
+        private ProductItemState DropProductIfNotRequired(SystemState selectedSystem, ProductItemState selectedProduct)
         {
             if (selectedSystem.Id.Id is >= 1000L   // product not required for senors
                                                         and < 2000L 
                 || selectedSystem.Id.Id >= 3000L) // product not required for platform widgets (they don't use old IWidgetViewModel::OnProductSelectionChanged)
             {
-                selectedProducts = null;
+                selectedProduct = null;
             }
 
-            return selectedProducts;
+            return selectedProduct;
         }
 
         private static ElectronicItemState HandleElectronicNotRequiredWidget(SystemState selectedSystem,
-                                                        ElectronicItemState selectedElectronics,
-                                                        ref ProductItemState selectedProducts)
+                                                        ElectronicItemState selectedElectronic,
+                                                        ref ProductItemState selectedProduct)
         {
-            if (IsElectronicRequired(selectedSystem)) return selectedElectronics;
+            if (IsElectronicRequired(selectedSystem)) return selectedElectronic;
             
             // only widget that doesn't depend on electronics is a Feedback Control Connector widget and it depends on Validated Device Switch setups
             // the actual electronics are selected there which overrides this one BUT we need this to create a unique widget id so that there
             // are no the same ids as for the default widgets
-            selectedProducts = null;
+            selectedProduct = null;
             return OptoProductConstants.ElectronicNotRequiredWidget;
         }
 
@@ -138,19 +138,19 @@ namespace OptoProduct.Mvvm.ViewExecutors
         /// A dashboardId of -1 is passed through to the action unchanged; the reducer decides the
         /// target dashboard.
         /// </summary>
-        public void AddWidgetToDashboard(SystemState selectedSystem, ElectronicItemState selectedElectronics,
-            ProductItemState selectedProducts, long dashboardId = -1)
+        public void AddWidgetToDashboard(SystemState selectedSystem, ElectronicItemState selectedElectronic,
+            ProductItemState selectedProduct, long dashboardId = -1)
         {
             var widgetId = new WidgetId(
                 selectedSystem.Id.Copy(),
-                selectedElectronics.Id,
-                selectedProducts?.Id,
-                selectedProducts?.Properties
+                selectedElectronic.Id,
+                selectedProduct?.Id,
+                selectedProduct?.Properties
             );
             
             if (IsElectronicRequired(selectedSystem))
             {
-                AssignNewWidgetId(selectedSystem.Id.Name, widgetId, selectedElectronics, selectedProducts);
+                AssignNewWidgetId(selectedSystem.Id.Name, widgetId, selectedElectronic, selectedProduct);
             }
 
             // An existing widget anywhere in the workspace is reused rather than built again, so
@@ -174,7 +174,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
 
             // Registration must happen before the add action so the view exists when the dashboard
             // renders, and PostRegistration runs last on a fully wired view model.
-            var widgetUi = GetWidgetUi(selectedSystem, selectedElectronics, selectedProducts, widgetId);
+            var widgetUi = GetWidgetUi(selectedSystem, selectedElectronic, selectedProduct, widgetId);
 
             var changesHandlerTokenSource = RegisterExecutorChanges(widgetId, widgetUi.ViewModel);
 
@@ -185,11 +185,11 @@ namespace OptoProduct.Mvvm.ViewExecutors
             widgetUi.ViewModel.PostRegistration();
         }
 
-        private void AssignNewWidgetId(string systemName, WidgetId widgetId, ElectronicItemState selectedElectronics, ProductItemState selectedProducts)
+        private void AssignNewWidgetId(string systemName, WidgetId widgetId, ElectronicItemState selectedElectronic, ProductItemState selectedProduct)
         {
             // The product name is preferred for the widget name, with the electronic name used
             // when there is no product.
-            var productName = selectedProducts?.Id.Name ?? selectedElectronics?.Id.Name;
+            var productName = selectedProduct?.Id.Name ?? selectedElectronic?.Id.Name;
             widgetId.Id.Name = NamingUtils.GetWidgetName(systemName, productName);
         }
 
@@ -219,8 +219,8 @@ namespace OptoProduct.Mvvm.ViewExecutors
             }
         }
 
-        private WidgetUi GetWidgetUi(SystemState selectedSystem, ElectronicItemState selectedElectronics,
-            ProductItemState selectedProducts, WidgetId widgetId)
+        private WidgetUi GetWidgetUi(SystemState selectedSystem, ElectronicItemState selectedElectronic,
+            ProductItemState selectedProduct, WidgetId widgetId)
         {
             // Ids above 2000 come from the platform system UI, which also receives the product
             // type; the rest are looked up by electronic type.
@@ -228,11 +228,11 @@ namespace OptoProduct.Mvvm.ViewExecutors
             {
                 return SystemsManager
                     .GetPlatformSystemUi(selectedSystem.Id.Id)
-                    .GetUiWidget(widgetId, selectedElectronics.Properties.Type, selectedProducts?.Properties.Type);
+                    .GetUiWidget(widgetId, selectedElectronic.Properties.Type, selectedProduct?.Properties.Type);
             }
             
             return SystemsManager
-                .GetSystemUi(selectedElectronics.Properties.Type, selectedSystem.Id.Id)
+                .GetSystemUi(selectedElectronic.Properties.Type, selectedSystem.Id.Id)
                 .GetUiWidget(widgetId);
         }
 
