@@ -21,7 +21,7 @@ namespace OptoProduct.Mvvm.ViewModel
 
         public ICommand OpenRenameDialogCommand { get; set; }
 
-        public ICommand ShowPropetiesCommand { get; set; }
+        public ICommand ShowPropertiesCommand { get; set; }
 
         #endregion
 
