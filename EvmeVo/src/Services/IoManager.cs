@@ -27,7 +27,7 @@ namespace EvmeVo.Services
             set => _portfolioConfigurationHolder = value;
         }
         [Dependency]
-        public IPlatformContextResolver ContextResolver1
+        public IPlatformContextResolver InjectedContextResolver
         {
             set => ContextResolver = value;
         }

@@ -20,7 +20,7 @@ namespace GeneralModuleUi.Device
         /// on it, so it must be set before the view model is resolved.
         /// </summary>
         [Dependency]
-        public IContextResolver ContextResolver1
+        public IContextResolver InjectedContextResolver
         {
             set { ContextResolver = value; }
         }

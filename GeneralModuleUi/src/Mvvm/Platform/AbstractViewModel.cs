@@ -14,7 +14,7 @@ namespace GeneralModuleUi.Mvvm.Platform
         protected TViewExecutor ViewExecutor;
 
         [Dependency]
-        public TViewExecutor ViewExecutor1
+        public TViewExecutor InjectedViewExecutor
         {
             set
             {

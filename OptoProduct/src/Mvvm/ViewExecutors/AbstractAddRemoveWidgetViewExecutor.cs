@@ -34,13 +34,13 @@ namespace OptoProduct.Mvvm.ViewExecutors
         protected ISystemsManager SystemsManager;
 
         [Dependency]
-        public ISystemsViewExecutor SystemsViewExecutor1
+        public ISystemsViewExecutor InjectedSystemsViewExecutor
         {
             set => SystemsViewExecutor = value;
         }
 
         [Dependency]
-        public IWidgetViewHolder WidgetViewHolder1
+        public IWidgetViewHolder InjectedWidgetViewHolder
         {
             set => WidgetViewHolder = value;
         }

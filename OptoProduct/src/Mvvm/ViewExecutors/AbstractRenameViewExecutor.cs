@@ -20,7 +20,7 @@ namespace OptoProduct.Mvvm.ViewExecutors
         protected IPlatformContextResolver ContextResolver;
 
         [Dependency]
-        public IDialogService DialogService1
+        public IDialogService InjectedDialogService
         {
             set => DialogService = value;
         }

@@ -25,7 +25,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         /// Unity injects the executor through this setter.
         /// </summary>
         [Dependency]
-        public TViewExecutor ViewExecutor1
+        public TViewExecutor InjectedViewExecutor
         {
             set => ViewExecutorModule = value;
         }
