@@ -104,7 +104,7 @@ namespace OptoProduct.Services
         {
             return new Process
             {
-                StartInfo = GetDfuSeDemoCommandProcessStartInfo(GetCommandArguments(EUpdateOperations.UpdateFirmware,
+                StartInfo = GetProgrammerCommandProcessStartInfo(GetCommandArguments(EUpdateOperations.UpdateFirmware,
                                                                                     path,
                                                                                     device), false)
             };
@@ -161,7 +161,7 @@ namespace OptoProduct.Services
         {
             return new Process
             {
-                StartInfo = GetDfuSeDemoCommandProcessStartInfo(GetCommandArguments(EUpdateOperations.GetBackFromDfu,
+                StartInfo = GetProgrammerCommandProcessStartInfo(GetCommandArguments(EUpdateOperations.GetBackFromDfu,
                                                                                     null, device), false)
             };
         }
@@ -171,7 +171,7 @@ namespace OptoProduct.Services
         /// </summary>
         public IEnumerable<DfuDevice> GetDfuDevices()
         {
-            using var streamReader = GetDfuDemoDevicesStreamReader();
+            using var streamReader = GetDfuDevicesStreamReader();
 
             if (streamReader == null)
             {
@@ -226,11 +226,11 @@ namespace OptoProduct.Services
             return !string.IsNullOrEmpty(path) && File.Exists(path) && Path.GetExtension(path).Equals(".hex", System.StringComparison.OrdinalIgnoreCase);
         }
 
-        private StreamReader GetDfuDemoDevicesStreamReader()
+        private StreamReader GetDfuDevicesStreamReader()
         {
             using var getDfuDevicesProcess = new Process
             {
-                StartInfo = GetDfuSeDemoCommandProcessStartInfo(
+                StartInfo = GetProgrammerCommandProcessStartInfo(
                                                                 GetCommandArguments(EUpdateOperations.GetDfuDevices, null,
                                                                                     null), true)
             };
@@ -256,7 +256,7 @@ namespace OptoProduct.Services
         /// The relative executable path resolves against the current working directory. Redirection
         /// is needed only when output is parsed.
         /// </summary>
-        protected ProcessStartInfo GetDfuSeDemoCommandProcessStartInfo(string arguments, bool redirectInOut)
+        protected ProcessStartInfo GetProgrammerCommandProcessStartInfo(string arguments, bool redirectInOut)
         {
             return new ProcessStartInfo
             {

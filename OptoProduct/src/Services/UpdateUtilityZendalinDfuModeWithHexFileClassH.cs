@@ -39,7 +39,7 @@ namespace OptoProduct.Services
         {
             using var process = new System.Diagnostics.Process
             {
-                StartInfo = GetDfuSeDemoCommandProcessStartInfo("-c port=" + device.Id + " --start 0x08000000", false)
+                StartInfo = GetProgrammerCommandProcessStartInfo("-c port=" + device.Id + " --start 0x08000000", false)
             };
             process.Start();
             process.WaitForExit();
