@@ -410,9 +410,9 @@ namespace FoVSetup.Mvvm.ViewExecutors
         }
         private void OnImageGrab(Mat mat)
         {
-            using var temp = new Mat();
+            using var flipped = new Mat();
             // Frames are flipped around the X axis before they are rotated.
-            Cv2.Flip(mat, temp, FlipMode.X);
+            Cv2.Flip(mat, flipped, FlipMode.X);
             // Read once: the cycle timer may switch the position while this frame is shown.
             var selectedImage = _selectedImage;
             var image = GetSelectedImage(selectedImage);
@@ -421,7 +421,7 @@ namespace FoVSetup.Mvvm.ViewExecutors
             {
                 return;
             }
-            using var frame = BitmapConverter.ToBitmap(temp);
+            using var frame = BitmapConverter.ToBitmap(flipped);
             using var copy = new Bitmap(frame);
             using var rotated = RotateImage(copy, image.Rotation);
             image.LiveViewImage = LorsaLixConstants.ImageSourceFromBitmap(rotated);
